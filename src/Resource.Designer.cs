@@ -472,6 +472,196 @@ namespace EVSAVEL
 			public const int viewitems = 2131099737;
 			// aapt resource value: 0x7f06002a
 			public const int wrapper = 2131099690;
+			// aapt resource value: 0x7f0600b4
+			public const int BALANCEAMOUNT = 2131099828;
+			// aapt resource value: 0x7f0600b5
+			public const int CASHPURCHASE = 2131099829;
+			// aapt resource value: 0x7f0600b6
+			public const int CASHSALE = 2131099830;
+			// aapt resource value: 0x7f0600b7
+			public const int CREDITESALE = 2131099831;
+			// aapt resource value: 0x7f0600b8
+			public const int CREDITPURCHASE = 2131099832;
+			// aapt resource value: 0x7f0600b9
+			public const int MainLayout = 2131099833;
+			// aapt resource value: 0x7f0600ba
+			public const int PAYMENTAMOUNT = 2131099834;
+			// aapt resource value: 0x7f0600bb
+			public const int PURCHASERETURNCASH = 2131099835;
+			// aapt resource value: 0x7f0600bc
+			public const int PURCHASERETURNCREDIT = 2131099836;
+			// aapt resource value: 0x7f0600bd
+			public const int PURCHASETOTAL = 2131099837;
+			// aapt resource value: 0x7f0600be
+			public const int QOD = 2131099838;
+			// aapt resource value: 0x7f0600bf
+			public const int QUICKCASH = 2131099839;
+			// aapt resource value: 0x7f0600c0
+			public const int RECEIPTAMOUNT = 2131099840;
+			// aapt resource value: 0x7f0600c1
+			public const int SALESRETURNCASH = 2131099841;
+			// aapt resource value: 0x7f0600c2
+			public const int SALESRETURNCREDIT = 2131099842;
+			// aapt resource value: 0x7f0600c3
+			public const int SALESRETURNTOTAL = 2131099843;
+			// aapt resource value: 0x7f0600c4
+			public const int SALETOTAL = 2131099844;
+			// aapt resource value: 0x7f0600c5
+			public const int amount = 2131099845;
+			// aapt resource value: 0x7f0600c6
+			public const int bar = 2131099846;
+			// aapt resource value: 0x7f0600c7
+			public const int batchtextview = 2131099847;
+			// aapt resource value: 0x7f0600c8
+			public const int btn = 2131099848;
+			// aapt resource value: 0x7f0600c9
+			public const int btnAdd = 2131099849;
+			// aapt resource value: 0x7f0600ca
+			public const int btnCancel = 2131099850;
+			// aapt resource value: 0x7f0600cb
+			public const int btnPlus = 2131099851;
+			// aapt resource value: 0x7f0600cc
+			public const int btnSave = 2131099852;
+			// aapt resource value: 0x7f0600cd
+			public const int btnUpdateCart = 2131099853;
+			// aapt resource value: 0x7f0600ce
+			public const int btnViewCart = 2131099854;
+			// aapt resource value: 0x7f0600cf
+			public const int btnnew = 2131099855;
+			// aapt resource value: 0x7f0600d0
+			public const int btnonlinesale = 2131099856;
+			// aapt resource value: 0x7f0600d1
+			public const int btnorder = 2131099857;
+			// aapt resource value: 0x7f0600d2
+			public const int btnregister = 2131099858;
+			// aapt resource value: 0x7f0600d3
+			public const int btnreport = 2131099859;
+			// aapt resource value: 0x7f0600d4
+			public const int btnsales = 2131099860;
+			// aapt resource value: 0x7f0600d5
+			public const int btnviewItems = 2131099861;
+			// aapt resource value: 0x7f0600d6
+			public const int changecategory = 2131099862;
+			// aapt resource value: 0x7f0600d7
+			public const int clientid = 2131099863;
+			// aapt resource value: 0x7f0600d8
+			public const int cloudname = 2131099864;
+			// aapt resource value: 0x7f0600d9
+			public const int demo = 2131099865;
+			// aapt resource value: 0x7f0600da
+			public const int doctor = 2131099866;
+			// aapt resource value: 0x7f0600db
+			public const int giqty1 = 2131099867;
+			// aapt resource value: 0x7f0600dc
+			public const int giqty2 = 2131099868;
+			// aapt resource value: 0x7f0600dd
+			public const int hospital = 2131099869;
+			// aapt resource value: 0x7f0600de
+			public const int imgsrch = 2131099870;
+			// aapt resource value: 0x7f0600df
+			public const int itemname = 2131099871;
+			// aapt resource value: 0x7f0600e0
+			public const int layout1 = 2131099872;
+			// aapt resource value: 0x7f0600e1
+			public const int layoutexpecteddate = 2131099873;
+			// aapt resource value: 0x7f0600e2
+			public const int linearLayout1 = 2131099874;
+			// aapt resource value: 0x7f0600e3
+			public const int linearLayout3 = 2131099875;
+			// aapt resource value: 0x7f0600e4
+			public const int linearsaveView2 = 2131099876;
+			// aapt resource value: 0x7f0600e5
+			public const int linearsaveView3 = 2131099877;
+			// aapt resource value: 0x7f0600e6
+			public const int linearsaveView4 = 2131099878;
+			// aapt resource value: 0x7f0600e7
+			public const int list = 2131099879;
+			// aapt resource value: 0x7f0600e8
+			public const int listView1 = 2131099880;
+			// aapt resource value: 0x7f0600e9
+			public const int listcategory = 2131099881;
+			// aapt resource value: 0x7f0600ea
+			public const int loginbutton = 2131099882;
+			// aapt resource value: 0x7f0600eb
+			public const int loginlayout = 2131099883;
+			// aapt resource value: 0x7f0600ec
+			public const int lstview = 2131099884;
+			// aapt resource value: 0x7f0600ed
+			public const int noteContents = 2131099885;
+			// aapt resource value: 0x7f0600ee
+			public const int noteTitle = 2131099886;
+			// aapt resource value: 0x7f0600ef
+			public const int password = 2131099887;
+			// aapt resource value: 0x7f0600f0
+			public const int progressbar1 = 2131099888;
+			// aapt resource value: 0x7f0600f1
+			public const int qty = 2131099889;
+			// aapt resource value: 0x7f0600f2
+			public const int saveAppointment = 2131099890;
+			// aapt resource value: 0x7f0600f3
+			public const int search = 2131099891;
+			// aapt resource value: 0x7f0600f4
+			public const int sno = 2131099892;
+			// aapt resource value: 0x7f0600f5
+			public const int spdepartment = 2131099893;
+			// aapt resource value: 0x7f0600f6
+			public const int spstatus = 2131099894;
+			// aapt resource value: 0x7f0600f7
+			public const int sptype = 2131099895;
+			// aapt resource value: 0x7f0600f8
+			public const int staff = 2131099896;
+			// aapt resource value: 0x7f0600f9
+			public const int textView2 = 2131099897;
+			// aapt resource value: 0x7f0600fa
+			public const int textView3 = 2131099898;
+			// aapt resource value: 0x7f0600fb
+			public const int textView4 = 2131099899;
+			// aapt resource value: 0x7f0600fc
+			public const int textview1 = 2131099900;
+			// aapt resource value: 0x7f0600fd
+			public const int time_created = 2131099901;
+			// aapt resource value: 0x7f0600fe
+			public const int txtCname = 2131099902;
+			// aapt resource value: 0x7f0600ff
+			public const int txtCustomer = 2131099903;
+			// aapt resource value: 0x7f060100
+			public const int txtFollowuptime = 2131099904;
+			// aapt resource value: 0x7f060101
+			public const int txtGSTIN = 2131099905;
+			// aapt resource value: 0x7f060102
+			public const int txtItemdisc = 2131099906;
+			// aapt resource value: 0x7f060103
+			public const int txtRefNo = 2131099907;
+			// aapt resource value: 0x7f060104
+			public const int txtdisc = 2131099908;
+			// aapt resource value: 0x7f060105
+			public const int txtfdate = 2131099909;
+			// aapt resource value: 0x7f060106
+			public const int txtgross = 2131099910;
+			// aapt resource value: 0x7f060107
+			public const int txtitemename = 2131099911;
+			// aapt resource value: 0x7f060108
+			public const int txtnetamt = 2131099912;
+			// aapt resource value: 0x7f060109
+			public const int txtsrch = 2131099913;
+			// aapt resource value: 0x7f06010a
+			public const int txttax = 2131099914;
+			// aapt resource value: 0x7f06010b
+			public const int txttaxable = 2131099915;
+			// aapt resource value: 0x7f06010c
+			public const int txttaxableamount = 2131099916;
+			// aapt resource value: 0x7f06010d
+			public const int txttaxableamt = 2131099917;
+			// aapt resource value: 0x7f06010e
+			public const int txttime = 2131099918;
+			// aapt resource value: 0x7f06010f
+			public const int txttodate = 2131099919;
+			// aapt resource value: 0x7f060110
+			public const int txttotalDisc = 2131099920;
+			// aapt resource value: 0x7f060111
+			public const int txttotalrateDisc = 2131099921;
+			// aapt resource value: 0x7f060112
+			public const int username = 2131099922;
 			static Id()
 			{
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -564,6 +754,74 @@ namespace EVSAVEL
 			public const int viewstockitem = 2130903079;
 			// aapt resource value: 0x7f030028
 			public const int viewstockitemoffline = 2130903080;
+			// aapt resource value: 0x7f030029
+			public const int CategoryContent = 2130903081;
+			// aapt resource value: 0x7f03002a
+			public const int ItemSummaryreport = 2130903082;
+			// aapt resource value: 0x7f03002b
+			public const int ItemSummarytrn = 2130903083;
+			// aapt resource value: 0x7f03002c
+			public const int SalesView = 2130903084;
+			// aapt resource value: 0x7f03002d
+			public const int SalesviewRow = 2130903085;
+			// aapt resource value: 0x7f03002e
+			public const int StockItemSummary = 2130903086;
+			// aapt resource value: 0x7f03002f
+			public const int SuperAwesomeCardLayout = 2130903087;
+			// aapt resource value: 0x7f030030
+			public const int TransactionRow = 2130903088;
+			// aapt resource value: 0x7f030031
+			public const int TransactionSummary = 2130903089;
+			// aapt resource value: 0x7f030032
+			public const int Transaction_Item = 2130903090;
+			// aapt resource value: 0x7f030033
+			public const int ViewStockItem = 2130903091;
+			// aapt resource value: 0x7f030034
+			public const int _4NoteRow = 2130903092;
+			// aapt resource value: 0x7f030035
+			public const int _7List_Item = 2130903093;
+			// aapt resource value: 0x7f030036
+			public const int addcart = 2130903094;
+			// aapt resource value: 0x7f030037
+			public const int appointmentrows = 2130903095;
+			// aapt resource value: 0x7f030038
+			public const int cartcustomRow = 2130903096;
+			// aapt resource value: 0x7f030039
+			public const int cartgridrows = 2130903097;
+			// aapt resource value: 0x7f03003a
+			public const int cartnew = 2130903098;
+			// aapt resource value: 0x7f03003b
+			public const int company_row = 2130903099;
+			// aapt resource value: 0x7f03003c
+			public const int datepicker = 2130903100;
+			// aapt resource value: 0x7f03003d
+			public const int enquirystafflist = 2130903101;
+			// aapt resource value: 0x7f03003e
+			public const int itemsearchpage = 2130903102;
+			// aapt resource value: 0x7f03003f
+			public const int lookup = 2130903103;
+			// aapt resource value: 0x7f030040
+			public const int orderhead = 2130903104;
+			// aapt resource value: 0x7f030041
+			public const int outstandingamount = 2130903105;
+			// aapt resource value: 0x7f030042
+			public const int reportmenu = 2130903106;
+			// aapt resource value: 0x7f030043
+			public const int rowlayout = 2130903107;
+			// aapt resource value: 0x7f030044
+			public const int salesaddeditems = 2130903108;
+			// aapt resource value: 0x7f030045
+			public const int sample_list_item = 2130903109;
+			// aapt resource value: 0x7f030046
+			public const int showcartitems = 2130903110;
+			// aapt resource value: 0x7f030047
+			public const int spinner = 2130903111;
+			// aapt resource value: 0x7f030048
+			public const int superawesomemodelRow = 2130903112;
+			// aapt resource value: 0x7f030049
+			public const int support_simple_spinner_dropdown_item = 2130903113;
+			// aapt resource value: 0x7f03004a
+			public const int viewcart = 2130903114;
 			static Layout()
 			{
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
