@@ -62,7 +62,7 @@ namespace EVSAVEL
         protected override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
-            SetContentView(Resource.Layout.cart);
+            SetContentView(Resource.Layout.cart1);
 
             ColorDrawable cc = new ColorDrawable(Color.ParseColor("#08678a"));
             ActionBar.SetBackgroundDrawable(cc);
