@@ -234,10 +234,10 @@ namespace EVSAVEL
                 lastcomnysave();
 
             }
-            online();
             id = txtclientid.Text;
             name = txtcloudname.Text;
             mobile = txtmobile.Text;
+            online();
         }
         public void lastcomnysave()
         {

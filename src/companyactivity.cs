@@ -64,8 +64,9 @@ namespace EVSAVEL
             s = FindViewById<Spinner>(Resource.Id.spinner1);
             voucher = FindViewById<Spinner>(Resource.Id.spinner2);
             imgbtn = FindViewById<ImageButton>(Resource.Id.imgbtn);
-            Reports = Intent.Extras.GetString("Reports");
-            flag = Intent.Extras.GetString("flag");
+            demo = variables.demo;
+            Reports = Intent.Extras?.GetString("Reports");
+            flag = Intent.Extras?.GetString("flag");
             bar.Visibility = ViewStates.Gone;
 
             btnlogin.Visibility = ViewStates.Gone;
@@ -81,7 +82,7 @@ namespace EVSAVEL
                 variables.cloudname = "erpcloud.example,3300";
                 variables.code = "EvsaVelERPDemo36";
             }
-             exist = Intent.Extras.GetString("exist");
+             exist = Intent.Extras?.GetString("exist");
             if (Reports == "true")
             {
                 btnlogin.Visibility = ViewStates.Gone;
@@ -116,9 +117,8 @@ namespace EVSAVEL
             }
             else if (demo == "demo")
             {
-                List<string> streams = new List<string>();
-                streams.Add("EvsaVelERPDemo36");
-                var streamsArrayAdapter = new ArrayAdapter<string>(this, Android.Resource.Layout.SimpleSpinnerItem, streams);
+                sdatachar.Add(new spinnerchardata() { Name = "EvsaVelERPDemo36", Id = "EvsaVelERPDemo36" });
+                var streamsArrayAdapter = new ArrayAdapter(this, Android.Resource.Layout.SimpleSpinnerItem, sdatachar);
                 s.Adapter = streamsArrayAdapter;
                 btnlogin.Visibility = ViewStates.Gone;
             }
@@ -237,7 +237,6 @@ namespace EVSAVEL
                     {
 
                         Intent i = new Intent(this, typeof(companyactivity));
-                        variables.code = code;                       
                         i.PutExtra("exist", "1");
                         this.Finish();
                       
@@ -280,7 +279,7 @@ namespace EVSAVEL
                 {
                     var dr = obj.getcompanycode(s.SelectedItem.ToString(), variables.cloudname);
                     dr.Read();
-                    variables.code = dr["COMPANYCODE"].ToString();
+                    code = dr["COMPANYCODE"].ToString();
 
                     lastcomnysave();
                 
@@ -548,7 +547,7 @@ namespace EVSAVEL
                     try { 
                    
                     
-                    sd.sync(variables.cloudname, variables.code, "0", variables.user.ToString());
+                    sd.sync(variables.cloudname, variables.code, "0", Convert.ToString(variables.user));
                     }
                     catch
                     {

@@ -36,9 +36,8 @@ namespace EVSAVEL
 			order = FindViewById<Button>(Resource.Id.btnorder);
 			btnsales = FindViewById<Button>(Resource.Id.btnsales);
 			
-			// When "Reports" is "true" this screen goes straight to the report menu; every caller
-			// must set the "Reports" extra, as Extras is null without it.
-			Reports= Intent.Extras.GetString("Reports");
+			// When "Reports" is "true" this screen goes straight to the report menu.
+			Reports= Intent.Extras?.GetString("Reports");
 			if(Reports=="true")
 			{
 				Intent inte = new Intent(this, typeof(reportheadingactivity));

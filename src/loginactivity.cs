@@ -61,6 +61,9 @@ namespace EVSAVEL
                 bar = FindViewById<ProgressBar>(Resource.Id.progressbar1);
                 login.Click += login_Click;
                 bar.Visibility = ViewStates.Gone;
+                Reports = Intent.Extras?.GetString("Reports");
+                code = variables.code;
+                cloud = variables.cloudname;
                 if (code == "EvsaVelERPDemo36")
                 {
                     uname.Text = "ADMIN";
@@ -97,8 +100,6 @@ namespace EVSAVEL
             int id = item.ItemId;
             if (id == Android.Resource.Id.Home)
             {
-                Finish();
-
                 AlertDialog.Builder alert = new AlertDialog.Builder(this);
                 alert.SetTitle("EVSAVEL ERP CONNECT");
                 alert.SetMessage("Connect to internet and  exit to change company");
@@ -237,7 +238,8 @@ namespace EVSAVEL
 
             catch (Exception e)
             {
-                string a = e.Message;
+                z = "";
+                Toast.MakeText(this, e.Message, ToastLength.Long).Show();
             }
 
             if (username)

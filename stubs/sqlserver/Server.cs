@@ -1,0 +1,495 @@
+// Stand-in for SQL Server on this machine: a small TDS 7.4 server on 127.0.0.1:3300 over SQLite catalogs,
+// spoken to by Mono's own System.Data.SqlClient (PRELOGIN, LOGIN7, SQL batches, RPC, transaction manager requests).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Runtime.InteropServices;
+using System.Text;
+using System.Threading;
+using Mono.Data.Sqlite;
+
+namespace SqlServerStandIn
+{
+    public class Server
+    {
+        public const int Port = 3300;
+        readonly Catalogs catalogs;
+        readonly List<TcpClient> clients = new List<TcpClient>();
+        TcpListener listener;
+        Thread acceptThread;
+        volatile bool running;
+
+        public Server(string dataDir) { catalogs = new Catalogs(dataDir); }
+
+        public void Start()
+        {
+            if (running) return;
+            listener = new TcpListener(IPAddress.Loopback, Port);
+            ReuseAddress(listener.Server);
+            listener.Start();
+            running = true;
+            System.Data.SqlClient.SqlConnection.ClearAllPools(); // forget connections and failures cached while no server answered
+            acceptThread = new Thread(AcceptLoop) { IsBackground = true, Name = "sqlserver-accept" };
+            acceptThread.Start();
+        }
+
+        [DllImport("libc", SetLastError = true)]
+        static extern int setsockopt(IntPtr fd, int level, int name, ref int value, int length);
+
+        /// <summary>
+        /// SO_REUSEADDR only, so a restarted server binds again over connections in TIME_WAIT. Mono's ReuseAddress also sets
+        /// SO_REUSEPORT on Linux, which would let a second server share the port unnoticed, so Linux gets setsockopt directly.
+        /// </summary>
+        static void ReuseAddress(Socket s)
+        {
+            int one = 1;
+            try { if (Directory.Exists("/proc/self") && setsockopt(s.Handle, 1 /* SOL_SOCKET */, 2 /* SO_REUSEADDR */, ref one, 4) == 0) return; }
+            catch { }
+            s.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
+        }
+
+        public void Stop()
+        {
+            if (!running) return;
+            running = false;
+            // Mono closes a socket only once no thread is blocked on it: shut it down first, which wakes accept() and recv().
+            try { listener.Server.Shutdown(SocketShutdown.Both); } catch { }
+            try { listener.Stop(); } catch { }
+            lock (clients) { foreach (var c in clients) Close(c); clients.Clear(); }
+            acceptThread?.Join(2000);
+            // Pooled client connections in this process now lead to closed sockets; drop them so the next Open connects anew.
+            System.Data.SqlClient.SqlConnection.ClearAllPools();
+        }
+
+        static void Close(TcpClient c)
+        {
+            try { c.Client.Shutdown(SocketShutdown.Both); } catch { }
+            try { c.Close(); } catch { }
+        }
+
+        void AcceptLoop()
+        {
+            while (running)
+            {
+                TcpClient client;
+                try { client = listener.AcceptTcpClient(); } catch { if (running) continue; break; }
+                if (!running) { client.Close(); break; }
+                client.NoDelay = true;
+                lock (clients) clients.Add(client);
+                new Thread(() =>
+                {
+                    try { using (var s = new Session(catalogs, client.GetStream())) s.Run(); }
+                    catch { }
+                    finally { lock (clients) clients.Remove(client); Close(client); }
+                }) { IsBackground = true, Name = "sqlserver-session" }.Start();
+            }
+        }
+    }
+
+    /// <summary>Builds a TDS token stream.</summary>
+    class Tds
+    {
+        public readonly MemoryStream Buf = new MemoryStream();
+        public static readonly byte[] Collation = { 0x09, 0x04, 0xD0, 0x00, 0x34 }; // SQL_Latin1_General_CP1_CI_AS
+        int lastDone = -1;
+
+        public Tds U8(int v) { Buf.WriteByte((byte)v); return this; }
+        public Tds U16(int v) { U8(v); return U8(v >> 8); }
+        public Tds U32(long v) { U16((int)(v & 0xFFFF)); return U16((int)(v >> 16)); }
+        public Tds U64(long v) { U32(v & 0xFFFFFFFF); return U32(v >> 32); }
+        public Tds Raw(byte[] b) { Buf.Write(b, 0, b.Length); return this; }
+        public Tds BVar(string s) { s = s ?? ""; U8(s.Length); return Raw(Encoding.Unicode.GetBytes(s)); }
+        public Tds UsVar(string s) { s = s ?? ""; U16(s.Length); return Raw(Encoding.Unicode.GetBytes(s)); }
+
+        static byte[] Token(Action<Tds> body) { var t = new Tds(); body(t); return t.Buf.ToArray(); }
+        Tds Sized(int token, Action<Tds> body) { var b = Token(body); U8(token); U16(b.Length); return Raw(b); }
+
+        public Tds EnvChange(int type, string nv, string ov) => Sized(0xE3, t => t.U8(type).BVar(nv).BVar(ov));
+        public Tds EnvChange(int type, byte[] nv, byte[] ov) => Sized(0xE3, t => t.U8(type).U8(nv.Length).Raw(nv).U8(ov.Length).Raw(ov));
+        public Tds LoginAck() => Sized(0xAD, t => t.U8(1).Raw(new byte[] { 0x74, 0, 0, 4 }).BVar("Microsoft SQL Server").Raw(new byte[] { 12, 0, 0x07, 0xD0 }));
+        public Tds Error(int number, int state, int cls, string msg, string proc = "") =>
+            Sized(0xAA, t => t.U32(number).U8(state).U8(cls).UsVar(msg).BVar("localhost").BVar(proc).U32(1));
+        public Tds ReturnStatus(int v) { U8(0x79); return U32(v); }
+
+        /// <summary>DONE (0xFD), DONEPROC (0xFE) or DONEINPROC (0xFF); status 0x01 MORE, 0x02 ERROR, 0x10 COUNT, 0x20 ATTN.</summary>
+        public Tds Done(int token, int status, int curCmd, long count)
+        {
+            U8(token); lastDone = (int)Buf.Position; U16(status); U16(curCmd); return U64(count);
+        }
+        /// <summary>Clears DONE_MORE on the last DONE written, ending the response.</summary>
+        public void EndMore()
+        {
+            if (lastDone < 0) return;
+            var b = Buf.GetBuffer(); b[lastDone] &= 0xFE;
+        }
+
+        public Tds ColMetadata(IList<string> names)
+        {
+            U8(0x81); U16(names.Count);
+            foreach (var n in names) { U32(0); U16(0x0009); U8(0xE7); U16(8000); Raw(Collation); BVar(n); } // nullable, updateable-unknown
+            return this;
+        }
+        public Tds Row(IList<string> values)
+        {
+            U8(0xD1);
+            foreach (var v in values)
+            {
+                if (v == null) { U16(0xFFFF); continue; }
+                var b = Encoding.Unicode.GetBytes(v.Length > 4000 ? v.Substring(0, 4000) : v);
+                U16(b.Length); Raw(b);
+            }
+            return this;
+        }
+    }
+
+    /// <summary>One client connection: reads TDS messages and answers them.</summary>
+    class Session : IDisposable
+    {
+        readonly Catalogs catalogs;
+        readonly Stream stream;
+        int packetSize = 4096;
+        byte packetId;
+        SqliteConnection db;
+        string dbName;
+        long tranId;
+        bool inTran;
+
+        public Session(Catalogs catalogs, Stream stream) { this.catalogs = catalogs; this.stream = stream; }
+
+        public void Dispose() { try { db?.Dispose(); } catch { } }
+
+        public void Run()
+        {
+            while (true)
+            {
+                int type, status;
+                var msg = ReadMessage(out type, out status);
+                if (msg == null) return;
+                var tds = new Tds();
+                if ((status & 0x18) != 0 && db != null) // RESETCONNECTION: pooled connection reused
+                {
+                    if (inTran) Rollback();
+                    tds.EnvChange(18, new byte[0], new byte[0]);
+                }
+                switch (type)
+                {
+                    case 0x12: Send(PreLoginResponse()); continue;
+                    case 0x10: if (!Login(msg, tds)) { Send(tds); return; } break;
+                    case 0x01: Batch(msg, tds); break;
+                    case 0x03: Rpc(msg, tds); break;
+                    case 0x0E: TransactionRequest(msg, tds); break;
+                    case 0x06: tds.Done(0xFD, 0x20, 0, 0); break;
+                    default: tds.Error(4002, 1, 16, "The incoming tabular data stream (TDS) protocol stream is incorrect.").Done(0xFD, 0x02, 0, 0); break;
+                }
+                tds.EndMore();
+                Send(tds);
+            }
+        }
+
+        // ---- transport ----
+        bool ReadFull(byte[] b, int n)
+        {
+            for (int got = 0; got < n;)
+            {
+                int r = stream.Read(b, got, n - got);
+                if (r <= 0) return false;
+                got += r;
+            }
+            return true;
+        }
+
+        byte[] ReadMessage(out int type, out int status)
+        {
+            type = status = 0;
+            var ms = new MemoryStream();
+            var head = new byte[8];
+            bool first = true;
+            while (true)
+            {
+                try { if (!ReadFull(head, 8)) return null; } catch { return null; }
+                if (first) { type = head[0]; status = head[1]; first = false; }
+                int len = (head[2] << 8) | head[3];
+                if (len < 8) return null;
+                var body = new byte[len - 8];
+                try { if (!ReadFull(body, body.Length)) return null; } catch { return null; }
+                ms.Write(body, 0, body.Length);
+                if ((head[1] & 0x01) != 0) return ms.ToArray();
+            }
+        }
+
+        void Send(Tds tds)
+        {
+            var data = tds.Buf.ToArray();
+            int max = packetSize - 8, off = 0;
+            do
+            {
+                int n = Math.Min(max, data.Length - off);
+                var p = new byte[n + 8];
+                p[0] = 0x04; p[1] = (byte)(off + n >= data.Length ? 1 : 0);
+                p[2] = (byte)((n + 8) >> 8); p[3] = (byte)(n + 8); p[4] = 0; p[5] = 0x33; p[6] = ++packetId; p[7] = 0;
+                Buffer.BlockCopy(data, off, p, 8, n);
+                stream.Write(p, 0, p.Length);
+                off += n;
+            } while (off < data.Length);
+            stream.Flush();
+        }
+
+        static Tds PreLoginResponse()
+        {
+            // VERSION, ENCRYPTION (0x02 not supported), INSTOPT, THREADID, MARS; then the data.
+            var t = new Tds();
+            int off = 5 * 5 + 1;
+            void Opt(int token, int len) { t.U8(token).U8(off >> 8).U8(off).U8(len >> 8).U8(len); off += len; }
+            Opt(0, 6); Opt(1, 1); Opt(2, 1); Opt(3, 0); Opt(4, 1); t.U8(0xFF);
+            t.Raw(new byte[] { 12, 0, 0x07, 0xD0, 0, 0 }).U8(0x02).U8(0).U8(0);
+            return t;
+        }
+
+        // ---- LOGIN7 ----
+        static string LoginString(byte[] m, int at)
+        {
+            int ib = m[at] | (m[at + 1] << 8), cch = m[at + 2] | (m[at + 3] << 8);
+            return ib + cch * 2 <= m.Length ? Encoding.Unicode.GetString(m, ib, cch * 2) : "";
+        }
+
+        bool Login(byte[] m, Tds tds)
+        {
+            string user = LoginString(m, 40), database = LoginString(m, 68);
+            int requested = BitConverter.ToInt32(m, 8);
+            string name = catalogs.Resolve(database);
+            if (name == null)
+            {
+                tds.Error(4060, 1, 11, $"Cannot open database \"{database}\" requested by the login. The login failed.")
+                   .Error(18456, 1, 14, $"Login failed for user '{user}'.").Done(0xFD, 0x02, 0, 0);
+                return false;
+            }
+            db = catalogs.Open(name);
+            dbName = name;
+            int size = requested >= 512 && requested <= 32767 ? requested : 4096;
+            tds.EnvChange(1, name, "master").EnvChange(7, Tds.Collation, new byte[0]).LoginAck()
+               .EnvChange(4, size.ToString(), packetSize.ToString()).Done(0xFD, 0, 0, 0);
+            packetSize = size;
+            return true;
+        }
+
+        // ---- requests ----
+        static int SkipAllHeaders(byte[] m) => m.Length >= 4 ? BitConverter.ToInt32(m, 0) : 0;
+
+        void Batch(byte[] m, Tds tds)
+        {
+            int at = SkipAllHeaders(m);
+            string sql = Encoding.Unicode.GetString(m, at, m.Length - at);
+            Execute(sql, null, tds, false);
+        }
+
+        void Rpc(byte[] m, Tds tds)
+        {
+            var r = new Reader(m, SkipAllHeaders(m));
+            while (r.More)
+            {
+                int nameLen = r.U16();
+                string proc = nameLen == 0xFFFF ? ProcIdName(r.U16()) : r.Str(nameLen);
+                r.U16(); // option flags
+                var prms = new List<KeyValuePair<string, object>>();
+                while (r.More && r.Peek != 0x80 && r.Peek != 0xFF && r.Peek != 0xFE)
+                {
+                    string pname = r.Str(r.U8());
+                    r.U8(); // status flags
+                    prms.Add(new KeyValuePair<string, object>(pname, r.Value()));
+                }
+                if (r.More) r.U8(); // batch separator
+                CallProcedure(proc, prms, tds);
+            }
+        }
+
+        static string ProcIdName(int id)
+        {
+            string[] names = { null, "sp_cursor", "sp_cursoropen", "sp_cursorprepare", "sp_cursorexecute", "sp_cursorprepexec",
+                "sp_cursorunprepare", "sp_cursorfetch", "sp_cursoroption", "sp_cursorclose", "sp_executesql", "sp_prepare",
+                "sp_execute", "sp_prepexec", "sp_prepexecrpc", "sp_unprepare" };
+            return id > 0 && id < names.Length ? names[id] : "sp_" + id;
+        }
+
+        void CallProcedure(string proc, List<KeyValuePair<string, object>> prms, Tds tds)
+        {
+            string bare = proc.Substring(proc.LastIndexOf('.') + 1).Trim('[', ']');
+            string body;
+            if (bare.Equals("sp_executesql", StringComparison.OrdinalIgnoreCase) && prms.Count > 0)
+            {
+                body = Convert.ToString(prms[0].Value);
+                prms = prms.GetRange(Math.Min(2, prms.Count), prms.Count - Math.Min(2, prms.Count));
+            }
+            else if ((body = catalogs.Procedure(db, bare)) == null)
+            {
+                tds.Error(2812, 62, 16, $"Could not find stored procedure '{proc}'.").Done(0xFE, 0x02, 0, 0);
+                return;
+            }
+            if (Execute(body, prms, tds, true)) tds.ReturnStatus(0).Done(0xFE, 0, 0, 0);
+            else tds.Done(0xFE, 0x02, 0, 0);
+        }
+
+        /// <summary>Runs SQL on the catalog and writes its result sets; false after an error.</summary>
+        bool Execute(string sql, List<KeyValuePair<string, object>> prms, Tds tds, bool inProc)
+        {
+            int done = inProc ? 0xFF : 0xFD;
+            try
+            {
+                foreach (var rs in Catalogs.Run(db, sql, prms))
+                {
+                    if (rs.Columns == null) { tds.Done(done, 0x11, 0xC3, rs.Affected); continue; }
+                    tds.ColMetadata(rs.Columns);
+                    foreach (var row in rs.Rows) tds.Row(row);
+                    tds.Done(done, 0x11, 0xC1, rs.Rows.Count);
+                }
+                if (!inProc) tds.Done(0xFD, 0, 0, 0);
+                return true;
+            }
+            catch (Exception e)
+            {
+                int number; string text;
+                Catalogs.MapError(e, out number, out text);
+                tds.Error(number, 1, 16, text);
+                if (!inProc) tds.Done(0xFD, 0x02, 0, 0);
+                return false;
+            }
+        }
+
+        void TransactionRequest(byte[] m, Tds tds)
+        {
+            var r = new Reader(m, SkipAllHeaders(m));
+            int request = r.U16();
+            var none = new byte[0];
+            try
+            {
+                switch (request)
+                {
+                    case 5: // TM_BEGIN_XACT
+                        if (!inTran) { Catalogs.Exec(db, "BEGIN"); inTran = true; tranId++; }
+                        tds.EnvChange(8, BitConverter.GetBytes(tranId), none);
+                        break;
+                    case 7: // TM_COMMIT_XACT
+                        if (inTran) { Catalogs.Exec(db, "COMMIT"); inTran = false; }
+                        tds.EnvChange(9, none, BitConverter.GetBytes(tranId));
+                        break;
+                    case 8: // TM_ROLLBACK_XACT
+                        Rollback();
+                        tds.EnvChange(10, none, BitConverter.GetBytes(tranId));
+                        break;
+                    case 9: break; // TM_SAVE_XACT: ignored
+                    default:
+                        tds.Error(50000, 1, 16, "This transaction request is not supported.").Done(0xFD, 0x02, 0, 0);
+                        return;
+                }
+                tds.Done(0xFD, 0, 0, 0);
+            }
+            catch (Exception e)
+            {
+                tds.Error(3902, 1, 16, e.Message).Done(0xFD, 0x02, 0, 0);
+            }
+        }
+
+        void Rollback()
+        {
+            if (!inTran) return;
+            inTran = false;
+            try { Catalogs.Exec(db, "ROLLBACK"); } catch { }
+        }
+    }
+
+    /// <summary>Reads RPC parameter values (TYPE_INFO + data) from a request.</summary>
+    class Reader
+    {
+        readonly byte[] m;
+        int p;
+        public Reader(byte[] m, int at) { this.m = m; p = at; }
+        public bool More => p < m.Length;
+        public int Peek => m[p];
+        public int U8() => m[p++];
+        public int U16() { int v = m[p] | (m[p + 1] << 8); p += 2; return v; }
+        public int I32() { int v = BitConverter.ToInt32(m, p); p += 4; return v; }
+        public long I64() { long v = BitConverter.ToInt64(m, p); p += 8; return v; }
+        public byte[] Bytes(int n) { var b = new byte[n]; Buffer.BlockCopy(m, p, b, 0, n); p += n; return b; }
+        public string Str(int chars) { var s = Encoding.Unicode.GetString(m, p, chars * 2); p += chars * 2; return s; }
+
+        byte[] Plp()
+        {
+            long total = I64();
+            if (total == -1) return null;
+            var ms = new MemoryStream();
+            for (int n; (n = I32()) != 0;) ms.Write(Bytes(n), 0, n);
+            return ms.ToArray();
+        }
+
+        public object Value()
+        {
+            int type = U8();
+            switch (type)
+            {
+                case 0xE7: case 0xEF: case 0xA7: case 0xAF: case 0xA5: case 0xAD: // (n)varchar, (n)char, varbinary, binary
+                {
+                    int max = U16();
+                    if (type != 0xA5 && type != 0xAD) p += 5; // collation
+                    byte[] b;
+                    if (max == 0xFFFF) b = Plp();
+                    else { int n = U16(); b = n == 0xFFFF ? null : Bytes(n); }
+                    if (b == null) return null;
+                    if (type == 0xA5 || type == 0xAD) return b;
+                    return type == 0xE7 || type == 0xEF ? Encoding.Unicode.GetString(b) : Encoding.GetEncoding(1252).GetString(b);
+                }
+                case 0x63: case 0x23: case 0x22: // ntext, text, image
+                {
+                    I32(); if (type != 0x22) p += 5;
+                    int n = I32(); if (n == -1) return null;
+                    var b = Bytes(n);
+                    return type == 0x63 ? Encoding.Unicode.GetString(b) : type == 0x23 ? (object)Encoding.GetEncoding(1252).GetString(b) : b;
+                }
+                case 0x26: case 0x68: case 0x6D: case 0x6E: case 0x6F: case 0x24: // intN, bitN, floatN, moneyN, datetimeN, guid
+                {
+                    U8(); int n = U8();
+                    if (n == 0) return null;
+                    var b = Bytes(n);
+                    switch (type)
+                    {
+                        case 0x26: return n == 1 ? b[0] : n == 2 ? BitConverter.ToInt16(b, 0) : n == 4 ? BitConverter.ToInt32(b, 0) : (object)BitConverter.ToInt64(b, 0);
+                        case 0x68: return b[0] != 0 ? 1 : 0;
+                        case 0x6D: return n == 4 ? BitConverter.ToSingle(b, 0) : BitConverter.ToDouble(b, 0);
+                        case 0x6E: return n == 4 ? BitConverter.ToInt32(b, 0) / 10000m : ((long)BitConverter.ToInt32(b, 0) << 32 | BitConverter.ToUInt32(b, 4)) / 10000m;
+                        case 0x6F:
+                            if (n == 4) return Catalogs.Iso(new DateTime(1900, 1, 1).AddDays(BitConverter.ToUInt16(b, 0)).AddMinutes(BitConverter.ToUInt16(b, 2)));
+                            return Catalogs.Iso(new DateTime(1900, 1, 1).AddDays(BitConverter.ToInt32(b, 0)).AddMilliseconds(BitConverter.ToInt32(b, 4) * 10 / 3.0));
+                        default: return new Guid(b).ToString();
+                    }
+                }
+                case 0x6A: case 0x6C: // decimal, numeric
+                {
+                    U8(); U8(); int scale = U8(); int n = U8();
+                    if (n == 0) return null;
+                    int sign = U8(); var mag = Pad(Bytes(n - 1));
+                    return new decimal(BitConverter.ToInt32(mag, 0), BitConverter.ToInt32(mag, 4), BitConverter.ToInt32(mag, 8), sign == 0, (byte)scale);
+                }
+                case 0x28: { int n = U8(); if (n == 0) return null; var b = Bytes(3); return Catalogs.Iso(new DateTime(1, 1, 1).AddDays(b[0] | b[1] << 8 | b[2] << 16)).Substring(0, 10); }
+                case 0x2A: case 0x29: case 0x2B: // datetime2, time, datetimeoffset
+                {
+                    int scale = U8(); int n = U8(); if (n == 0) return null;
+                    var b = Bytes(n); int tl = type == 0x29 ? n : n - (type == 0x2B ? 5 : 3);
+                    long ticks = 0; for (int i = tl - 1; i >= 0; i--) ticks = ticks << 8 | b[i];
+                    for (int i = scale; i < 7; i++) ticks *= 10;
+                    if (type == 0x29) return new TimeSpan(ticks).ToString();
+                    int days = b[tl] | b[tl + 1] << 8 | b[tl + 2] << 16;
+                    return Catalogs.Iso(new DateTime(1, 1, 1).AddDays(days).AddTicks(ticks));
+                }
+                case 0x30: return Bytes(1)[0];
+                case 0x34: return BitConverter.ToInt16(Bytes(2), 0);
+                case 0x38: return I32();
+                case 0x7F: return I64();
+                case 0x32: return U8() != 0 ? 1 : 0;
+                case 0x3E: return BitConverter.ToDouble(Bytes(8), 0);
+                default: throw new NotSupportedException("TDS type 0x" + type.ToString("X2"));
+            }
+        }
+
+        static byte[] Pad(byte[] b) { var r = new byte[16]; Buffer.BlockCopy(b, 0, r, 0, Math.Min(16, b.Length)); return r; }
+    }
+}
