@@ -102,8 +102,6 @@ namespace EVSAVEL
                     {
                             intent.PutExtra("exist", "1");
 
-                            Finish();
-                            StartActivity(intent);
                             update = 1;
                             online();
 
@@ -367,6 +365,9 @@ namespace EVSAVEL
 
                             while (reader.Read())
                             {
+                                id = reader["clientid"].ToString();
+                                name = reader["cloudname"].ToString();
+                                mobile = reader["mobile"].ToString();
                                 if (changeclient == "True")
                                 {
                                     txtclientid.Text = reader["clientid"].ToString();
@@ -376,9 +377,6 @@ namespace EVSAVEL
                                 }
                                 else
                                 {
-                                    id = reader["clientid"].ToString();
-                                    name = reader["cloudname"].ToString();
-                                    mobile = reader["mobile"].ToString();
                                     Intent i = new Intent(this, typeof(companyactivity));
                                     variables.clientid = id;
                                     variables.cloudname = name;

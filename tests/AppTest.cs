@@ -17,7 +17,7 @@ namespace EVSAVEL.Tests
     /// </summary>
     public abstract class AppTest : IDisposable
     {
-        protected readonly Device Device;
+        protected Device Device;
         readonly SqlServerStandIn.Server server;
         readonly string sqlData = Path.Combine(Path.GetTempPath(), "evsavel-sql-" + Guid.NewGuid().ToString("N"));
         protected static readonly string LocalDb = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "cloud.db3");
@@ -25,15 +25,21 @@ namespace EVSAVEL.Tests
         protected AppTest()
         {
             File.Delete(LocalDb);
-            foreach (var field in typeof(MainActivity).Assembly.GetType("EVSAVEL.variables").GetFields(BindingFlags.Static | BindingFlags.Public))
-                field.SetValue(null, field.FieldType == typeof(string) ? null : Activator.CreateInstance(field.FieldType));
             Android.DeviceSettings.DeviceId = "IMEI0001";
             Android.DeviceSettings.Offline = false;
             SqlConnection.ClearAllPools();
             server = new SqlServerStandIn.Server(sqlData);
             server.Start();
+            Restart();
+        }
+
+        /// <summary>Starts the app again, as a new process would: the app's statics are reset.</summary>
+        protected string Restart()
+        {
+            foreach (var field in typeof(MainActivity).Assembly.GetType("EVSAVEL.variables").GetFields(BindingFlags.Static | BindingFlags.Public))
+                field.SetValue(null, field.FieldType == typeof(string) ? null : Activator.CreateInstance(field.FieldType));
             Device = new Device();
-            Device.Start();
+            return Device.Start();
         }
 
         public void Dispose()
