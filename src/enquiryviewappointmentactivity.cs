@@ -74,6 +74,7 @@ namespace EVSAVEL
 			SuperAwesomeModels.Clear();
 			for (int i = 0; i < accounttype.Count; i++)
 			{
+				SuperAwesomeModels.Add(new SuperAwesomeModel(accounttype[i], "", status[i], department[i], "", "", ""));
 			}
 			return SuperAwesomeModels;
 		}

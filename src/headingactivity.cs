@@ -14,7 +14,7 @@ using SQLite;
 namespace EVSAVEL
 {
 	/// <summary>
-	/// Home menu after login; it opens the report, order and sales screens.
+	/// Home menu after login; it opens the report, order, sales and enquiry screens.
 	/// </summary>
 	[Activity(Label = "EVSAVEL ERPCONNECT")]
 	public class headingactivity : Activity
@@ -35,6 +35,7 @@ namespace EVSAVEL
 			report = FindViewById<Button>(Resource.Id.btnreport);
 			order = FindViewById<Button>(Resource.Id.btnorder);
 			btnsales = FindViewById<Button>(Resource.Id.btnsales);
+			enquiry = FindViewById<Button>(Resource.Id.btnenquiry);
 			
 			// When "Reports" is "true" this screen goes straight to the report menu.
 			Reports= Intent.Extras?.GetString("Reports");
@@ -51,6 +52,7 @@ namespace EVSAVEL
 			report.Click += report_Click;
 			order.Click += order_Click;
 			btnsales.Click += btnsales_Click;
+			enquiry.Click += delegate { StartActivity(new Intent(this, typeof(enquirystaffactivity))); };
 
 		}
 
