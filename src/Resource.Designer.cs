@@ -490,6 +490,8 @@ namespace EVSAVEL
 			public const int PURCHASERETURNCASH = 2131099835;
 			// aapt resource value: 0x7f0600bc
 			public const int PURCHASERETURNCREDIT = 2131099836;
+			// aapt resource value: 0x7f060113
+			public const int PURCHASERETURNTOTAL = 2131099923;
 			// aapt resource value: 0x7f0600bd
 			public const int PURCHASETOTAL = 2131099837;
 			// aapt resource value: 0x7f0600be

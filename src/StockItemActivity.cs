@@ -56,7 +56,7 @@ namespace EVSAVEL
         private List<_7ListModel> getItemSummary()
         {
             SqlDataReader dr;
-            dr = obj.selectstockitemsummury(variables.cloudname, code, ccid);
+            dr = obj.selectstockitemsummury(variables.cloudname, variables.code, ccid);
 
             // The reader is read to the end but never closed here.
             while (dr.Read())

@@ -37,10 +37,10 @@ namespace EVSAVEL
 
             ColorDrawable colorDrawable = new ColorDrawable(Color.ParseColor("#08678a"));
             this.ActionBar.SetBackgroundDrawable(colorDrawable);
-            // The cloud and code extras pick the server and database. fdate and todate set the
+            // variables.cloudname and variables.code pick the server and database. fdate and todate set the
             // reporting period.
-            cloud = Intent.Extras.GetString("cloud");
-            code = Intent.Extras.GetString("code");         
+            cloud = variables.cloudname;
+            code = variables.code;
             fdate = Intent.Extras.GetString("fdate");
             todate = Intent.Extras.GetString("todate");
             ccid = Intent.Extras.GetString("ccid");

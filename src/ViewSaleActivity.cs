@@ -88,7 +88,7 @@ namespace EVSAVEL
             view.FindViewById<TextView>(Resource.Id.PURCHASETOTAL).Text = TransactionModels[position].PURCHASETOTAL.ToString();
             view.FindViewById<TextView>(Resource.Id.PURCHASERETURNCASH).Text = TransactionModels[position].PURCHASERETURNCASH.ToString();
             view.FindViewById<TextView>(Resource.Id.PURCHASERETURNCREDIT).Text = TransactionModels[position].PURCHASERETURNCREDIT.ToString();
-            view.FindViewById<TextView>(Resource.Id.PURCHASETOTAL).Text = TransactionModels[position].PURCHASETOTAL.ToString();
+            view.FindViewById<TextView>(Resource.Id.PURCHASERETURNTOTAL).Text = TransactionModels[position].PURCHASERETURNTOTAL.ToString();
             view.FindViewById<TextView>(Resource.Id.RECEIPTAMOUNT).Text = TransactionModels[position].RECEIPTAMOUNT.ToString();
             view.FindViewById<TextView>(Resource.Id.PAYMENTAMOUNT).Text = TransactionModels[position].PAYMENTAMOUNT.ToString();
             view.FindViewById<TextView>(Resource.Id.BALANCEAMOUNT).Text = TransactionModels[position].BALANCEAMOUNT.ToString();

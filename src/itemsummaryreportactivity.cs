@@ -59,8 +59,7 @@ namespace EVSAVEL
 	}
 
 	/// <summary>
-	/// Needs the extras cloud, code, fdate, todate, ccid and voucher; the names differ from those
-	/// used on the item screen.
+	/// Needs the extras fdate, todate, ccid and voucher.
 	/// </summary>
 	[Activity(Label = "SUMMARY")]
 	public class ItemSummaryReportActivity : Activity
@@ -77,8 +76,8 @@ namespace EVSAVEL
 			ColorDrawable colorDrawable = new ColorDrawable(Color.ParseColor("#08678a"));
 			ActionBar.SetBackgroundDrawable(colorDrawable);
 
-			cloud = Intent.Extras.GetString("cloud");
-			code = Intent.Extras.GetString("code");
+			cloud = variables.cloudname;
+			code = variables.code;
 			fdate = Intent.Extras.GetString("fdate");
 			todate = Intent.Extras.GetString("todate");
 			ccid = Intent.Extras.GetString("ccid");

@@ -55,9 +55,7 @@ namespace EVSAVEL
 
             lblcompany = FindViewById<TextView>(Resource.Id.lblcompany);
 
-            // The caller must pass a code extra, otherwise Extras is null and the screen fails
-            // when it opens.
-            lblcompany.Text = "Company : " + this.Intent.Extras.GetString("code");
+            lblcompany.Text = "Company : " + this.Intent.Extras?.GetString("code");
 
 
             List<string> items = new List<string>();
@@ -113,13 +111,13 @@ namespace EVSAVEL
 
         #region lv_ItemClick()
         /// <summary>
-        /// The chosen report is read but not passed on, so datefilteractivity gets no extra that
-        /// says which report was picked.
+        /// The chosen report is passed on as position to datefilteractivity.
         /// </summary>
         private void lv_ItemClick(object sender, AdapterView.ItemClickEventArgs e)
         {
             Intent intent = new Intent(this, typeof(datefilteractivity));
             Java.Lang.Object o = lv.GetItemAtPosition(e.Position);
+            intent.PutExtra("position", o.ToString());
             // demo is never assigned here, so this branch does not run from this screen.
             if (demo == "demo")
             {
