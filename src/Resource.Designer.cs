@@ -664,8 +664,8 @@ namespace EVSAVEL
 			public const int txttotalrateDisc = 2131099921;
 			// aapt resource value: 0x7f060112
 			public const int username = 2131099922;
-			// aapt resource value: 0x7f060113
-			public const int btnenquiry = 2131099923;
+			// aapt resource value: 0x7f060114
+			public const int btnenquiry = 2131099924;
 			static Id()
 			{
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
