@@ -50,5 +50,14 @@ namespace EVSAVEL.Tests
             Assert.Contains("toast: Check Username and password", screen);
             Assert.Contains("(loginactivity)", Run("type password 123", "click loginbutton", "back", "dialog Yes"));
         }
+
+        [Fact]
+        public void ReportLoginChecksTheUserOnTheServerAndOpensTheReportMenu()
+        {
+            Register();
+            Run("select spinner1 1", "dialog Report", "type username SALES", "type password 123");
+            Assert.Contains("toast: Check Username and password", Run("click loginbutton"));
+            Assert.Contains("(reportheadingactivity)", Run("type password 1234", "click loginbutton"));
+        }
     }
 }

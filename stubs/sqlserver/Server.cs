@@ -54,8 +54,6 @@ namespace SqlServerStandIn
         {
             if (!running) return;
             running = false;
-            // Mono closes a socket only once no thread is blocked on it: shut it down first, which wakes accept() and recv().
-            try { listener.Server.Shutdown(SocketShutdown.Both); } catch { }
             try { listener.Stop(); } catch { }
             lock (clients) { foreach (var c in clients) Close(c); clients.Clear(); }
             acceptThread?.Join(2000);
@@ -63,6 +61,7 @@ namespace SqlServerStandIn
             System.Data.SqlClient.SqlConnection.ClearAllPools();
         }
 
+        /// <summary>Shuts the socket down first, which wakes the session thread blocked reading it.</summary>
         static void Close(TcpClient c)
         {
             try { c.Client.Shutdown(SocketShutdown.Both); } catch { }
