@@ -203,7 +203,9 @@ namespace EVSAVEL
                 // The id argument is ignored by deleteitem, which deletes by ItemID and LID
                 // instead.
                 deleteitem(id);
-                Intent i = new Intent(this, typeof(viewcartlistactivity));
+                Intent i = new Intent(this, typeof(viewcartlistactivity1));
+                i.PutExtra("LID", LID);
+                i.PutExtra("cid", cid);
                 Finish();
                 StartActivity(i);
 
@@ -231,7 +233,9 @@ namespace EVSAVEL
 
         private void btnViewCart_Click(object sender, EventArgs e)
         {
-            Intent intent = new Intent(this, typeof(viewcartlistactivity));
+            Intent intent = new Intent(this, typeof(viewcartlistactivity1));
+            intent.PutExtra("LID", LID);
+            intent.PutExtra("cid", cid);
             Finish();
             StartActivity(intent);
         }
@@ -335,7 +339,7 @@ namespace EVSAVEL
                     // Lname comes from the shared variables class and not from this screen's
                     // extras, so it reflects whichever customer was set last.
                     table.Lname = variables.LName;
-                    table.VchID = VchID;
+                    table.VchID = variables.VchID;
                     
 
 

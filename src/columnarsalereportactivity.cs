@@ -77,9 +77,11 @@ namespace EVSAVEL
         {
             Intent intent = new Intent();
             // VchID picks which cart screen opens; "14" leads to the alternate cart activity.
-            if (VchID == "14")
+            if (variables.VchID == "14")
             {
                 intent = new Intent(this, typeof(viewcartlistactivity1));
+                intent.PutExtra("LID", variables.LID);
+                intent.PutExtra("cid", variables.cid);
             }
             else
             {
@@ -136,7 +138,7 @@ namespace EVSAVEL
         private void ls_ItemClick(object sender, AdapterView.ItemClickEventArgs e)
         {
             Intent intent = new Intent();
-            if (VchID == "14")
+            if (variables.VchID == "14")
             {
                 intent = new Intent(this, typeof(cartactivity1));
             }

@@ -88,8 +88,7 @@ namespace EVSAVEL
 
             btnonlinesale = FindViewById<Button>(Resource.Id.btnonlinesale);
 
-            // voucher is never assigned in this class, so this test sees its default value and the
-            // sales captions are the ones applied.
+            voucher = Intent.Extras?.GetString("voucher");
             if (voucher == "order")
             {
                 btnonlinesale.Text = "VIEW ORDERS";
@@ -313,6 +312,8 @@ namespace EVSAVEL
         private void view_Click(object sender, EventArgs e)
         {
             Android.Content.Intent nextScreen = new Android.Content.Intent(this, typeof(viewonlinesaleactivity));
+            if (voucher == "order")
+                nextScreen = new Android.Content.Intent(this, typeof(viewcustomerpendingorderactivity));
             nextScreen.PutExtra("offlineview", "1");
 
         this.Finish();

@@ -86,6 +86,8 @@ namespace EVSAVEL
             click = Intent.Extras.GetString("click");
             edit = Intent.Extras.GetString("edit");
             OrderNo = Intent.Extras.GetString("OrderNo");
+            VchID = variables.VchID;
+            user = variables.user;
             // With "click" set to "0" the save/cancel bar is hidden, because a pending order
             // already saved to OrderTable is only being viewed.
             if (click == "0")
@@ -155,12 +157,8 @@ namespace EVSAVEL
                 var ItemNo = CartViewModels[e.Position].id.ToString();
                 var qty = CartViewModels[e.Position].qty.ToString();
                 var name = CartViewModels[e.Position].Name.ToString();
-                // Name is expected as "<itemname>_<itemid>". A name without '_' makes parts[1]
-                // throw.
-                string[] parts = name.Split('_');
-                name = parts[1];
-
-                var ItemName = parts[0];
+                var ItemName = name;
+                name = CartViewModels[e.Position].itemid.ToString();
 
                 i.PutExtra("cid", cid.ToString());
                 i.PutExtra("ItemNo", ItemNo);
@@ -273,6 +271,7 @@ namespace EVSAVEL
                 var db = new SQLiteConnection(dbPath, false);
 
                 db.CreateTable<OrderTable>();
+                db.CreateTable<OrderNoTable>();
 
                 OrderTable sms = new OrderTable();
 
@@ -397,8 +396,6 @@ namespace EVSAVEL
 
                     sms.Rate = CartViewModels[i].rate.ToString();
                     sms.qty = CartViewModels[i].qty.ToString();
-                    // VchID and user are never assigned in this class, so these calls throw on
-                    // null before any row is inserted. The catch then just navigates away.
                     sms.VchID =  Convert.ToInt16(VchID.ToString());
                     sms.UserName = user.ToString();
                     
@@ -475,7 +472,7 @@ namespace EVSAVEL
                     while (r.Read())
                     {
                         var date = (Convert.ToDateTime(r["Date"].ToString()).ToString("dd-MMM-yyyy HH:mm:ss"));
-                        SqlCommand command1 = new SqlCommand();
+                        SqlCommand command1 = new SqlCommand("", new SqlConnection("Data Source=" + variables.cloudname + ";Initial Catalog=" + variables.code + ";User ID=sa;Password=<password>"));
 
 
                         // The fourth argument is passed as the literal "0" for every row.
@@ -554,9 +551,7 @@ namespace EVSAVEL
 
         }
         /// <summary>
-        /// Replaces OrderNoTable with the server's order numbers. The delete runs before the table
-        /// is ensured, so a first run lands in the catch, which creates the table and inserts
-        /// there.
+        /// Replaces OrderNoTable with the server's order numbers; ordernofn has created the table.
         /// </summary>
         public void maxorderno()
         {

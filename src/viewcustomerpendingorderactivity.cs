@@ -54,10 +54,8 @@ namespace EVSAVEL
         private void List_ItemClick(object sender, AdapterView.ItemClickEventArgs e)
         {
             
-                // This opens viewcartlistactivity, not viewcartlistactivity1. The extras match the
-                // names that viewcartlistactivity1 reads, and click "0" selects its read-only
-                // order view.
-                var i = new Intent(this, typeof(viewcartlistactivity));
+                // click "0" selects viewcartlistactivity1's read-only order view.
+                var i = new Intent(this, typeof(viewcartlistactivity1));
                 var LID = sdata[e.Position].Id;
             var OrderNo = sdata[e.Position].OrderNo;
             i.PutExtra("cloudname", cloud);

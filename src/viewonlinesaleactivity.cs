@@ -58,6 +58,7 @@ namespace EVSAVEL
             voucher = Intent.Extras.GetString("voucher");
             offlineview = Intent.Extras.GetString("offlineview");
             offlineview = Intent.Extras.GetString("offlineview");
+            VchID = Intent.Extras.GetString("VchID");
             MOP = Intent.Extras.GetString("MOP");
             ls = FindViewById<ListView>(Resource.Id.listView1);
             // getSaleSummary runs on the UI thread here, so a slow server query blocks the screen
@@ -125,8 +126,6 @@ namespace EVSAVEL
 
             try
             {
-                // VchID is never assigned in this class, so it stays null and this branch always
-                // runs; the order branch below is never reached.
                 if (VchID != "14")
                 {
                     if (offlineview != "1")
@@ -185,7 +184,7 @@ namespace EVSAVEL
                         while (search.Read())
                         {
                             decimal result = Convert.ToDecimal(search["BillAmt"].ToString());
-                            SalesOnlineModel.Add(new CartViewModel(search["LedgerID"].ToString(), search["InvNo"].ToString(), "", search["Date"].ToString(), search["LName"].ToString(), Math.Round(result, 2).ToString(), search["MOP"].ToString(), "", "", "", "", "", "", "", "", "", "", "",""));
+                            SalesOnlineModel.Add(new CartViewModel(search["LedgerID"].ToString(), search["InvNo"].ToString(), "", search["Date"].ToString(), search["LName"].ToString(), Math.Round(result, 2).ToString(), "", "", "", "", "", "", "", "", "", "", "", "",""));
 
 
                         }
