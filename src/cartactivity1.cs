@@ -292,9 +292,7 @@ namespace EVSAVEL
                         // 40000 throws here and ends in the toast.
                         int ID = System.Convert.ToInt16(ItemID.ToString());
                         connection.Open();
-                        // The query already filters on qty, so any row it returns holds the same
-                        // quantity, and the equality check below only differs by text form.
-                        sqlcommand.CommandText = "select ItemName,qty from  temptable  where ItemId=" + ID + " and LID=@LID and qty=@qty";
+                        sqlcommand.CommandText = "select ItemName,qty from  temptable  where ItemId=" + ID + " and LID=@LID";
                         sqlcommand.Parameters.AddWithValue("@LID", LID);
                         sqlcommand.Parameters.AddWithValue("@qty", txtqty.Text);
                         SqliteDataReader reader = sqlcommand.ExecuteReader();
@@ -314,9 +312,8 @@ namespace EVSAVEL
                             }
                             else
                             {
-                                connection.Open();
-                                sqlcommand.CommandText = "update  temptable set qty=@qty where ItemId=" + ID + " and LID=@LID";
-                                SqliteDataReader reader1 = sqlcommand.ExecuteReader();
+                                // The line is in the cart already: the update below changes its qty.
+                                qty = txtqty.Text;
                             }
 
                         }
@@ -327,8 +324,7 @@ namespace EVSAVEL
 
                           
 
-                // An insert happens only when the screen did not receive a "qty" extra; a second
-                // add of the same item with a new quantity adds a second row instead of merging.
+                // An insert happens only when the item is not in the cart yet.
                 if (qty == null)
                 {
                     table.ItemName = ItemName.ToString();
