@@ -203,7 +203,9 @@ namespace EVSAVEL
                 // The id argument is ignored by deleteitem, which deletes by ItemID and LID
                 // instead.
                 deleteitem(id);
-                Intent i = new Intent(this, typeof(viewcartlistactivity));
+                Intent i = new Intent(this, typeof(viewcartlistactivity1));
+                i.PutExtra("LID", LID);
+                i.PutExtra("cid", cid);
                 Finish();
                 StartActivity(i);
 
@@ -231,7 +233,9 @@ namespace EVSAVEL
 
         private void btnViewCart_Click(object sender, EventArgs e)
         {
-            Intent intent = new Intent(this, typeof(viewcartlistactivity));
+            Intent intent = new Intent(this, typeof(viewcartlistactivity1));
+            intent.PutExtra("LID", LID);
+            intent.PutExtra("cid", cid);
             Finish();
             StartActivity(intent);
         }
@@ -288,9 +292,7 @@ namespace EVSAVEL
                         // 40000 throws here and ends in the toast.
                         int ID = System.Convert.ToInt16(ItemID.ToString());
                         connection.Open();
-                        // The query already filters on qty, so any row it returns holds the same
-                        // quantity, and the equality check below only differs by text form.
-                        sqlcommand.CommandText = "select ItemName,qty from  temptable  where ItemId=" + ID + " and LID=@LID and qty=@qty";
+                        sqlcommand.CommandText = "select ItemName,qty from  temptable  where ItemId=" + ID + " and LID=@LID";
                         sqlcommand.Parameters.AddWithValue("@LID", LID);
                         sqlcommand.Parameters.AddWithValue("@qty", txtqty.Text);
                         SqliteDataReader reader = sqlcommand.ExecuteReader();
@@ -310,9 +312,8 @@ namespace EVSAVEL
                             }
                             else
                             {
-                                connection.Open();
-                                sqlcommand.CommandText = "update  temptable set qty=@qty where ItemId=" + ID + " and LID=@LID";
-                                SqliteDataReader reader1 = sqlcommand.ExecuteReader();
+                                // The line is in the cart already: the update below changes its qty.
+                                qty = txtqty.Text;
                             }
 
                         }
@@ -323,8 +324,7 @@ namespace EVSAVEL
 
                           
 
-                // An insert happens only when the screen did not receive a "qty" extra; a second
-                // add of the same item with a new quantity adds a second row instead of merging.
+                // An insert happens only when the item is not in the cart yet.
                 if (qty == null)
                 {
                     table.ItemName = ItemName.ToString();
@@ -335,7 +335,7 @@ namespace EVSAVEL
                     // Lname comes from the shared variables class and not from this screen's
                     // extras, so it reflects whichever customer was set last.
                     table.Lname = variables.LName;
-                    table.VchID = VchID;
+                    table.VchID = variables.VchID;
                     
 
 
