@@ -151,7 +151,6 @@ namespace SqlServerStandIn
         int packetSize = 4096;
         byte packetId;
         SqliteConnection db;
-        string dbName;
         long tranId;
         bool inTran;
 
@@ -172,15 +171,23 @@ namespace SqlServerStandIn
                     if (inTran) Rollback();
                     tds.EnvChange(18, new byte[0], new byte[0]);
                 }
-                switch (type)
+                try
                 {
-                    case 0x12: Send(PreLoginResponse()); continue;
-                    case 0x10: if (!Login(msg, tds)) { Send(tds); return; } break;
-                    case 0x01: Batch(msg, tds); break;
-                    case 0x03: Rpc(msg, tds); break;
-                    case 0x0E: TransactionRequest(msg, tds); break;
-                    case 0x06: tds.Done(0xFD, 0x20, 0, 0); break;
-                    default: tds.Error(4002, 1, 16, "The incoming tabular data stream (TDS) protocol stream is incorrect.").Done(0xFD, 0x02, 0, 0); break;
+                    switch (type)
+                    {
+                        case 0x12: Send(PreLoginResponse()); continue;
+                        case 0x10: if (!Login(msg, tds)) { Send(tds); return; } break;
+                        case 0x01: Batch(msg, tds); break;
+                        case 0x03: Rpc(msg, tds); break;
+                        case 0x0E: TransactionRequest(msg, tds); break;
+                        case 0x06: tds.Done(0xFD, 0x20, 0, 0); break;
+                        default: throw new NotSupportedException("TDS packet type 0x" + type.ToString("X2"));
+                    }
+                }
+                catch (Exception e) when (type != 0x10)
+                {
+                    tds = new Tds();
+                    tds.Error(4002, 1, 16, "The incoming tabular data stream (TDS) protocol stream is incorrect. " + e.Message).Done(0xFD, 0x02, 0, 0);
                 }
                 tds.EndMore();
                 Send(tds);
@@ -265,7 +272,6 @@ namespace SqlServerStandIn
                 return false;
             }
             db = catalogs.Open(name);
-            dbName = name;
             int size = requested >= 512 && requested <= 32767 ? requested : 4096;
             tds.EnvChange(1, name, "master").EnvChange(7, Tds.Collation, new byte[0]).LoginAck()
                .EnvChange(4, size.ToString(), packetSize.ToString()).Done(0xFD, 0, 0, 0);
