@@ -119,9 +119,9 @@ namespace EVSAVEL
             // so that this conversion does not throw.
             actualrate = Convert.ToDecimal(txtrate.Text);
             originalrate = Convert.ToDecimal(txtrate.Text);
-            txtQOD.Text = QOD.ToString();
+            txtQOD.Text = QOD;
 
-            if (variables.RateInclusive == "1")
+            if (RateInclusive == "1")
             {
                 // An inclusive price is stripped back to its pre-tax rate. For example, 118 at 18%
                 // tax gives 118/118*100 = 100.00. The display still uses originalrate, not
@@ -145,6 +145,7 @@ namespace EVSAVEL
             if (qty != null)
             {
                 txtqty.Text = qty.ToString();
+                txtdiscper.Text = Intent.Extras.GetString("ItemDiscountPer");
                 btndelete.Visibility = ViewStates.Visible;
             }
             display();
@@ -171,6 +172,8 @@ namespace EVSAVEL
 
 
             }
+            // A line opened from the cart keeps its batch.
+            spinnerBatch.SetSelection(Math.Max(0, sqobj.sdata.FindIndex(b => b.Name == Intent.Extras.GetString("BatchCode"))));
             #endregion
 
             #region TextChanged
@@ -231,12 +234,20 @@ namespace EVSAVEL
             // every caller depends on display() not being reached while it is empty.
             gross = Convert.ToInt16(txtqty.Text) * originalrate;
             txtgross.Text = Math.Round((gross), 2).ToString();
-            if (variables.RateInclusive == "1")
+            if (txtdiscper.Text == "")
             {
-
-                // The discount used on this line is the value from the previous display() call,
-                // because the new discount is only worked out further down. A change to the
-                // discount percentage therefore reaches the taxable and tax figures one call late.
+                discper = 0;
+            }
+            else
+            {
+                discper = Convert.ToDecimal(txtdiscper.Text);
+            }
+            // The discount is a percentage of the undiscounted line value, qty * originalrate.
+            // For example, qty 2 at rate 50 with 10% gives 100/100*10 = 10.00.
+            discount = (((originalrate * Convert.ToDecimal(txtqty.Text.ToString())) / 100) * discper);
+            discount = Math.Round(discount, 2);
+            if (RateInclusive == "1")
+            {
                 taxable = ((gross - discount) / (100 + Convert.ToDecimal(tax))) * 100;
                 taxable = Math.Round(taxable, 2);
                 txttaxableamount.Text = taxable.ToString();
@@ -245,18 +256,6 @@ namespace EVSAVEL
                 taxAmt = (gross - discount) - (((gross - discount) / (100 + Convert.ToDecimal(tax))) * 100);
                 taxAmt = Math.Round(taxAmt, 2);
                 txttaxamount.Text = taxAmt.ToString();
-                if (txtdiscper.Text == "")
-                {
-                    discper = 0;
-                }
-                else
-                {
-                    discper = Convert.ToDecimal(txtdiscper.Text);
-                }
-                // The discount is a percentage of the undiscounted line value, qty * originalrate.
-                // For example, qty 2 at rate 50 with 10% gives 100/100*10 = 10.00.
-                discount = (((originalrate * Convert.ToDecimal(txtqty.Text.ToString())) / 100) * discper);
-                discount = Math.Round(discount, 2);
                 txtdisc.Text = (discount).ToString();
                 txtdiscdispaly.Text = discount.ToString();
                 // In inclusive mode the net amount is gross minus discount with no tax added,
@@ -265,9 +264,6 @@ namespace EVSAVEL
             }
             else
             {
-                // Exclusive mode also starts from the previous call's discount, so the taxable,
-                // tax and net figures lag one change behind the discount percentage, just as in
-                // the inclusive branch.
                 taxable = (gross - discount);
                 taxable = Math.Round(taxable, 2);
                 txttaxableamount.Text = taxable.ToString();
@@ -276,16 +272,6 @@ namespace EVSAVEL
                 taxAmt = (Convert.ToDecimal(tax) / 100)  * taxable;
                 taxAmt = Math.Round(taxAmt, 2);
                 txttaxamount.Text = taxAmt.ToString();
-                if (txtdiscper.Text == "")
-                {
-                    discper = 0;
-                }
-                else
-                {
-                    discper = Convert.ToDecimal(txtdiscper.Text);
-                }
-                discount = (((originalrate * Convert.ToDecimal(txtqty.Text.ToString())) / 100) * discper);
-                discount = Math.Round(discount, 2);
                 txtdisc.Text = (discount).ToString();
                 txtdiscdispaly.Text = discount.ToString();
                 // Here the net amount is gross plus tax minus discount. It is built from the text
@@ -302,7 +288,7 @@ namespace EVSAVEL
 
         /// <summary>
         /// The rate is only reduced to its pre-tax value when the per-item RateInclusive extra is
-        /// "1". display() checks variables.RateInclusive instead, so the two can differ.
+        /// "1", the same flag display() checks.
         /// </summary>
         public void inclusivecheck() {
             if (RateInclusive == "1")
@@ -514,10 +500,10 @@ namespace EVSAVEL
                 {
                     if (ds1 == 1)
                     {
-                        // If the quantity is unchanged, the save is refused. The connection is
-                        // then closed without a commit or rollback of the transaction that was
-                        // started.
-                        if (qty == txtqty.Text.ToString())
+                        // If the quantity is unchanged, a new add of the item is refused (an edit
+                        // of a cart line, with its _Id, goes ahead). The connection is then
+                        // closed without a commit or rollback of the transaction that was started.
+                        if (qty == txtqty.Text.ToString() && Intent.Extras.GetString("_Id") == null)
                         {
                             Toast.MakeText(this, "Item is already added", ToastLength.Long).Show();
                             connection.Close();
@@ -624,8 +610,8 @@ namespace EVSAVEL
             }
         }
         /// <summary>
-        /// The argument is ignored. Rows are matched by ItemID and LID, so every cart line for that
-        /// item and LID is removed.
+        /// The argument is ignored. The cart line is matched by its _Id, so only that line is
+        /// removed.
         /// </summary>
         public void deleteitem(string itemaname)
         {
@@ -642,9 +628,10 @@ namespace EVSAVEL
                 }
                 else
                 {
-                    cmd.CommandText = "delete from TABLESALESITEM where ItemId=" + itemid + " and LID=@LID";
+                    cmd.CommandText = "delete from TABLESALESITEM where _Id=@_Id";
                 }
                 cmd.Parameters.AddWithValue("@LID", LID);
+                cmd.Parameters.AddWithValue("@_Id", _Id);
                 CartViewModels.Clear();
                 // ExecuteReader runs the delete. The reader is never read or disposed before the
                 // commit.

@@ -74,7 +74,7 @@ namespace EVSAVEL
 			// The file lives in the app's private folder, so it is kept between launches and
 			// removed on uninstall.
 			var dbPath = Path.Combine(folder, "cloud.db3");
-			var db = new SQLiteConnection(dbPath);
+			var db = new SQLiteConnection(dbPath, false);
 
 			db.CreateTable<TABLESALES>();
 			db.CreateTable<TABLESALESITEMTOSYNC>();

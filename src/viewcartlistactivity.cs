@@ -317,16 +317,18 @@ namespace EVSAVEL
                     intent.PutExtra("editable", "false");
                     intent.PutExtra("taxclassid", taxclassid);
                     intent.PutExtra("_Id", _Id);
+                    intent.PutExtra("ItemDiscountPer", CartViewModels[e.Position].ItemDiscountPer);
+                    intent.PutExtra("BatchCode", CartViewModels[e.Position].Batchcode);
 
-                    // The item's on-hand quantity goes to the edit screen as "QOD". If several
-                    // stock rows match, the last one read wins. If none match, the extra is
-                    // absent.
+                    // The item's on-hand quantity at the voucher's cost centre goes to the edit
+                    // screen as "QOD". If none match, the extra is absent.
                     using (var contents66 = connection.CreateCommand())
                     {
                         connection.Close();
                         connection.Open();
-                        contents66.CommandText = "SELECT qoh from TABLEVWSTOCKQTY where itemid=@itemid";
+                        contents66.CommandText = "SELECT qoh from TABLEVWSTOCKQTY where itemid=@itemid and ccid=@ccid";
                         contents66.Parameters.AddWithValue("@itemid", name111);
+                        contents66.Parameters.AddWithValue("@ccid", variables.PrimaryCCIDS);
 
                         SqliteDataReader c66 = contents66.ExecuteReader();
                         while (c66.Read())
@@ -744,6 +746,7 @@ namespace EVSAVEL
                         decimal qoh = 0;
                         for (int i = 0; i < CartViewModels.Count; i++)
                         {
+                            qoh = 0;
                             contents111.Parameters.Clear();
                             contents111.CommandText = "select qoh from TABLEVWSTOCKQTY where ItemID=@ItemID and ccid=@ccid";
                             contents111.Parameters.AddWithValue("@ItemID", CartViewModels[i].itemid.ToString());
@@ -2068,8 +2071,8 @@ namespace EVSAVEL
         }
         /// <summary>
         /// Cancels the cart. For voucher 14, this clears temptable for the ledger. Otherwise it
-        /// deletes every TABLESALES row whose LedgerID is LID and every TABLESALESITEM line for
-        /// LID, then opens the category screen.
+        /// deletes every TABLESALESITEM line for LID (saved invoices stay), then opens the
+        /// category screen.
         /// </summary>
         public void canc()
         {
@@ -2095,24 +2098,6 @@ namespace EVSAVEL
                 }
                 else
                 {
-                    using (var contents1 = connection.CreateCommand())
-                    {
-                        connection.Close();
-                        connection.Open();
-
-                        // This matches on LedgerID alone, so it removes every local sale header
-                        // for this ledger.
-                        contents1.CommandText = "delete from TABLESALES where LedgerID=@LID";
-                        contents1.Parameters.AddWithValue("@LID", LID);
-
-
-                        CartViewModels.Clear();
-
-                        SqliteDataReader c56 = contents1.ExecuteReader();
-                        contents1.Dispose();
-                        connection.Close();
-                    }
-
                     using (var contents11 = connection.CreateCommand())
                     {
                         connection.Close();
