@@ -632,16 +632,22 @@ namespace EVSAVEL
 			public const int txtItemdisc = 2131099906;
 			// aapt resource value: 0x7f060103
 			public const int txtRefNo = 2131099907;
+			// aapt resource value: 0x7f060300
+			public const int txtcgst = 2131100416;
 			// aapt resource value: 0x7f060104
 			public const int txtdisc = 2131099908;
 			// aapt resource value: 0x7f060105
 			public const int txtfdate = 2131099909;
 			// aapt resource value: 0x7f060106
 			public const int txtgross = 2131099910;
+			// aapt resource value: 0x7f060301
+			public const int txtigst = 2131100417;
 			// aapt resource value: 0x7f060107
 			public const int txtitemename = 2131099911;
 			// aapt resource value: 0x7f060108
 			public const int txtnetamt = 2131099912;
+			// aapt resource value: 0x7f060302
+			public const int txtsgst = 2131100418;
 			// aapt resource value: 0x7f060109
 			public const int txtsrch = 2131099913;
 			// aapt resource value: 0x7f06010a

@@ -290,6 +290,8 @@ namespace EVSAVEL
                             else
                             {
                                 v = 23;
+                                if (u != 0)
+                                    u--;
                             }
                             x.Add(itemnamerow.Substring(u, v));
 

@@ -103,6 +103,9 @@ namespace EVSAVEL
             txttotalrateDisc = FindViewById<TextView>(Resource.Id.txttotalrateDisc);
             txttaxable = FindViewById<TextView>(Resource.Id.txttaxable);
             txttax = FindViewById<TextView>(Resource.Id.txttax);
+            txtcgst = FindViewById<TextView>(Resource.Id.txtcgst);
+            txtsgst = FindViewById<TextView>(Resource.Id.txtsgst);
+            txtigst = FindViewById<TextView>(Resource.Id.txtigst);
             txtNetAmt = FindViewById<TextView>(Resource.Id.txtBillAmount);
             txtcashdisc = FindViewById<EditText>(Resource.Id.txtItemdisc);
             code = variables.code;
@@ -461,7 +464,7 @@ namespace EVSAVEL
                             salesitemsync.Add(new slaesitemsyncclass(i.ToString(),
                                                            drSalesitem["ItemId"].ToString(), drSalesitem["ItemName"].ToString(), drSalesitem["Qty"].ToString(), drSalesitem["Rate"].ToString(),
                                                            drSalesitem["TaxPer"].ToString(), drSalesitem["TaxAmount"].ToString(),
-                                                           drSalesitem["OriginalRate"].ToString(), drSalesitem["BatchCode"].ToString(),
+                                                           drSalesitem["Amount"].ToString(), drSalesitem["BatchCode"].ToString(),
                                                            drSalesitem["OriginalRate"].ToString(), drSalesitem["ItemDiscountPer"].ToString(),
                                                            drSalesitem["ItemDiscountAmt"].ToString(), drSalesitem["RateInclusive"].ToString(), drSalesitem["SRate"].ToString(), drSalesitem["ITaxableAmount"].ToString(),
                                                            drSalesitem["INetAmount"].ToString(), drSalesitem["TaxClassID"].ToString(), drSalesitem["CGSTTaxPer"].ToString(), drSalesitem["CGSTTaxAmt"].ToString(),

@@ -59,6 +59,7 @@ namespace EVSAVEL
             offlineview = Intent.Extras.GetString("offlineview");
             offlineview = Intent.Extras.GetString("offlineview");
             MOP = Intent.Extras.GetString("MOP");
+            VchID = Intent.Extras.GetString("VchID");
             ls = FindViewById<ListView>(Resource.Id.listView1);
             // getSaleSummary runs on the UI thread here, so a slow server query blocks the screen
             // until it returns.
@@ -125,8 +126,8 @@ namespace EVSAVEL
 
             try
             {
-                // VchID is never assigned in this class, so it stays null and this branch always
-                // runs; the order branch below is never reached.
+                // VchID is the extra from the voucher screen: "14" for orders, a sales voucher
+                // type otherwise (null for the pending list).
                 if (VchID != "14")
                 {
                     if (offlineview != "1")
