@@ -126,6 +126,8 @@ namespace EVSAVEL
 
             try
             {
+                // VchID is the extra from the voucher screen: "14" for orders, a sales voucher
+                // type otherwise (null for the pending list).
                 if (VchID != "14")
                 {
                     if (offlineview != "1")

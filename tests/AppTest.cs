@@ -27,6 +27,7 @@ namespace EVSAVEL.Tests
             File.Delete(LocalDb);
             Android.DeviceSettings.DeviceId = "IMEI0001";
             Android.DeviceSettings.Offline = false;
+            Android.DeviceSettings.Printer = null;
             SqlConnection.ClearAllPools();
             server = new SqlServerStandIn.Server(sqlData);
             server.Start();
