@@ -22,8 +22,8 @@ namespace Android
         /// <summary>EVSAVEL_PRINTER_OUT: the file that receives (appended) every byte sent to the printer; default printer.out in the current directory.</summary>
         public static string PrinterOut { get; set; } = Env("EVSAVEL_PRINTER_OUT") ?? Path.Combine(Environment.CurrentDirectory, "printer.out");
 
-        /// <summary>EVSAVEL_LAYOUTS: the folder of the app's NAME.axml layouts; default the layout folder beside the program.</summary>
-        public static string LayoutDir { get; set; } = Env("EVSAVEL_LAYOUTS") ?? Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "layout");
+        /// <summary>The folder of the app's NAME.axml layouts: the layout folder beside the program.</summary>
+        internal static readonly string LayoutDir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "layout");
 
         static string Env(string name)
         {

@@ -100,18 +100,8 @@ namespace SqlServerStandIn
             return con;
         }
 
-        /// <summary>seed/NAME.sql beside this assembly, else the copy embedded in it.</summary>
-        static string SeedText(string name)
-        {
-            var asm = typeof(Catalogs).Assembly;
-            string file = Path.Combine(Path.GetDirectoryName(asm.Location) ?? ".", "seed", name + ".sql");
-            if (File.Exists(file)) return File.ReadAllText(file);
-            using (var s = asm.GetManifestResourceStream("seed/" + name + ".sql"))
-            {
-                if (s == null) throw new FileNotFoundException("No seed for catalog " + name);
-                using (var r = new StreamReader(s, Encoding.UTF8)) return r.ReadToEnd();
-            }
-        }
+        /// <summary>seed/NAME.sql beside the program.</summary>
+        static string SeedText(string name) => File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "seed", name + ".sql"));
 
         public static void Exec(SqliteConnection con, string sql)
         {
@@ -223,9 +213,9 @@ namespace SqlServerStandIn
         }
 
         /// <summary>
-        /// isnull( → ifnull(; left(x,n) → substr(x,1,n); right(x,n) → substr(x,-n); len( → length(; getdate() → now;
-        /// convert(varchar(n),x,style) → strftime of the style, cut to n; cast(x as numeric(p,s)) → x printed with s decimals;
-        /// N'…' → '…'; dbo. dropped; 'dd-MMM-yyyy[ HH:mm:ss]' literals → ISO; @names in lower case (SQL Server's are without case).
+        /// isnull( → ifnull(; left(x,n) → substr(x,1,n); convert(varchar(n),x,103) → dd/MM/yyyy, cut to n;
+        /// cast(x as numeric(p,s)) → x printed with s decimals; 'dd-MMM-yyyy[ HH:mm:ss]' literals → ISO;
+        /// @names in lower case (SQL Server's are without case).
         /// </summary>
         public static string Translate(string sql, out HashSet<string> names)
         {
@@ -241,15 +231,10 @@ namespace SqlServerStandIn
                 i = j;
             }
             string s = code.ToString();
-            s = Regex.Replace(s, @"\b[Nn](?=\u0001)", "");
-            s = Regex.Replace(s, @"(\bdbo|\[dbo\])\.", "", RegexOptions.IgnoreCase);
             s = Calls(s, "convert", ConvertCall);
             s = Calls(s, "cast", CastCall);
             s = Calls(s, "left", a => a.Count == 2 ? $"substr({a[0]},1,{a[1]})" : null);
-            s = Calls(s, "right", a => a.Count == 2 ? $"substr({a[0]},-({a[1]}))" : null);
             s = Regex.Replace(s, @"\bisnull\s*\(", "ifnull(", RegexOptions.IgnoreCase);
-            s = Regex.Replace(s, @"\blen\s*\(", "length(", RegexOptions.IgnoreCase);
-            s = Regex.Replace(s, @"\bgetdate\s*\(\s*\)", "datetime('now','localtime')", RegexOptions.IgnoreCase);
             var found = new HashSet<string>();
             s = Regex.Replace(s, @"(?<![@\w])@(\w+)", m => { var n = "@" + m.Groups[1].Value.ToLowerInvariant(); found.Add(n); return n; });
             names = found;
@@ -290,20 +275,7 @@ namespace SqlServerStandIn
             string type = a[0].Trim(), e = a[1];
             int style = -1;
             if (a.Count > 2) int.TryParse(a[2].Trim(), out style);
-            string fmt;
-            switch (style)
-            {
-                case 101: fmt = "%m/%d/%Y"; break;
-                case 103: fmt = "%d/%m/%Y"; break;
-                case 104: fmt = "%d.%m.%Y"; break;
-                case 105: fmt = "%d-%m-%Y"; break;
-                case 108: fmt = "%H:%M:%S"; break;
-                case 112: fmt = "%Y%m%d"; break;
-                case 23: fmt = "%Y-%m-%d"; break;
-                case 120: fmt = "%Y-%m-%d %H:%M:%S"; break;
-                case 121: fmt = "%Y-%m-%d %H:%M:%f"; break;
-                default: fmt = null; break;
-            }
+            string fmt = style == 103 ? "%d/%m/%Y" : null;
             string x = fmt != null ? $"strftime('{fmt}',{e})" : $"cast({e} as {type})";
             var n = Regex.Match(type, @"^n?(var)?char\s*\(\s*(\d+)\s*\)$", RegexOptions.IgnoreCase);
             return n.Success ? $"substr({x},1,{n.Groups[2].Value})" : x;
