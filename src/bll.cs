@@ -408,7 +408,7 @@ namespace EVSAVEL
         }
         public SqlDataReader viewonlinesalesItem(string cloud, string code,string orderno)
         {
-            SqlDataReader s = read3("select tblAndroidSales.CashDiscount as CashDiscount,tblAndroidSalesItem.ItemID as ItemId,ItemName,Qty,Rate,TaxPer,TaxAmount,BatchCode,OriginalRate,ItemDiscountPer,tblAndroidSalesItem.Discount as ItemDiscountAmt,RateInclusive,SRate,ITaxableAmount,INetAmount,tblAndroidSalesItem.TaxClassID,CGSTTaxPer,CGSTTaxAmt,SGSTTaxPer,SGSTTaxAmt,IGSTTaxPer,IGSTTaxAmt,tblAndroidSales.LedgerID as LID,tblAndroidSalesItem.Amount as Amount from tblAndroidSales  INNER JOIN tblAndroidSalesItem  ON tblAndroidSales.InvId = tblAndroidSalesItem.InvID INNER JOIN tblItemMaster  ON tblAndroidSalesItem.ItemId = tblItemMaster.ItemID where tblAndroidSales.InvNo='"+escape(orderno)+"'", cloud, code);
+            SqlDataReader s = read3("select tblAndroidSales.CashDiscount as CashDiscount,tblAndroidSalesItem.ItemID as ItemId,ItemName,Qty,Rate,TaxPer,TaxAmount,BatchCode,OriginalRate,ItemDiscountPer,tblAndroidSalesItem.Discount as ItemDiscountAmt,RateInclusive,SRate,ITaxableAmount,INetAmount,tblAndroidSalesItem.TaxClassID,CGSTTaxPer,CGSTTaxAmt,SGSTTaxPer,SGSTTaxAmt,IGSTTaxPer,IGSTTaxAmt,tblAndroidSales.LedgerID as LID,tblAndroidSalesItem.Amount as Amount from tblAndroidSales  INNER JOIN tblAndroidSalesItem  ON tblAndroidSales.InvId = tblAndroidSalesItem.InvID INNER JOIN tblItemMaster  ON tblAndroidSalesItem.ItemId = tblItemMaster.ItemID where tblAndroidSales.InvNo=@InvNo", cloud, code, new SqlParameter("@InvNo", orderno));
             return s;
         }
        

@@ -37,13 +37,14 @@ namespace EVSAVEL
             return dt;
         }
 
-        public SqlDataReader read3(string s, string cloud,string database)
+        public SqlDataReader read3(string s, string cloud,string database, params SqlParameter[] parameters)
         {
             string str = "Data Source=" + cloud + ";Initial Catalog="+database+";User ID=sa;Password=<password>";
             SqlConnection dcscon = new SqlConnection(str);
 
 
             SqlCommand cmd = new SqlCommand(s);
+            cmd.Parameters.AddRange(parameters);
             cmd.Connection = dcscon;
             dcscon.Open();
             SqlDataReader r = cmd.ExecuteReader(CommandBehavior.CloseConnection);
