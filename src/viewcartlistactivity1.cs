@@ -472,7 +472,7 @@ namespace EVSAVEL
                     while (r.Read())
                     {
                         var date = (Convert.ToDateTime(r["Date"].ToString()).ToString("dd-MMM-yyyy HH:mm:ss"));
-                        SqlCommand command1 = new SqlCommand("", new SqlConnection("Data Source=" + variables.cloudname + ";Initial Catalog=" + variables.code + ";User ID=sa;Password=<password>"));
+                        SqlCommand command1 = new SqlCommand();
 
 
                         // The fourth argument is passed as the literal "0" for every row.
