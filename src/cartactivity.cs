@@ -218,9 +218,9 @@ namespace EVSAVEL
 
         private void txtqty_TextChanged(object sender, Android.Text.TextChangedEventArgs e)
         {
-            // flag is set to 1 after a save, so clearing the quantity box does not call display(),
-            // which would throw on an empty string.
-            if (flag != 1)
+            // display() is not called while the quantity box is empty (it would throw on the empty
+            // string), nor after a save, when flag is 1.
+            if (flag != 1 && txtqty.Text != "")
             {
                 display();
             }
@@ -230,8 +230,8 @@ namespace EVSAVEL
         {
             #region discountbinding 
             // Quantity is parsed with Convert.ToInt16, so an empty box, a decimal such as "1.5",
-            // or a value above 32767 throws here. The quantity box is cleared after a save, so
-            // every caller depends on display() not being reached while it is empty.
+            // or a value above 32767 throws here. The TextChanged handler skips display() while
+            // the box is empty.
             gross = Convert.ToInt16(txtqty.Text) * originalrate;
             txtgross.Text = Math.Round((gross), 2).ToString();
             if (txtdiscper.Text == "")
