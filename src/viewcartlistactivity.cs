@@ -1080,6 +1080,7 @@ namespace EVSAVEL
         {
             using (var contents66 = connection.CreateCommand())
             {
+                connection.Close();
                 connection.Open();
                 contents66.CommandText = "select * from TABLECOMPANY";
                 SqliteDataReader c66 = contents66.ExecuteReader();

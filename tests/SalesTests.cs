@@ -118,7 +118,7 @@ namespace EVSAVEL.Tests
         public void UploadedSalesOfTheCostCentreAndTheirLinesWithGst()
         {
             Saved();
-            Has(Run("back", "click btnonlinesale"), "0: S-1 | " + DateTime.Now.ToString("dd/MM/yyyy") + " | BINDU STORES | 318.72");
+            Has(Run("back", "click btnonlinesale"), "0: S-1 | " + DateTime.Now.ToString("dd'/'MM'/'yyyy") + " | BINDU STORES | 318.72");
             Has(Run("item listView1 0"), "0: 1 | SUGAR 1KG | 2 | 48.00 | 90.72", "txtcgst TextView \"7.59\"\ntxtsgst TextView \"7.59\"");
             Has(Run("back", "select spinner2 1", "click btnonlinesale"), "0 rows");
         }
@@ -152,6 +152,15 @@ namespace EVSAVEL.Tests
             var printed = Printer();
             Saved("Yes");
             Has(File.ReadAllText(printed), "InvNo : S-1", "Trn No : 32AAGFB1234K1Z2", " 1 SUGAR 1KG        2    4.32  48   86.4", "BillAmt :  318.72");
+        }
+
+        [Fact]
+        public void AnUploadedSaleIsReprinted()
+        {
+            var printed = Printer();
+            Cart();
+            Run("type txtItemdisc 5", "click btnSave", "dialog Cancel", "back", "click btnonlinesale", "item listView1 0", "menu 0");
+            Has(File.ReadAllText(printed), "InvNo : S-1", "CashDisc :  5.00");
         }
     }
 }
