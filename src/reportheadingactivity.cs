@@ -55,7 +55,7 @@ namespace EVSAVEL
 
             lblcompany = FindViewById<TextView>(Resource.Id.lblcompany);
 
-            lblcompany.Text = "Company : " + this.Intent.Extras?.GetString("code");
+            lblcompany.Text = "Company : " + variables.code;
 
 
             List<string> items = new List<string>();

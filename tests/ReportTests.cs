@@ -19,6 +19,7 @@ namespace EVSAVEL.Tests
             Login();
             var screen = Run("click btnreport");
             Assert.Contains("(reportheadingactivity)", screen);
+            Assert.Contains("lblcompany TextView \"Company : EVSA01\"", screen);
             Assert.Contains("list ListView 8 rows", screen);
             Assert.Contains("7: Purchase ItemSummary", screen);
             Assert.Contains("(headingactivity)", Run("back"));
