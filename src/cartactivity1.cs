@@ -258,7 +258,8 @@ namespace EVSAVEL
 
         /// <summary>
         /// Saves the quantity on screen for the current item and LID to temptable in cloud.db3,
-        /// inserting a row when no "qty" extra came in and updating the existing row otherwise.
+        /// inserting a row when the item is not in the cart yet and otherwise changing the
+        /// quantity of its row, with or without a "qty" extra.
         /// </summary>
         public void datatable()
         {

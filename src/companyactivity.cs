@@ -547,7 +547,7 @@ namespace EVSAVEL
                     try { 
                    
                     
-                    sd.sync(variables.cloudname, variables.code, "0", Convert.ToString(variables.user));
+                    sd.sync(variables.cloudname, variables.code, "0", variables.user.ToString());
                     }
                     catch
                     {

@@ -52,7 +52,7 @@ namespace EVSAVEL
 			report.Click += report_Click;
 			order.Click += order_Click;
 			btnsales.Click += btnsales_Click;
-			enquiry.Click += delegate { StartActivity(new Intent(this, typeof(enquirystaffactivity))); };
+			enquiry.Click += enquiry_Click;
 
 		}
 
@@ -135,6 +135,11 @@ namespace EVSAVEL
 			Intent intent = new Intent(this, typeof(reportheadingactivity));
 			Finish();
 			StartActivity(intent);
+		}
+
+		private void enquiry_Click(object sender, EventArgs e)
+		{
+			StartActivity(new Intent(this, typeof(enquirystaffactivity)));
 		}
 	}
 }

@@ -306,8 +306,8 @@ namespace EVSAVEL
 
         #region OfflineView_Click()
         /// <summary>
-        /// Opens the same list screen as btnonlinesale, but with offlineview=1 so it shows entries
-        /// not yet synced.
+        /// Opens the entries not yet synced (offlineview=1): in order mode the pending orders,
+        /// otherwise the same list screen as btnonlinesale.
         /// </summary>
         private void view_Click(object sender, EventArgs e)
         {

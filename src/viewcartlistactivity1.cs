@@ -312,8 +312,8 @@ namespace EVSAVEL
 
                     SqliteDataReader rdr1 = command.ExecuteReader();
 
-                    // sno1 stays empty if OrderNoTable has no rows at all. Convert.ToInt16 then
-                    // throws, and the catch leaves orderno at 0.
+                    // max() yields one row even when OrderNoTable is empty; its NULL reads as "",
+                    // so sno1 starts at 1.
                     while (rdr1.Read())
                     {
 

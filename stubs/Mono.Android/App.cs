@@ -85,7 +85,7 @@ namespace Android.App
             {
                 if (Content == null) Content = new ListView(this) { Id = Resource.Id.List, Kind = "ListView" };
                 return FindViewById<ListView>(Resource.Id.List)
-                    ?? throw new InvalidOperationException("Your content must have a ListView whose id attribute is 'android.R.id.list'");
+                    ?? throw new InvalidOperationException("This screen has no list with the id list.");
             }
         }
     }

@@ -87,7 +87,7 @@ namespace Java.IO
         public override void Close() { if (!closed) { stream.Flush(); stream.Close(); closed = true; } }
     }
 
-    /// <summary>Keeps what is written until Flush or Close, as java.io.BufferedWriter (its 8192-char buffer) does.</summary>
+    /// <summary>Holds what is written and passes it on once 8192 characters are held, at Flush and at Close.</summary>
     public class BufferedWriter : Writer
     {
         readonly Writer writer;

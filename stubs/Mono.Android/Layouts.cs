@@ -33,16 +33,6 @@ namespace Android.StandIn
             [Resource.Layout.SimpleListItemMultipleChoice] = "CheckedTextView",
         };
 
-        // Element names that are not classes here, and the class that plays them (the screen shows the element name).
-        static readonly Dictionary<string, Type> aliases = new Dictionary<string, Type>
-        {
-            ["RelativeLayout"] = typeof(ViewGroup), ["ScrollView"] = typeof(FrameLayout), ["HorizontalScrollView"] = typeof(FrameLayout),
-            ["CardView"] = typeof(FrameLayout), ["TableLayout"] = typeof(LinearLayout), ["TableRow"] = typeof(LinearLayout),
-            ["RadioGroup"] = typeof(LinearLayout), ["CheckBox"] = typeof(Button), ["RadioButton"] = typeof(Button),
-            ["Switch"] = typeof(Button), ["ToggleButton"] = typeof(Button), ["CheckedTextView"] = typeof(TextView),
-            ["AutoCompleteTextView"] = typeof(EditText), ["MultiAutoCompleteTextView"] = typeof(EditText),
-        };
-
         /// <summary>Reads the app's Resource.Id and Resource.Layout (EVSAVEL.Resource, or any nested Resource.Layout) once.</summary>
         internal static void Use(Assembly assembly)
         {
@@ -126,39 +116,14 @@ namespace Android.StandIn
         static View Build(Context context, XElement e)
         {
             var name = e.Name.LocalName;
-            View view;
-            if (name == "include")
-            {
-                var layout = (string)e.Attribute("layout") ?? "";
-                view = Build(context, File(layout.Substring(layout.IndexOf('/') + 1)));
-            }
-            else
-            {
-                var kind = name.Substring(name.LastIndexOf('.') + 1);
-                view = (View)Activator.CreateInstance(WidgetType(kind, e.HasElements), context);
-                view.Kind = kind;
-                if (view is ViewGroup group)
-                    foreach (var child in e.Elements()) group.AddView(Build(context, child));
-                if (view is TextView text) text.SetText(Attr(e, "text") ?? "");
-                if (view is AbsListView list && Attr(e, "choiceMode") is string mode)
-                    list.ChoiceMode = mode == "multipleChoice" ? ChoiceMode.Multiple : mode == "singleChoice" ? ChoiceMode.Single : ChoiceMode.None;
-                if (Attr(e, "enabled") == "false") view.Enabled = false;
-            }
+            var view = (View)Activator.CreateInstance(typeof(View).Assembly.GetType("Android.Widget." + name, true), context);
+            view.Kind = name;
+            if (view is ViewGroup group)
+                foreach (var child in e.Elements()) group.AddView(Build(context, child));
+            if (view is TextView text) text.SetText(Attr(e, "text") ?? "");
             if (Attr(e, "id") is string id) view.Id = Id(id);
-            switch (Attr(e, "visibility"))
-            {
-                case "invisible": view.SetVisibility(ViewStates.Invisible); break;
-                case "gone": view.SetVisibility(ViewStates.Gone); break;
-            }
+            if (Attr(e, "visibility") == "gone") view.SetVisibility(ViewStates.Gone);
             return view;
-        }
-
-        static Type WidgetType(string kind, bool hasChildren)
-        {
-            var asm = typeof(View).Assembly;
-            var type = asm.GetType("Android.Widget." + kind) ?? asm.GetType("Android.Views." + kind);
-            if (type != null && typeof(View).IsAssignableFrom(type) && !type.IsAbstract && !type.IsGenericTypeDefinition) return type;
-            return aliases.TryGetValue(kind, out type) ? type : hasChildren ? typeof(ViewGroup) : typeof(View);
         }
     }
 }

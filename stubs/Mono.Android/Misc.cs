@@ -26,7 +26,7 @@ namespace Android.Graphics
                 var value = uint.Parse(colorString.Substring(1), NumberStyles.HexNumber);
                 return new Color(unchecked((int)(colorString.Length == 7 ? value | 0xff000000 : value)));
             }
-            throw new ArgumentException("Unknown color");
+            throw new ArgumentException("Not a colour: " + colorString);
         }
     }
 }
@@ -125,7 +125,7 @@ namespace Android.Bluetooth
         public BluetoothDevice GetRemoteDevice(string address)
         {
             if (address == null || !Regex.IsMatch(address, "^([0-9A-F]{2}:){5}[0-9A-F]{2}$"))
-                throw new ArgumentException(address + " is not a valid Bluetooth address");
+                throw new ArgumentException("Not a Bluetooth address: " + address);
             var printer = Printer();
             return new BluetoothDevice(printer != null && printer[1] == address ? printer[0] : null, address);
         }
@@ -149,7 +149,7 @@ namespace Android.Bluetooth
         public void Connect()
         {
             var printer = BluetoothAdapter.Printer();
-            if (printer == null || printer[1] != device.Address) throw new IOException("read failed, socket might closed or timeout, read ret: -1");
+            if (printer == null || printer[1] != device.Address) throw new IOException("No printer answers at " + device.Address + ".");
             output = new PrinterStream();
         }
 

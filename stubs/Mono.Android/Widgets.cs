@@ -91,7 +91,7 @@ namespace Android.Widget
         public override View GetView(int position, View convertView, ViewGroup parent)
         {
             var view = convertView ?? Layouts.Inflate(Context, resource, parent, false);
-            var text = view as TextView ?? throw new InvalidOperationException($"ArrayAdapter requires the resource ID to be a TextView (layout {resource:x8} is a {view.Kind})");
+            var text = view as TextView ?? throw new InvalidOperationException($"The row layout {resource:x8} is a {view.Kind}, not a TextView.");
             text.Text = objects[position]?.ToString() ?? "null";
             return view;
         }

@@ -289,25 +289,5 @@ namespace SqlServerStandIn
             string e = m.Groups[1].Value, scale = m.Groups[2].Success ? m.Groups[2].Value : "0";
             return $"(CASE WHEN ({e}) IS NULL THEN NULL ELSE printf('%.{scale}f',round(({e}),{scale})) END)";
         }
-
-        // ---- errors as SQL Server words them ----
-        public static void MapError(Exception e, out int number, out string text)
-        {
-            string msg = e.Message;
-            int nl = msg.LastIndexOf('\n');
-            if (e is SqliteException && nl >= 0) msg = msg.Substring(nl + 1).Trim();
-            Match m;
-            number = 50000; text = msg;
-            if ((m = Regex.Match(msg, @"no such table: (?:main\.)?(.+)$")).Success) { number = 208; text = $"Invalid object name '{m.Groups[1].Value}'."; }
-            else if ((m = Regex.Match(msg, @"no such column: (.+)$")).Success)
-            {
-                string c = m.Groups[1].Value;
-                if (c.Contains('.')) { number = 4104; text = $"The multi-part identifier \"{c}\" could not be bound."; }
-                else { number = 207; text = $"Invalid column name '{c}'."; }
-            }
-            else if ((m = Regex.Match(msg, @"ambiguous column name: (?:\w+\.)?(.+)$")).Success) { number = 209; text = $"Ambiguous column name '{m.Groups[1].Value}'."; }
-            else if ((m = Regex.Match(msg, "near \"(.+)\": syntax error")).Success) { number = 102; text = $"Incorrect syntax near '{m.Groups[1].Value}'."; }
-            else if ((m = Regex.Match(msg, @"no such function: (.+)$")).Success) { number = 195; text = $"'{m.Groups[1].Value}' is not a recognized built-in function name."; }
-        }
     }
 }

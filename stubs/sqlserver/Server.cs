@@ -309,13 +309,7 @@ namespace SqlServerStandIn
             }
         }
 
-        static string ProcIdName(int id)
-        {
-            string[] names = { null, "sp_cursor", "sp_cursoropen", "sp_cursorprepare", "sp_cursorexecute", "sp_cursorprepexec",
-                "sp_cursorunprepare", "sp_cursorfetch", "sp_cursoroption", "sp_cursorclose", "sp_executesql", "sp_prepare",
-                "sp_execute", "sp_prepexec", "sp_prepexecrpc", "sp_unprepare" };
-            return id > 0 && id < names.Length ? names[id] : "sp_" + id;
-        }
+        static string ProcIdName(int id) => id == 10 ? "sp_executesql" : "sp_" + id;
 
         void CallProcedure(string proc, List<KeyValuePair<string, object>> prms, Tds tds)
         {
@@ -353,9 +347,7 @@ namespace SqlServerStandIn
             }
             catch (Exception e)
             {
-                int number; string text;
-                Catalogs.MapError(e, out number, out text);
-                tds.Error(number, 1, 16, text);
+                tds.Error(50000, 1, 16, e.Message);
                 if (!inProc) tds.Done(0xFD, 0x02, 0, 0);
                 return false;
             }
@@ -413,88 +405,28 @@ namespace SqlServerStandIn
         public int Peek => m[p];
         public int U8() => m[p++];
         public int U16() { int v = m[p] | (m[p + 1] << 8); p += 2; return v; }
-        public int I32() { int v = BitConverter.ToInt32(m, p); p += 4; return v; }
-        public long I64() { long v = BitConverter.ToInt64(m, p); p += 8; return v; }
         public byte[] Bytes(int n) { var b = new byte[n]; Buffer.BlockCopy(m, p, b, 0, n); p += n; return b; }
         public string Str(int chars) { var s = Encoding.Unicode.GetString(m, p, chars * 2); p += chars * 2; return s; }
 
-        byte[] Plp()
-        {
-            long total = I64();
-            if (total == -1) return null;
-            var ms = new MemoryStream();
-            for (int n; (n = I32()) != 0;) ms.Write(Bytes(n), 0, n);
-            return ms.ToArray();
-        }
-
+        /// <summary>The types SqlClient sends for the app's values: nvarchar for its strings, float for the sale's InvId.</summary>
         public object Value()
         {
             int type = U8();
             switch (type)
             {
-                case 0xE7: case 0xEF: case 0xA7: case 0xAF: case 0xA5: case 0xAD: // (n)varchar, (n)char, varbinary, binary
+                case 0xE7: // nvarchar
                 {
-                    int max = U16();
-                    if (type != 0xA5 && type != 0xAD) p += 5; // collation
-                    byte[] b;
-                    if (max == 0xFFFF) b = Plp();
-                    else { int n = U16(); b = n == 0xFFFF ? null : Bytes(n); }
-                    if (b == null) return null;
-                    if (type == 0xA5 || type == 0xAD) return b;
-                    return type == 0xE7 || type == 0xEF ? Encoding.Unicode.GetString(b) : Encoding.GetEncoding(1252).GetString(b);
+                    U16(); p += 5; // max length, collation
+                    int n = U16();
+                    return n == 0xFFFF ? null : Encoding.Unicode.GetString(Bytes(n));
                 }
-                case 0x63: case 0x23: case 0x22: // ntext, text, image
-                {
-                    I32(); if (type != 0x22) p += 5;
-                    int n = I32(); if (n == -1) return null;
-                    var b = Bytes(n);
-                    return type == 0x63 ? Encoding.Unicode.GetString(b) : type == 0x23 ? (object)Encoding.GetEncoding(1252).GetString(b) : b;
-                }
-                case 0x26: case 0x68: case 0x6D: case 0x6E: case 0x6F: case 0x24: // intN, bitN, floatN, moneyN, datetimeN, guid
+                case 0x6D: // floatN
                 {
                     U8(); int n = U8();
-                    if (n == 0) return null;
-                    var b = Bytes(n);
-                    switch (type)
-                    {
-                        case 0x26: return n == 1 ? b[0] : n == 2 ? BitConverter.ToInt16(b, 0) : n == 4 ? BitConverter.ToInt32(b, 0) : (object)BitConverter.ToInt64(b, 0);
-                        case 0x68: return b[0] != 0 ? 1 : 0;
-                        case 0x6D: return n == 4 ? BitConverter.ToSingle(b, 0) : BitConverter.ToDouble(b, 0);
-                        case 0x6E: return n == 4 ? BitConverter.ToInt32(b, 0) / 10000m : ((long)BitConverter.ToInt32(b, 0) << 32 | BitConverter.ToUInt32(b, 4)) / 10000m;
-                        case 0x6F:
-                            if (n == 4) return Catalogs.Iso(new DateTime(1900, 1, 1).AddDays(BitConverter.ToUInt16(b, 0)).AddMinutes(BitConverter.ToUInt16(b, 2)));
-                            return Catalogs.Iso(new DateTime(1900, 1, 1).AddDays(BitConverter.ToInt32(b, 0)).AddMilliseconds(BitConverter.ToInt32(b, 4) * 10 / 3.0));
-                        default: return new Guid(b).ToString();
-                    }
+                    return n == 0 ? null : (object)BitConverter.ToDouble(Bytes(n), 0);
                 }
-                case 0x6A: case 0x6C: // decimal, numeric
-                {
-                    U8(); U8(); int scale = U8(); int n = U8();
-                    if (n == 0) return null;
-                    int sign = U8(); var mag = Pad(Bytes(n - 1));
-                    return new decimal(BitConverter.ToInt32(mag, 0), BitConverter.ToInt32(mag, 4), BitConverter.ToInt32(mag, 8), sign == 0, (byte)scale);
-                }
-                case 0x28: { int n = U8(); if (n == 0) return null; var b = Bytes(3); return Catalogs.Iso(new DateTime(1, 1, 1).AddDays(b[0] | b[1] << 8 | b[2] << 16)).Substring(0, 10); }
-                case 0x2A: case 0x29: case 0x2B: // datetime2, time, datetimeoffset
-                {
-                    int scale = U8(); int n = U8(); if (n == 0) return null;
-                    var b = Bytes(n); int tl = type == 0x29 ? n : n - (type == 0x2B ? 5 : 3);
-                    long ticks = 0; for (int i = tl - 1; i >= 0; i--) ticks = ticks << 8 | b[i];
-                    for (int i = scale; i < 7; i++) ticks *= 10;
-                    if (type == 0x29) return new TimeSpan(ticks).ToString();
-                    int days = b[tl] | b[tl + 1] << 8 | b[tl + 2] << 16;
-                    return Catalogs.Iso(new DateTime(1, 1, 1).AddDays(days).AddTicks(ticks));
-                }
-                case 0x30: return Bytes(1)[0];
-                case 0x34: return BitConverter.ToInt16(Bytes(2), 0);
-                case 0x38: return I32();
-                case 0x7F: return I64();
-                case 0x32: return U8() != 0 ? 1 : 0;
-                case 0x3E: return BitConverter.ToDouble(Bytes(8), 0);
                 default: throw new NotSupportedException("TDS type 0x" + type.ToString("X2"));
             }
         }
-
-        static byte[] Pad(byte[] b) { var r = new byte[16]; Buffer.BlockCopy(b, 0, r, 0, Math.Min(16, b.Length)); return r; }
     }
 }

@@ -90,15 +90,4 @@ CREATE VIEW PurchaseItem AS SELECT d.InvId AS InvId, c.Category AS Category, i.I
 -- Stored procedures: the server runs the body with the call's parameters (names without case); ExecuteScalar reads the first result set.
 CREATE TABLE _procedures(name TEXT COLLATE NOCASE PRIMARY KEY, body TEXT);
 INSERT INTO _procedures VALUES ('sp_sync','
-INSERT INTO tblOrderAndtest(orderno,ItemID,rate,qty,status,LID,date,username) VALUES(@orderno,@itemid,@rate,@qty,@status,@LID,@date,@username);'),
-('sp_syncsales','
-INSERT INTO tblAndroidSales(InvId,InvNo,AutoNum,InvDate,VchType,LedgerID,TaxAmt,BillAmt,PartyGSTIN,MOP,TaxType,GrossAmt,COMPUTERNAME,SalesMan,
- UserName,VchTypeID,SaleAmount,Amount,NetAmount,CashDiscount,CCID)
- SELECT ifnull(max(InvId),0)+1,@InvNo,CAST(substr(@InvNo,instr(@InvNo,''-'')+1) AS INTEGER),@InvDate,@VchType,@LedgerID,@TaxAmt,@BillAmt,@PartyGSTIN,
- @MOP,@TaxMode,@GrossAmt,''Mobile'',''SALES MAN'',@UserName,@VchType,@BillAmt,@TaxableAmt,@BillAmt,@CashDiscount,@PrimaryCCIDS FROM tblAndroidSales;
-SELECT max(InvId) AS InvId FROM tblAndroidSales;'),
-('sp_syncsalesitem','
-INSERT INTO tblAndroidSalesItem(InvID,ItemId,Qty,Rate,TaxPer,TaxAmount,Amount,BatchCode,OriginalRate,ItemDiscountPer,IRateDiscount,RateInclusive,
- ITaxableAmount,INetAmount,TaxClassID) VALUES(@InvId,@ItemId,@Qty,@Rate,@TaxPer,@TaxAmount,@Amount,@BatchCode,@OriginalRate,@ItemDiscountPer,
- @ItemDiscountAmt,@RateInclusive,@ITaxableAmount,@INetAmount,@TaxClassID);
-SELECT CAST(@InvId AS INTEGER) AS InvId;');
+INSERT INTO tblOrderAndtest(orderno,ItemID,rate,qty,status,LID,date,username) VALUES(@orderno,@itemid,@rate,@qty,@status,@LID,@date,@username);');
