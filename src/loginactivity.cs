@@ -129,25 +129,7 @@ namespace EVSAVEL
         {
             try
             {
-                if (uname.Text == "dcs" && pwd.Text == "dcs123" && Reports != "true")
-                {
-                    Intent i = new Intent(this, typeof(headingactivity));
-                    variables.user = uname.Text;
-                    
-                    Finish();
-                    StartActivity(i);
-
-                }
-                else if (uname.Text == "ADMIN" && pwd.Text == "admin" && Reports == "true")
-                {
-                    Intent i = new Intent(this, typeof(headingactivity));
-                    variables.user = uname.Text;
-                    variables.SalesVchTypeIDs = "1";
-                    Finish();
-                    StartActivity(i);
-
-                }
-                else if (code == "EvsaVelERPDemo36")
+                if (code == "EvsaVelERPDemo36")
                 {
                     Intent i = new Intent(this, typeof(headingactivity));
                     variables.user = uname.Text;
@@ -162,14 +144,6 @@ namespace EVSAVEL
                     
                     i.PutExtra("Reports", Reports);
                     decript(pwd.Text);
-                    if (uname.Text == "dcs" && pwd.Text == "dcs123")
-                    {
-                        Finish();
-                        StartActivity(i);
-                        username = false;
-                        privilege = "";
-                    }
-                    else
                     {
                         SqlDataReader privilegereader = obj.readlogin(cloud,code, uname.Text, z);
                         z = "";
