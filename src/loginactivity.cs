@@ -165,6 +165,7 @@ namespace EVSAVEL
                                 privilege = "";
                             }
                         }
+                        privilegereader.Close();
                     }
                 }
                 else
@@ -198,6 +199,7 @@ namespace EVSAVEL
                                 username = false;
                                 privilege = "";
                         }
+                        reader.Close();
                         commandu.Dispose();
 
 
@@ -213,6 +215,7 @@ namespace EVSAVEL
             catch (Exception e)
             {
                 z = "";
+                connection?.Close();
                 Toast.MakeText(this, e.Message, ToastLength.Long).Show();
             }
 
