@@ -151,8 +151,8 @@ namespace EVSAVEL
                             {
 
                                 // invno is set only after an item insert succeeds and is cleared
-                                // on any rollback. So only invoices that actually reached the
-                                // server are queued for local deletion.
+                                // on any rollback and once queued. So only invoices that actually
+                                // reached the server are queued for local deletion, each once.
                                 if (invno != "")
                                 {
                                     // Queued as "InvNo@VchType" and split again on '@' below.
@@ -160,6 +160,7 @@ namespace EVSAVEL
                                     // "3".
                                     stringList.Add(invno + "@" + vchtype);
                                     invoicestatus = invoicestatus + invno;
+                                    invno = "";
                                 }
                                       
                                 if (blntrans)
