@@ -232,7 +232,7 @@ namespace EVSAVEL
                                 // The current invoice id is recorded only after the header insert
                                 // succeeds. If the header fails, the next row of the same invoice
                                 // tries the header again.
-                                invid = Convert.ToInt16(reader["sinvid"].ToString());
+                                invid = Convert.ToInt32(reader["sinvid"].ToString());
 
                                        
 
