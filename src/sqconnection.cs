@@ -125,7 +125,7 @@ namespace EVSAVEL
                     conBuilder.Password = "YOUR_DB_PASSWORD";
                     string conStr = conBuilder.ConnectionString;
 
-                    SqlConnection con = new SqlConnection(conStr);
+                    using SqlConnection con = new SqlConnection(conStr);
                     con.Open();
                                 
                     SqlTransaction transaction;
