@@ -155,10 +155,10 @@ namespace EVSAVEL
                                 // reached the server are queued for local deletion, each once.
                                 if (invno != "")
                                 {
-                                    // Queued as "InvNo@VchType" and split again on '@' below.
-                                    // Example: "S-12@3" becomes invoice "S-12" and voucher type
-                                    // "3".
-                                    stringList.Add(invno + "@" + vchtype);
+                                    // Queued as "InvNo@VchType@_Id" and split again on '@' below.
+                                    // Example: "S-12@3@7" becomes invoice "S-12", voucher type
+                                    // "3" and local invoice 7, which invid still holds here.
+                                    stringList.Add(invno + "@" + vchtype + "@" + invid);
                                     invoicestatus = invoicestatus + invno;
                                     invno = "";
                                 }
@@ -342,7 +342,7 @@ namespace EVSAVEL
                     // Queues the last invoice, the same way as inside the loop.
                     if (invno != "")
                     {
-                        stringList.Add(invno + "@" + vchtype);
+                        stringList.Add(invno + "@" + vchtype + "@" + invid);
                         invoicestatus = invoicestatus + invno;
 
                     }
@@ -361,11 +361,11 @@ namespace EVSAVEL
                         using (var cmd2 = connection.CreateCommand())
                         {
 
-                            // Local rows are deleted by InvNo, not by _Id. Every local invoice
-                            // with the same InvNo is removed, including ones that were not
-                            // uploaded.
-                            cmd2.CommandText = "delete from TABLESALES where InvNo=@InvNo";
-                            cmd2.Parameters.AddWithValue("@InvNo", crmname);
+                            // Local rows are deleted by the uploaded invoice's _Id, not by InvNo,
+                            // so another local invoice with the same InvNo stays until it is
+                            // uploaded itself.
+                            cmd2.CommandText = "delete from TABLESALES where _Id=@InvID";
+                            cmd2.Parameters.AddWithValue("@InvID", strValue[2]);
 
                             connection.Close();
                             connection.Open();
@@ -377,8 +377,8 @@ namespace EVSAVEL
                         using (var cmd3 = connection.CreateCommand())
                         {
                             connection.Open();
-                            cmd3.CommandText = "delete from TABLESALESITEMTOSYNC where InvNo=@InvNo";
-                            cmd3.Parameters.AddWithValue("@InvNo", crmname);
+                            cmd3.CommandText = "delete from TABLESALESITEMTOSYNC where InvID=@InvID";
+                            cmd3.Parameters.AddWithValue("@InvID", strValue[2]);
 
                             Mono.Data.Sqlite.SqliteDataReader ddr = cmd3.ExecuteReader();
                             cmd3.Dispose();
