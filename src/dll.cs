@@ -79,7 +79,7 @@ namespace EVSAVEL
             int res=-1;
             try
             {
-                SqlConnection dcscon=new SqlConnection("Data Source=" + cloud + ";Initial Catalog=" + database + ";User ID=sa;Password=<password>");
+                using SqlConnection dcscon=new SqlConnection("Data Source=" + cloud + ";Initial Catalog=" + database + ";User ID=sa;Password=<password>");
                 SqlCommand cmd = new SqlCommand(spname);
                 cmd.Connection = dcscon;
                 dcscon.Open();
