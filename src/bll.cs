@@ -140,7 +140,7 @@ namespace EVSAVEL
 
         public SqlDataReader viewcategoryupdate(string cloud, string code, string cid)
         {
-            SqlDataReader s = read3("select CategoryID,Category from tblCategories where CategoryID not in(" + idList(cid) + ")  order by LName",cloud,code);
+            SqlDataReader s = read3("select CategoryID,Category from tblCategories where CategoryID not in(" + idList(cid) + ")  order by Category",cloud,code);
             return s;
         }
 
