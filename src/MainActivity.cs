@@ -185,7 +185,7 @@ namespace EVSAVEL
                     int count = Convert.ToInt16(reader92["count"].ToString());
                     command2.Dispose();
                     connection.Close();
-                    if (count > 0)
+                    if (count >= 0)
                     {
                         using (var command3 = connection.CreateCommand())
                         {
@@ -298,7 +298,7 @@ namespace EVSAVEL
             }
             else if (telephonyDeviceID == "" && tel == "")
             {
-                if (mobile != "")
+                if (!string.IsNullOrEmpty(mobile))
                 {
                     telephonyDeviceID = mobile.ToString();
                 }

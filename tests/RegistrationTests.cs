@@ -58,6 +58,18 @@ namespace EVSAVEL.Tests
         }
 
         [Fact]
+        public void RegisteringAgainWhenTheSavedDetailsAreGoneStoresThem()
+        {
+            Android.DeviceSettings.DeviceId = "";
+            Register();
+            Local("delete from LOGINTABLE");
+            Restart();
+            Assert.DoesNotContain("toast:", Run("type cloudname localhost,3300", "type clientid 1001", "click btnregister"));
+            Assert.Contains("(companyactivity)", Run("type txtmobile 9876543210", "click btnregister"));
+            Assert.Equal("9876543210", Local("select mobile from LOGINTABLE"));
+        }
+
+        [Fact]
         public void RegisteredPhoneWithoutMobileIsUpdatedUnlessBlocked()
         {
             Register();
