@@ -528,7 +528,7 @@ namespace EVSAVEL
                     }
                 else
                 {
-                    Toast.MakeText(this, ex.Message.ToString(), ToastLength.Long).Show();
+                    RunOnUiThread(() => Toast.MakeText(this, ex.Message.ToString(), ToastLength.Long).Show());
                 }
 
 
@@ -567,7 +567,7 @@ namespace EVSAVEL
                 catch (System.Exception ex)
                 {
                    
-                    Toast.MakeText(this, "Sync Error " + ex.Message, ToastLength.Long).Show();
+                    RunOnUiThread(() => Toast.MakeText(this, "Sync Error " + ex.Message, ToastLength.Long).Show());
                 }
 
             });

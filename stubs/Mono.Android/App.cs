@@ -53,6 +53,7 @@ namespace Android.App
         public T FindViewById<T>(int id) where T : View => View.As<T>(FindViewById(id), id);
 
         public void Finish() => Host.OnUi(() => Host.Finish(this));
+        public void RunOnUiThread(Action action) => Host.OnUi(action);
         public void FinishAndRemoveTask() => Finish();
 
         internal void Create() => OnCreate(null);

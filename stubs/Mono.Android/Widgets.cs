@@ -226,9 +226,11 @@ namespace Android.Widget
         readonly string text;
         Toast(string text) { this.text = text; }
 
-        public static Toast MakeText(Context context, string text, ToastLength duration) => new Toast(text);
+        /// <summary>As on Android, made only on the UI thread: a thread with no looper throws.</summary>
+        public static Toast MakeText(Context context, string text, ToastLength duration) =>
+            Host.OnUiThread ? new Toast(text) : throw new InvalidOperationException("Can't toast on a thread that has not called Looper.prepare()");
 
-        /// <summary>Recorded for the device's screen; may be called from any thread.</summary>
+        /// <summary>Recorded for the device's screen.</summary>
         public void Show() => Host.Toast(text);
     }
 }
