@@ -315,6 +315,7 @@ namespace EVSAVEL
             SQLiteConnection SQLconnection = new SQLiteConnection(dbPath, false);
             try
             {
+                dr = obj.viewvouchertype(variables.cloudname, variables.code);
                 connection.Close();
                 using (var cmd = connection.CreateCommand())
                 {
@@ -328,7 +329,6 @@ namespace EVSAVEL
                     var rd = cmd.ExecuteReader();
                     cmd.Dispose();
                     connection.Close();
-                    dr = obj.viewvouchertype(variables.cloudname, variables.code);
                     {
 
                         SQLconnection.CreateTable<vouchertable>();
@@ -471,6 +471,7 @@ namespace EVSAVEL
             SQLiteConnection SQLconnection = new SQLiteConnection(dbPath, false);
             try
             {
+                dr = obj.insertusermaster(variables.cloudname, variables.code);
                 connection.Close();
                 using (var cmd = connection.CreateCommand())
                 {
@@ -484,7 +485,6 @@ namespace EVSAVEL
                     var rd = cmd.ExecuteReader();
                     cmd.Dispose();
                     connection.Close();
-                    dr = obj.insertusermaster(variables.cloudname, variables.code);
                     {
 
                         SQLconnection.CreateTable<usertable>();
@@ -577,6 +577,7 @@ namespace EVSAVEL
             SQLiteConnection SQLconnection = new SQLiteConnection(dbPath, false);
             try
             {
+                dr = obj.viewcompanymaster(variables.cloudname, variables.code);
                 connection.Close();
                 using (var cmd = connection.CreateCommand())
                 {
@@ -590,7 +591,6 @@ namespace EVSAVEL
                     var rd = cmd.ExecuteReader();
                     cmd.Dispose();
                     connection.Close();
-                    dr = obj.viewcompanymaster(variables.cloudname, variables.code);
                     {
 
                         SQLconnection.CreateTable<TABLECOMPANY>();
@@ -650,6 +650,7 @@ namespace EVSAVEL
             SQLiteConnection SQLconnection = new SQLiteConnection(dbPath, false);
             try
             {
+                dr = obj.viewcustomer(variables.cloudname, variables.code, "");
                 connection.Close();
                 using (var cmd = connection.CreateCommand())
                 {
@@ -663,7 +664,6 @@ namespace EVSAVEL
                     var rd = cmd.ExecuteReader();
                     cmd.Dispose();
                     connection.Close();
-                    dr = obj.viewcustomer(variables.cloudname, variables.code, "");
                     {
 
                         SQLconnection.CreateTable<customertable>();
@@ -718,6 +718,7 @@ namespace EVSAVEL
             SQLiteConnection SQLconnection = new SQLiteConnection(dbPath, false);
             try
             {
+                dr = obj.viewcategory(variables.cloudname, variables.code);
                 connection.Close();
                 using (var cmd = connection.CreateCommand())
                 {
@@ -731,7 +732,6 @@ namespace EVSAVEL
                     var rd = cmd.ExecuteReader();
                     cmd.Dispose();
                     connection.Close();
-               dr = obj.viewcategory(variables.cloudname, variables.code);
                     {
 
                         SQLconnection.CreateTable<categorytable>();
@@ -779,6 +779,7 @@ namespace EVSAVEL
             SQLiteConnection SQLconnection = new SQLiteConnection(dbPath, false);
             try
             {
+                dr = obj.insertitem(variables.cloudname, variables.code);
                 connection.Close();
                 using (var cmd = connection.CreateCommand())
                 {
@@ -792,7 +793,6 @@ namespace EVSAVEL
                     var rd = cmd.ExecuteReader();
                     cmd.Dispose();
                     connection.Close();
-                     dr = obj.insertitem(variables.cloudname, variables.code);
                     {
 
                         SQLconnection.CreateTable<itemtable>();
@@ -963,6 +963,7 @@ namespace EVSAVEL
             SQLiteConnection SQLconnection = new SQLiteConnection(dbPath, false);
             try
             {
+                dr = obj.vwstockqty(variables.cloudname, variables.code);
                 connection.Close();
                 using (var cmd = connection.CreateCommand())
                 {
@@ -976,7 +977,6 @@ namespace EVSAVEL
                     var rd = cmd.ExecuteReader();
                     cmd.Dispose();
                     connection.Close();
-                    dr = obj.vwstockqty(variables.cloudname, variables.code);
                     {
 
                         SQLconnection.CreateTable<TABLEVWSTOCKQTY>();
@@ -1056,6 +1056,7 @@ namespace EVSAVEL
             SQLiteConnection SQLconnection = new SQLiteConnection(dbPath, false);
             try
             {
+                dr = obj.viewAppSettings(variables.cloudname, variables.code);
                 connection.Close();
                 using (var cmd = connection.CreateCommand())
                 {
@@ -1069,7 +1070,6 @@ namespace EVSAVEL
                     var rd = cmd.ExecuteReader();
                     cmd.Dispose();
                     connection.Close();
-                    dr = obj.viewAppSettings(variables.cloudname, variables.code);
                     {
 
                         SQLconnection.CreateTable<TABLEAPPSETTINGS>();

@@ -18,7 +18,7 @@ namespace EVSAVEL.Tests
     public abstract class AppTest : IDisposable
     {
         protected Device Device;
-        readonly SqlServerStandIn.Server server;
+        protected readonly SqlServerStandIn.Server server;
         readonly string sqlData = Path.Combine(Path.GetTempPath(), "evsavel-sql-" + Guid.NewGuid().ToString("N"));
         protected static readonly string LocalDb = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "cloud.db3");
 

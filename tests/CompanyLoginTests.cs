@@ -35,6 +35,16 @@ namespace EVSAVEL.Tests
         }
 
         [Fact]
+        public void SynchronizeWithoutTheServerSaysSoAndKeepsTheCopiedUsers()
+        {
+            Synchronize();
+            Run("back", "dialog Exit");
+            server.Stop();
+            Assert.Contains("toast: Sync Error", Run("menu 0"));
+            Assert.Contains("btnsales Button", Run("type username ADMIN", "type password 123", "click loginbutton"));
+        }
+
+        [Fact]
         public void LoginOpensTheMainMenu()
         {
             var screen = Login("SALES", "1234");
