@@ -354,6 +354,7 @@ namespace EVSAVEL
                 string error = ex.Message;
                 if (error == "SQLite error\r\nno such table: vouchertable")
                 {
+                    dr.Close();
                     dr = obj.viewvouchertype(variables.cloudname, variables.code);
                     SQLconnection.CreateTable<vouchertable>();
                     vouchertable d1 = new vouchertable();
@@ -510,6 +511,7 @@ namespace EVSAVEL
                 string error = ex.Message;
                 if (error == "SQLite error\r\nno such table: usertable")
                 {
+                    dr.Close();
                     dr = obj.insertusermaster(variables.cloudname, variables.code);
                     SQLconnection.CreateTable<usertable>();
                     usertable d1 = new usertable();
@@ -620,6 +622,7 @@ namespace EVSAVEL
                 string error = ex.Message;
                 if (error == "SQLite error\r\nno such table: TABLECOMPANY")
                 {
+                    dr.Close();
                     dr = obj.viewcompanymaster(variables.cloudname, variables.code);
                     SQLconnection.CreateTable<TABLECOMPANY>();
                     TABLECOMPANY d1 = new TABLECOMPANY();
@@ -691,6 +694,7 @@ namespace EVSAVEL
                 string error = ex.Message;
                 if (error == "SQLite error\r\nno such table: customertable")
                 {
+                    dr.Close();
                     dr = obj.viewcustomer(variables.cloudname, variables.code, "");
                     SQLconnection.CreateTable<customertable>();
                     customertable d1 = new customertable();
@@ -755,6 +759,7 @@ namespace EVSAVEL
                 string error = ex.Message;
                 if (error == "SQLite error\r\nno such table: categorytable")
                 {
+                    dr.Close();
                     dr = obj.viewcategory(variables.cloudname, variables.code);
                     SQLconnection.CreateTable<categorytable>();
                     categorytable d1 = new categorytable();
@@ -817,6 +822,7 @@ namespace EVSAVEL
                 string error = ex.Message;
                 if (error == "SQLite error\r\nno such table: itemtable")
                 {
+                    dr.Close();
                     dr = obj.insertitem(variables.cloudname, variables.code);
                     SQLconnection.CreateTable<itemtable>();
                     itemtable d1 = new itemtable();
@@ -1015,6 +1021,7 @@ namespace EVSAVEL
                 string error = ex.Message;
                 if (error == "SQLite error\r\nno such table: TABLEVWSTOCKQTY")
                 {
+                    dr.Close();
                     dr = obj.vwstockqty(variables.cloudname, variables.code);
 
                     SQLconnection.CreateTable<TABLEVWSTOCKQTY>();
@@ -1092,6 +1099,7 @@ namespace EVSAVEL
                 string error = ex.Message;
                 if (error == "SQLite error\r\nno such table: TABLEAPPSETTINGS")
                 {
+                    dr.Close();
                     dr = obj.viewAppSettings(variables.cloudname, variables.code);
                     SQLconnection.CreateTable<TABLEAPPSETTINGS>();
                     TABLEAPPSETTINGS d1 = new TABLEAPPSETTINGS();
