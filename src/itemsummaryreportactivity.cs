@@ -96,10 +96,10 @@ namespace EVSAVEL
 						 
 				while (dr.Read())
 				{
-					// A null BILLAMT becomes an empty string, which Convert.ToDecimal rejects with
-					// FormatException.
-					itemSummaryModels.Add(new ItemSummaryModel(dr["VCHTYPE"].ToString(), Convert.ToDecimal(dr["BILLAMT"].ToString())));
+					// A null BILLAMT (a voucher type whose bills have no amount) is shown as 0.00.
+					itemSummaryModels.Add(new ItemSummaryModel(dr["VCHTYPE"].ToString(), dr["BILLAMT"] == DBNull.Value ? 0.00m : Convert.ToDecimal(dr["BILLAMT"].ToString())));
 				}
+				dr.Close();
 
 			return itemSummaryModels;
 		}

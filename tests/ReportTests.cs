@@ -60,6 +60,15 @@ namespace EVSAVEL.Tests
         }
 
         [Fact]
+        public void PurchaseSummaryOfABillWithNoAmountShowsZero()
+        {
+            Server("EVSA01", "insert into tblPurchase values (4,'P-3','2026-11-20 00:00:00',3,201,1,'CREDIT',NULL,0)");
+            Login();
+            var screen = Run("click btnreport", "item list 6", "click txtfdate", "date 2026-11-01", "click txttodate", "date 2026-11-30", "click btnshow");
+            Assert.Contains("0: PURCHASE | 0.00", screen);
+        }
+
+        [Fact]
         public void SalesItemSummaryOfGodown()
         {
             var screen = Report(2, 1);
