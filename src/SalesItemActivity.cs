@@ -32,9 +32,6 @@ namespace EVSAVEL
 
 
             base.OnCreate(savedInstanceState);
-            // OnCreate runs twice here; the second call repeats the base setup with the same
-            // bundle.
-            base.OnCreate(savedInstanceState);
 
             // Create your application here
             SetContentView(Resource.Layout.salesitemreport);
@@ -55,7 +52,7 @@ namespace EVSAVEL
         }
         private List<CartViewModel> getItemSummary()
         {
-            // The reader is consumed to the end here and never closed in this method.
+            // The reader is consumed to the end here and closed once read.
             SqlDataReader r = obj.selectsalesitemsummury(variables.cloudname, variables.code, fdate, todate,voucher,ccid);
             while (r.Read())
             {
@@ -70,6 +67,7 @@ namespace EVSAVEL
                     r["INETAMOUNT"].ToString(),
                     "", "", "", "", "", "", "", "", "", "", "", "", ""));
             }
+            r.Close();
             // The field list grows on every call, so calling this twice would show each row twice.
             return itemSummaryModels;
         }

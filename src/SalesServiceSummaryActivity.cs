@@ -32,8 +32,6 @@ namespace EVSAVEL
             
 
             base.OnCreate(savedInstanceState);
-            // Base OnCreate is invoked a second time with the same bundle.
-            base.OnCreate(savedInstanceState);
 
             // Create your application here
             SetContentView(Resource.Layout.SalesServiceSummaryReport);
@@ -54,7 +52,7 @@ namespace EVSAVEL
         }
         private List<CartViewModel> getItemSummary()
         {
-            // The reader is read to the end and not closed here; a null reader would throw on
+            // The reader is read to the end and then closed; a null reader would throw on
             // Read.
             SqlDataReader r = obj.selectservicesummary(variables.cloudname, variables.code, fdate, todate,ccid);
             while (r.Read())
@@ -70,6 +68,7 @@ namespace EVSAVEL
                     r["BILLAMT"].ToString(),
                     "", "", "", "", "", "", "", "", "", "", "", "", ""));
             }
+            r.Close();
             // Rows accumulate in the field, so a repeat call duplicates them.
             return ServiceSummaryModels;
         }

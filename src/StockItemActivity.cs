@@ -58,12 +58,13 @@ namespace EVSAVEL
             SqlDataReader dr;
             dr = obj.selectstockitemsummury(variables.cloudname, variables.code, ccid);
 
-            // The reader is read to the end but never closed here.
+            // The reader is read to the end and then closed.
             while (dr.Read())
             {
 
                 _7ListModels.Add(new _7ListModel(dr["CCNAME"].ToString(), dr["ITEMNAME"].ToString(), dr["UNIT"].ToString(), dr["PRATE"].ToString(), dr["SRATE"].ToString(), dr["MRP"].ToString(), dr["QOH"].ToString()));
             }
+            dr.Close();
 
             return _7ListModels;
 

@@ -65,6 +65,7 @@ namespace EVSAVEL
 
                 taranslist.Add(new TransactionModel(dr["SALESCASH"].ToString(), dr["SALESCREDIT"].ToString(), dr["Salestotal"].ToString(), dr["QUICKCASH1"].ToString(), dr["SALESRETURNCASH"].ToString(), dr["SALESRETURNCREDIT"].ToString(), dr["SALESRETURNTOTAL"].ToString(), dr["PURCHASECASH"].ToString(), dr["PURCHASECREDIT"].ToString(), dr["PURCHASEtotal"].ToString(), dr["PurchaseReturnCASH"].ToString(), dr["PurchaseReturnCREDIT"].ToString(), dr["PurchaseReturntotal"].ToString(), dr["ReceiptAmt"].ToString(), dr["PaymentAmt"].ToString(), dr["BalanceAmt"].ToString()));
             }
+            dr.Close();
 
 
 

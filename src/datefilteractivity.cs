@@ -72,6 +72,7 @@ namespace EVSAVEL
                 {
                     cost1.Add(cost["CCName"].ToString());
                 }
+                cost.Close();
 
                 ListAdapter = new ArrayAdapter<String>(this, Android.Resource.Layout.SimpleListItemMultipleChoice, cost1.ToArray());
                 list.ChoiceMode = ChoiceMode.Multiple;
@@ -241,6 +242,7 @@ namespace EVSAVEL
                                 str += s + ",";
                             str = str.Remove(str.Length - 1);
                         }
+                        type.Close();
                     }
                 }
             }
