@@ -78,7 +78,7 @@ namespace EVSAVEL
        
         /// <summary>
         /// Reloads SuperAwesomeModels from TABLEVWSTOCKQTY for variables.PrimaryCCIDS, using an
-        /// empty string when it is null. Errors are swallowed, so a failure shows an empty list.
+        /// empty string when it is null. A failure shows its message and an empty list.
         /// </summary>
         List<SuperAwesomeModel> getAllNotes()
         {
@@ -87,8 +87,8 @@ namespace EVSAVEL
                 string folderPath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments);
                 Directory.CreateDirectory(folderPath);
                 string dbPath = System.IO.Path.Combine(folderPath, "cloud.db3");
-                // This sqlite-net connection is opened but never used or closed; the query below
-                // runs through Mono.Data.Sqlite.
+                // This sqlite-net connection is opened but never used, and closed with the other;
+                // the query below runs through Mono.Data.Sqlite.
                 SQLiteConnection database1 = new SQLiteConnection(dbPath, false);
                 connection = new SqliteConnection("Data Source=" + dbPath);
                 using (SqliteCommand searchCommand = connection.CreateCommand())
@@ -110,13 +110,17 @@ namespace EVSAVEL
                         SuperAwesomeModels.Add(new SuperAwesomeModel(reader["itemcode"].ToString(), "",  reader["srate"].ToString(), reader["qoh"].ToString(), "", "", ""));
 
                     }
+                    reader.Close();
                     searchCommand.Dispose();
                     connection.Close();
+                    database1.Close();
                 }
             }
             catch (Exception e)
             {
                 string str = e.Message;
+                connection?.Close();
+                Toast.MakeText(this, str, ToastLength.Long).Show();
             }
 
 
@@ -129,9 +133,9 @@ namespace EVSAVEL
 
       /// <summary>
       /// Builds the receipt text, then writes it over RFCOMM to a bonded device. Any failure,
-      /// including having no bonded device, is swallowed without telling the user.
+      /// including having no bonded device, is shown to the user as a toast.
       /// </summary>
-      public void print()
+      public async void print()
         {
             try
             {
@@ -189,9 +193,9 @@ namespace EVSAVEL
                 writer.Write(printBuilder.ToString() + "\r");
                 writer.Write(10);
                
-                // The writer is flushed only after a 5-second wait, so the print call blocks the
-                // UI thread for at least that long.
-                Thread.Sleep(5000);
+                // The writer is flushed only after a 5-second wait, which is awaited so the UI
+                // thread stays free meanwhile.
+                await System.Threading.Tasks.Task.Delay(5000);
                 writer.Flush();
 
                 bool readystate = reader.Ready();
@@ -207,6 +211,7 @@ namespace EVSAVEL
             catch (Exception e)
             {
                 string st = e.Message;
+                Toast.MakeText(this, st, ToastLength.Long).Show();
             }
 
         }
