@@ -226,6 +226,8 @@ namespace EVSAVEL
                     // 12.355 as 12.36.
                     SuperAwesomeModels.Add(new SuperAwesomeModel(mReader["itemname"].ToString(), mReader["itemid"].ToString(), (Convert.ToDecimal(Math.Round(SR, 2)).ToString()), mReader["tax"].ToString(), mReader["RateInclusive"].ToString(), mReader["taxclassid"].ToString(), mReader["qoh"].ToString()));
                 }
+                mReader.Close();
+                cmd.Dispose();
 
                 dbtrans.Commit();
                 dbtrans.Dispose();
