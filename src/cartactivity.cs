@@ -326,10 +326,10 @@ namespace EVSAVEL
 
         private void btnplus_Click(object sender, EventArgs e)
         {
-            // Nothing stops the minus button from taking the quantity to zero or below, or the
-            // plus button from going past Int16.MaxValue, where the conversion throws on the next
-            // parse.
-            int qty = Convert.ToInt16(txtqty.Text);
+            // An empty box counts as 0. Nothing stops the minus button from taking the quantity to
+            // zero or below (the save refuses it), or the plus button from going past
+            // Int16.MaxValue, where the conversion throws on the next parse.
+            int qty = txtqty.Text == "" ? 0 : Convert.ToInt16(txtqty.Text);
             qty++;
             txtqty.Text = qty.ToString();
             display();
@@ -337,7 +337,7 @@ namespace EVSAVEL
 
         private void btnminus_Click(object sender, EventArgs e)
         {
-            int qty = Convert.ToInt16(txtqty.Text);
+            int qty = txtqty.Text == "" ? 0 : Convert.ToInt16(txtqty.Text);
             qty--;
             txtqty.Text = qty.ToString();
             display();
@@ -455,9 +455,8 @@ namespace EVSAVEL
             try
             {
                 int itemid = Convert.ToInt16(ItemID.ToString());
-                // An empty or "0" quantity is rejected before any write. A negative quantity is
-                // not rejected here.
-                if (txtqty.Text == "" || txtqty.Text == "0")
+                // An empty, zero or negative quantity is rejected before any write.
+                if (txtqty.Text == "" || Convert.ToInt16(txtqty.Text) <= 0)
                 {
                     Toast.MakeText(this, "Please Atleast One Quantity", ToastLength.Long).Show();
                     return;

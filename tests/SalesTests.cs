@@ -62,6 +62,16 @@ namespace EVSAVEL.Tests
         }
 
         [Fact]
+        public void AQuantityBelowOneIsRefused()
+        {
+            Sales(Sugar);
+            Has(Run("type txtqty", "click giqty1"), "txtqty EditText \"1\"");
+            Run("click giqty2", "click giqty2", "click btnupdatecart");
+            Assert.Contains("Please Atleast One Quantity", Device.Toasts);
+            Assert.Equal("0", Local("select count(*) from TABLESALESITEM"));
+        }
+
+        [Fact]
         public void CartTotalsCashDiscountEditDeleteAndCancel()
         {
             Has(Cart(), "\"S-1\"", "0: 1 | SUGAR 1KG | 2 | 48 | 90.72\n  1: 2 | TEA POWDER 250G | 2 | 120 | 228",
