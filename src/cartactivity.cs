@@ -234,7 +234,7 @@ namespace EVSAVEL
             // the box is empty.
             gross = Convert.ToInt16(txtqty.Text) * originalrate;
             txtgross.Text = Math.Round((gross), 2).ToString();
-            if (txtdiscper.Text == "")
+            if (txtdiscper.Text == "" || txtdiscper.Text == ".")
             {
                 discper = 0;
             }
@@ -546,7 +546,7 @@ namespace EVSAVEL
                     }
 
                     // Blank discount fields are filled with "0" before the insert, because the
-                    // Int16 and decimal conversions below would throw on an empty string.
+                    // decimal conversions below would throw on an empty string.
                     if (txtdiscper.Text == "")
                     {
                         txtdiscper.Text = "0";
@@ -567,7 +567,7 @@ namespace EVSAVEL
                         // the name and batch are passed as parameters.
                         cmd.CommandText = "Insert into TABLESALESITEM(ItemId,ItemName,Qty,Rate,TaxPer,TaxAmount,Amount,BatchCode,OriginalRate,ItemDiscountPer,ItemDiscountAmt," +
                             "RateInclusive,SRate,ITaxableAmount,INetAmount,TaxClassID,LID,CGSTTaxPer,CGSTTaxAmt,SGSTTaxPer,SGSTTaxAmt,IGSTTaxPer,IGSTTaxAmt)" +
-                            "values(" + itemid + ",@ItemName," + Convert.ToInt16(txtqty.Text) + "," + Convert.ToDecimal(txtrate.Text) + ", " + Convert.ToInt16(tax.ToString()) + "," + Convert.ToDecimal(txttaxamount.Text) + "," + Convert.ToDecimal(txttaxableamount.Text) + ",@BatchCode," + Convert.ToDecimal(txtgross.Text) + "," + Convert.ToInt16(txtdiscper.Text) + "," + Convert.ToDecimal(txtdiscdispaly.Text) + "," + Convert.ToInt16(i) +
+                            "values(" + itemid + ",@ItemName," + Convert.ToInt16(txtqty.Text) + "," + Convert.ToDecimal(txtrate.Text) + ", " + Convert.ToInt16(tax.ToString()) + "," + Convert.ToDecimal(txttaxamount.Text) + "," + Convert.ToDecimal(txttaxableamount.Text) + ",@BatchCode," + Convert.ToDecimal(txtgross.Text) + "," + Convert.ToDecimal(txtdiscper.Text) + "," + Convert.ToDecimal(txtdiscdispaly.Text) + "," + Convert.ToInt16(i) +
                             "," + Convert.ToDecimal(txtrate.Text) + "," + Convert.ToDecimal(txttaxableamount.Text) + "," + Convert.ToDecimal(txtNetAmt.Text) + "," + Convert.ToInt16(taxclassid.ToString()) + ","
                             + Convert.ToInt16(j.ToString()) + "," + (by) + "," + sgstbill + "," + (by) + "," + sgstbill + "," + (gstbill) + "," + gstbilld + ")";
                     }
@@ -575,7 +575,7 @@ namespace EVSAVEL
                     {
                         cmd.CommandText = "Insert into TABLESALESITEM(ItemId,ItemName,Qty,Rate,TaxPer,TaxAmount,Amount,BatchCode,OriginalRate,ItemDiscountPer,ItemDiscountAmt," +
                             "RateInclusive,SRate,ITaxableAmount,INetAmount,TaxClassID,LID,CGSTTaxPer,CGSTTaxAmt,SGSTTaxPer,SGSTTaxAmt,IGSTTaxPer,IGSTTaxAmt)" +
-                            "values(" + itemid + ",@ItemName," + Convert.ToInt16(txtqty.Text) + "," + Convert.ToDecimal(txtrate.Text) + ", " + Convert.ToInt16(tax.ToString()) + "," + Convert.ToDecimal(txttaxamount.Text) + "," + Convert.ToDecimal(txttaxableamount.Text) + ",@BatchCode," + Convert.ToDecimal(txtgross.Text) + "," + Convert.ToInt16(txtdiscper.Text) + "," + Convert.ToDecimal(txtdiscdispaly.Text) + "," + Convert.ToInt16(RateInclusive) +
+                            "values(" + itemid + ",@ItemName," + Convert.ToInt16(txtqty.Text) + "," + Convert.ToDecimal(txtrate.Text) + ", " + Convert.ToInt16(tax.ToString()) + "," + Convert.ToDecimal(txttaxamount.Text) + "," + Convert.ToDecimal(txttaxableamount.Text) + ",@BatchCode," + Convert.ToDecimal(txtgross.Text) + "," + Convert.ToDecimal(txtdiscper.Text) + "," + Convert.ToDecimal(txtdiscdispaly.Text) + "," + Convert.ToInt16(RateInclusive) +
                             "," + Convert.ToDecimal(txtrate.Text) + "," + Convert.ToDecimal(txttaxableamount.Text) + "," + Convert.ToDecimal(txtNetAmt.Text) + "," + Convert.ToInt16(taxclassid.ToString()) + ","
                             + Convert.ToInt16(variables.LID.ToString()) + "," + (by) + "," + sgstbill + "," + (by) + "," + sgstbill + "," + (gstbill) + "," + gstbilld + ")";
                     }

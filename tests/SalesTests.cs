@@ -72,6 +72,15 @@ namespace EVSAVEL.Tests
         }
 
         [Fact]
+        public void AFractionalLineDiscountIsSaved()
+        {
+            Sales(Sugar);
+            Has(Run("type txtdiscper .", "type txtdiscper 2.5"), "txtnetamt TextView \"98.28\"");
+            Run("click btnupdatecart", "click btnviewcart", "click btnSave", "dialog Cancel");
+            Assert.Equal("98.28", Server("EVSA01", "select INetAmount from tblAndroidSalesItem"));
+        }
+
+        [Fact]
         public void CartTotalsCashDiscountEditDeleteAndCancel()
         {
             Has(Cart(), "\"S-1\"", "0: 1 | SUGAR 1KG | 2 | 48 | 90.72\n  1: 2 | TEA POWDER 250G | 2 | 120 | 228",
