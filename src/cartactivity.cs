@@ -521,14 +521,13 @@ namespace EVSAVEL
                         int result = cmd.ExecuteNonQuery();
                     }
 
-                    int by = 0;
+                    decimal by = 0;
                     decimal sgstbill = 0;
                     int gstbill = 0;
                     decimal gstbilld = 0;
                     // Interstate sales put the whole rate into the IGST columns. Otherwise the
                     // rate and the tax amount are split in half between CGST and SGST. For
-                    // example, 18% with tax 18.00 gives 9% and 9.00 each. Integer division
-                    // truncates odd rates, so 5 becomes 2.
+                    // example, 18% with tax 18.00 gives 9% and 9.00 each, and 5% gives 2.5% each.
                     if (interstate=="true")
                     {
                         by = 0;
@@ -541,7 +540,7 @@ namespace EVSAVEL
                     }
                     else
                     {
-                        by = Convert.ToInt16(tax.ToString()) / 2;
+                        by = Convert.ToDecimal(tax.ToString()) / 2;
                         sgstbill = Convert.ToDecimal(txttaxamount.Text) / 2;
                     }
 

@@ -49,6 +49,8 @@ namespace EVSAVEL.Tests
             Run("click btnupdatecart", "item listView1 1", "type txtqty 0", "click btnupdatecart");
             Assert.Contains("Please Atleast One Quantity", Device.Toasts);
             Assert.Equal("90.72,228", Local("select INetAmount from TABLESALESITEM order by ItemId"));
+            // 5% splits into 2.5% CGST and 2.5% SGST
+            Assert.Equal("2.5,2.5", Local("select cast(CGSTTaxPer as text) from TABLESALESITEM order by ItemId"));
         }
 
         [Fact]
