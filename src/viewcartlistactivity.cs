@@ -226,16 +226,15 @@ namespace EVSAVEL
 
         /// <summary>
         /// The net amount shows the loaded net minus the typed cash discount. For example, 500 with
-        /// a discount of 20 shows 480. Text that is not numeric makes Convert.ToDecimal throw
-        /// inside this handler.
+        /// a discount of 20 shows 480.
         /// </summary>
         private void txtcashdisc_TextChanged(object sender, Android.Text.TextChangedEventArgs e)
         {
-            // An empty box leaves the last net figure showing rather than resetting it to the
-            // total.
-            if (txtcashdisc.Text != "")
+            // An empty box, or text that is not yet a number such as a lone "." or "-", leaves
+            // the last net figure showing rather than resetting it to the total.
+            if (decimal.TryParse(txtcashdisc.Text, out decimal cashdisc))
             {
-                    txtNetAmt.Text = (totalNetAmt - Convert.ToDecimal(txtcashdisc.Text)).ToString();
+                    txtNetAmt.Text = (totalNetAmt - cashdisc).ToString();
             }
         }
 
@@ -716,7 +715,7 @@ namespace EVSAVEL
                         contents111.Parameters.AddWithValue("@MOP", s.SelectedItem.ToString());
                         contents111.Parameters.AddWithValue("@PrimaryCCIDS", variables.PrimaryCCIDS);
                         contents111.Parameters.AddWithValue("@TaxableAmt", totaltaxable);
-                        contents111.Parameters.AddWithValue("@CashDiscount", Convert.ToDecimal(txtcashdisc.Text));
+                        contents111.Parameters.AddWithValue("@CashDiscount", txtcashdisc.Text == "" ? 0 : Convert.ToDecimal(txtcashdisc.Text));
 
                         contents111.ExecuteNonQuery();
                         contents111.Parameters.Clear();

@@ -87,6 +87,7 @@ namespace EVSAVEL.Tests
         {
             Has(Cart(), "\"S-1\"", "0: 1 | SUGAR 1KG | 2 | 48 | 90.72\n  1: 2 | TEA POWDER 250G | 2 | 120 | 228",
                 "\"336\"\ntxttotalrateDisc TextView \"21.6\"\ntxttaxable TextView \"303.54\"\ntxttax TextView \"15.18\"");
+            Run("type txtItemdisc .");
             Has(Run("type txtItemdisc 5"), "txtBillAmount TextView \"313.72\"");
             // a line edited from the cart keeps its discount and batch, and a discount alone may change
             Has(Run("item listView1 0"), "txtdiscper EditText \"10\"");
