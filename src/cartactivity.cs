@@ -568,7 +568,7 @@ namespace EVSAVEL
                             "RateInclusive,SRate,ITaxableAmount,INetAmount,TaxClassID,LID,CGSTTaxPer,CGSTTaxAmt,SGSTTaxPer,SGSTTaxAmt,IGSTTaxPer,IGSTTaxAmt)" +
                             "values(" + itemid + ",@ItemName," + Convert.ToInt16(txtqty.Text) + "," + Convert.ToDecimal(txtrate.Text) + ", " + Convert.ToInt16(tax.ToString()) + "," + Convert.ToDecimal(txttaxamount.Text) + "," + Convert.ToDecimal(txttaxableamount.Text) + ",@BatchCode," + Convert.ToDecimal(txtgross.Text) + "," + Convert.ToDecimal(txtdiscper.Text) + "," + Convert.ToDecimal(txtdiscdispaly.Text) + "," + Convert.ToInt16(i) +
                             "," + Convert.ToDecimal(txtrate.Text) + "," + Convert.ToDecimal(txttaxableamount.Text) + "," + Convert.ToDecimal(txtNetAmt.Text) + "," + Convert.ToInt16(taxclassid.ToString()) + ","
-                            + Convert.ToInt16(j.ToString()) + "," + (by) + "," + sgstbill + "," + (by) + "," + sgstbill + "," + (gstbill) + "," + gstbilld + ")";
+                            + Convert.ToInt32(j.ToString()) + "," + (by) + "," + sgstbill + "," + (by) + "," + sgstbill + "," + (gstbill) + "," + gstbilld + ")";
                     }
                     else
                     {
@@ -576,7 +576,7 @@ namespace EVSAVEL
                             "RateInclusive,SRate,ITaxableAmount,INetAmount,TaxClassID,LID,CGSTTaxPer,CGSTTaxAmt,SGSTTaxPer,SGSTTaxAmt,IGSTTaxPer,IGSTTaxAmt)" +
                             "values(" + itemid + ",@ItemName," + Convert.ToInt16(txtqty.Text) + "," + Convert.ToDecimal(txtrate.Text) + ", " + Convert.ToInt16(tax.ToString()) + "," + Convert.ToDecimal(txttaxamount.Text) + "," + Convert.ToDecimal(txttaxableamount.Text) + ",@BatchCode," + Convert.ToDecimal(txtgross.Text) + "," + Convert.ToDecimal(txtdiscper.Text) + "," + Convert.ToDecimal(txtdiscdispaly.Text) + "," + Convert.ToInt16(RateInclusive) +
                             "," + Convert.ToDecimal(txtrate.Text) + "," + Convert.ToDecimal(txttaxableamount.Text) + "," + Convert.ToDecimal(txtNetAmt.Text) + "," + Convert.ToInt16(taxclassid.ToString()) + ","
-                            + Convert.ToInt16(variables.LID.ToString()) + "," + (by) + "," + sgstbill + "," + (by) + "," + sgstbill + "," + (gstbill) + "," + gstbilld + ")";
+                            + Convert.ToInt32(variables.LID.ToString()) + "," + (by) + "," + sgstbill + "," + (by) + "," + sgstbill + "," + (gstbill) + "," + gstbilld + ")";
                     }
                     cmd.Parameters.AddWithValue("@ItemName", ItemName.ToString());
                     // A missing batch is stored as an empty string, not NULL.

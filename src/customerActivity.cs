@@ -131,7 +131,7 @@ namespace EVSAVEL
                 sdata.Clear();
                 while (result.Read())
                 {
-                    sdata.Add(new spinnerdata { GSTIN=result["GSTIN"].ToString(), Name = result["LName"].ToString(), Id = Convert.ToInt16(result["LID"].ToString()) });
+                    sdata.Add(new spinnerdata { GSTIN=result["GSTIN"].ToString(), Name = result["LName"].ToString(), Id = Convert.ToInt32(result["LID"].ToString()) });
                 }
                 ArrayAdapter<spinnerdata> adapter = new ArrayAdapter<spinnerdata>(this, Resource.Layout.support_simple_spinner_dropdown_item, sdata);
 

@@ -706,7 +706,7 @@ namespace EVSAVEL
                         contents111.Parameters.AddWithValue("@InvNo", txtOrderNo.Text);
                         contents111.Parameters.AddWithValue("@AutoNum", ssee);
                         contents111.Parameters.AddWithValue("@VchType", Convert.ToInt16(VchID.ToString()));
-                        contents111.Parameters.AddWithValue("@LedgerID", Convert.ToInt16(LID.ToString()));
+                        contents111.Parameters.AddWithValue("@LedgerID", Convert.ToInt32(LID.ToString()));
                         contents111.Parameters.AddWithValue("@TaxAmt", totaltax);
                         contents111.Parameters.AddWithValue("@GrossAmt", totalgross);
                         contents111.Parameters.AddWithValue("@BillAmt", totalNetAmt);
@@ -802,7 +802,7 @@ namespace EVSAVEL
                             contents111.Parameters.AddWithValue("@ITaxableAmount", Convert.ToDecimal(CartViewModels[i].ITaxableAmount.ToString()));
                             contents111.Parameters.AddWithValue("@INetAmount", Convert.ToDecimal(CartViewModels[i].total.ToString()));
                             contents111.Parameters.AddWithValue("@TaxClassID", Convert.ToInt16(CartViewModels[i].TaxClassID.ToString()));
-                            contents111.Parameters.AddWithValue("@LID", Convert.ToInt16(CartViewModels[i].LID.ToString()));
+                            contents111.Parameters.AddWithValue("@LID", Convert.ToInt32(CartViewModels[i].LID.ToString()));
 
                             contents111.ExecuteNonQuery();
                             stest = "Master; " ;

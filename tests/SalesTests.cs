@@ -113,6 +113,15 @@ namespace EVSAVEL.Tests
         }
 
         [Fact]
+        public void SaveWithTheCashDiscountBoxClearedAndACustomerIdAbove32767()
+        {
+            Server("EVSA01", "update tblLedger set LID=40000 where LID=102");
+            Cart();
+            Run("type txtItemdisc", "click btnSave", "dialog Cancel");
+            Assert.Equal("S-1", Server("EVSA01", "select InvNo from tblAndroidSales where LedgerID=40000 and CashDiscount=0 and BillAmt=318.72"));
+        }
+
+        [Fact]
         public void OfflineSaveStaysPendingAndACancelledCartKeepsIt()
         {
             Android.DeviceSettings.Offline = true;
