@@ -729,9 +729,7 @@ namespace EVSAVEL
                         {
                             if (ssssrfg["_id"].ToString() != "")
                             {
-                                // The _id passes through Int16, so an id above 32767 throws and
-                                // the whole save is rolled back.
-                                invid = Convert.ToInt16(ssssrfg["_id"].ToString());
+                                invid = Convert.ToInt32(ssssrfg["_id"].ToString());
                             }
                         }
                         ssssrfg.Close();

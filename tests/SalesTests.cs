@@ -133,6 +133,16 @@ namespace EVSAVEL.Tests
         }
 
         [Fact]
+        public void ASaleIsStoredWhenTheLocalIdPasses32767()
+        {
+            Android.DeviceSettings.Offline = true;
+            Cart();
+            Local("insert into sqlite_sequence values('TABLESALES',40000)");
+            Run("click btnSave", "dialog Cancel");
+            Assert.Equal("40001:2", Local("select s._Id||':'||count(*) from TABLESALES s join TABLESALESITEMTOSYNC i on i.InvID=s._Id"));
+        }
+
+        [Fact]
         public void PendingSalesListAndOpenOneReadOnly()
         {
             Android.DeviceSettings.Offline = true;
