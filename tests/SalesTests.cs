@@ -122,6 +122,16 @@ namespace EVSAVEL.Tests
         }
 
         [Fact]
+        public void AnItemWithNoStockAtTheCostCentreStopsTheSave()
+        {
+            // TEA POWDER added under SALES (MAIN SHOP), then SUGAR under SALES B2B (GODOWN, no tea there)
+            Sales("click btnnew", "item list 1", "item list 0", "item listView1 1", "click btnupdatecart", "back", "back", "back",
+                "select spinner2 1", "click btnnew", "item list 1", "item list 0", "item listView1 0", "click btnupdatecart", "click btnviewcart", "click btnSave");
+            Assert.Contains("Insufficient stock for the Item:TEA POWDER 250GUpdate stock", Device.Toasts);
+            Assert.Equal("2", Local("select count(*) from TABLESALESITEM"));
+        }
+
+        [Fact]
         public void OfflineSaveStaysPendingAndACancelledCartKeepsIt()
         {
             Android.DeviceSettings.Offline = true;
