@@ -172,7 +172,7 @@ namespace EVSAVEL
                      sdata.Add(new spinnerdata() {  Name = reader["categoryname"].ToString(), Id = System.Convert.ToInt16(reader["cid"].ToString()) });
                 }
 
-                reader1.Close();
+                reader.Close();
                 // ArrayAdapter shows each item's ToString text, so the rows read from
                 // spinnerdata's ToString.
                 ArrayAdapter adapter = new ArrayAdapter(this, Resource.Layout.rowlayout, sdata);

@@ -133,6 +133,8 @@ namespace EVSAVEL
                 {
                     sdata.Add(new spinnerdata { GSTIN=result["GSTIN"].ToString(), Name = result["LName"].ToString(), Id = Convert.ToInt32(result["LID"].ToString()) });
                 }
+                result.Close();
+                command.Dispose();
                 ArrayAdapter<spinnerdata> adapter = new ArrayAdapter<spinnerdata>(this, Resource.Layout.support_simple_spinner_dropdown_item, sdata);
 
                 list.Adapter = adapter;
