@@ -102,8 +102,6 @@ namespace EVSAVEL
 			{
 				dr = obj.viewitem(cloud, code, cid, "0", "");
 			}
-			// This Read moves past the first row, so the first item returned is never listed.
-			dr.Read();
 			List<string> items = new List<string>();
 			while (dr.Read())
 			{
