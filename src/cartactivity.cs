@@ -234,7 +234,7 @@ namespace EVSAVEL
             // the box is empty.
             gross = Convert.ToInt16(txtqty.Text) * originalrate;
             txtgross.Text = Math.Round((gross), 2).ToString();
-            if (txtdiscper.Text == "")
+            if (txtdiscper.Text == "" || txtdiscper.Text == ".")
             {
                 discper = 0;
             }
@@ -326,10 +326,10 @@ namespace EVSAVEL
 
         private void btnplus_Click(object sender, EventArgs e)
         {
-            // Nothing stops the minus button from taking the quantity to zero or below, or the
-            // plus button from going past Int16.MaxValue, where the conversion throws on the next
-            // parse.
-            int qty = Convert.ToInt16(txtqty.Text);
+            // An empty box counts as 0. Nothing stops the minus button from taking the quantity to
+            // zero or below (the save refuses it), or the plus button from going past
+            // Int16.MaxValue, where the conversion throws on the next parse.
+            int qty = txtqty.Text == "" ? 0 : Convert.ToInt16(txtqty.Text);
             qty++;
             txtqty.Text = qty.ToString();
             display();
@@ -337,7 +337,7 @@ namespace EVSAVEL
 
         private void btnminus_Click(object sender, EventArgs e)
         {
-            int qty = Convert.ToInt16(txtqty.Text);
+            int qty = txtqty.Text == "" ? 0 : Convert.ToInt16(txtqty.Text);
             qty--;
             txtqty.Text = qty.ToString();
             display();
@@ -455,9 +455,8 @@ namespace EVSAVEL
             try
             {
                 int itemid = Convert.ToInt16(ItemID.ToString());
-                // An empty or "0" quantity is rejected before any write. A negative quantity is
-                // not rejected here.
-                if (txtqty.Text == "" || txtqty.Text == "0")
+                // An empty, zero or negative quantity is rejected before any write.
+                if (txtqty.Text == "" || Convert.ToInt16(txtqty.Text) <= 0)
                 {
                     Toast.MakeText(this, "Please Atleast One Quantity", ToastLength.Long).Show();
                     return;
@@ -522,14 +521,13 @@ namespace EVSAVEL
                         int result = cmd.ExecuteNonQuery();
                     }
 
-                    int by = 0;
+                    decimal by = 0;
                     decimal sgstbill = 0;
                     int gstbill = 0;
                     decimal gstbilld = 0;
                     // Interstate sales put the whole rate into the IGST columns. Otherwise the
                     // rate and the tax amount are split in half between CGST and SGST. For
-                    // example, 18% with tax 18.00 gives 9% and 9.00 each. Integer division
-                    // truncates odd rates, so 5 becomes 2.
+                    // example, 18% with tax 18.00 gives 9% and 9.00 each, and 5% gives 2.5% each.
                     if (interstate=="true")
                     {
                         by = 0;
@@ -542,12 +540,12 @@ namespace EVSAVEL
                     }
                     else
                     {
-                        by = Convert.ToInt16(tax.ToString()) / 2;
+                        by = Convert.ToDecimal(tax.ToString()) / 2;
                         sgstbill = Convert.ToDecimal(txttaxamount.Text) / 2;
                     }
 
                     // Blank discount fields are filled with "0" before the insert, because the
-                    // Int16 and decimal conversions below would throw on an empty string.
+                    // decimal conversions below would throw on an empty string.
                     if (txtdiscper.Text == "")
                     {
                         txtdiscper.Text = "0";
@@ -568,17 +566,17 @@ namespace EVSAVEL
                         // the name and batch are passed as parameters.
                         cmd.CommandText = "Insert into TABLESALESITEM(ItemId,ItemName,Qty,Rate,TaxPer,TaxAmount,Amount,BatchCode,OriginalRate,ItemDiscountPer,ItemDiscountAmt," +
                             "RateInclusive,SRate,ITaxableAmount,INetAmount,TaxClassID,LID,CGSTTaxPer,CGSTTaxAmt,SGSTTaxPer,SGSTTaxAmt,IGSTTaxPer,IGSTTaxAmt)" +
-                            "values(" + itemid + ",@ItemName," + Convert.ToInt16(txtqty.Text) + "," + Convert.ToDecimal(txtrate.Text) + ", " + Convert.ToInt16(tax.ToString()) + "," + Convert.ToDecimal(txttaxamount.Text) + "," + Convert.ToDecimal(txttaxableamount.Text) + ",@BatchCode," + Convert.ToDecimal(txtgross.Text) + "," + Convert.ToInt16(txtdiscper.Text) + "," + Convert.ToDecimal(txtdiscdispaly.Text) + "," + Convert.ToInt16(i) +
+                            "values(" + itemid + ",@ItemName," + Convert.ToInt16(txtqty.Text) + "," + Convert.ToDecimal(txtrate.Text) + ", " + Convert.ToInt16(tax.ToString()) + "," + Convert.ToDecimal(txttaxamount.Text) + "," + Convert.ToDecimal(txttaxableamount.Text) + ",@BatchCode," + Convert.ToDecimal(txtgross.Text) + "," + Convert.ToDecimal(txtdiscper.Text) + "," + Convert.ToDecimal(txtdiscdispaly.Text) + "," + Convert.ToInt16(i) +
                             "," + Convert.ToDecimal(txtrate.Text) + "," + Convert.ToDecimal(txttaxableamount.Text) + "," + Convert.ToDecimal(txtNetAmt.Text) + "," + Convert.ToInt16(taxclassid.ToString()) + ","
-                            + Convert.ToInt16(j.ToString()) + "," + (by) + "," + sgstbill + "," + (by) + "," + sgstbill + "," + (gstbill) + "," + gstbilld + ")";
+                            + Convert.ToInt32(j.ToString()) + "," + (by) + "," + sgstbill + "," + (by) + "," + sgstbill + "," + (gstbill) + "," + gstbilld + ")";
                     }
                     else
                     {
                         cmd.CommandText = "Insert into TABLESALESITEM(ItemId,ItemName,Qty,Rate,TaxPer,TaxAmount,Amount,BatchCode,OriginalRate,ItemDiscountPer,ItemDiscountAmt," +
                             "RateInclusive,SRate,ITaxableAmount,INetAmount,TaxClassID,LID,CGSTTaxPer,CGSTTaxAmt,SGSTTaxPer,SGSTTaxAmt,IGSTTaxPer,IGSTTaxAmt)" +
-                            "values(" + itemid + ",@ItemName," + Convert.ToInt16(txtqty.Text) + "," + Convert.ToDecimal(txtrate.Text) + ", " + Convert.ToInt16(tax.ToString()) + "," + Convert.ToDecimal(txttaxamount.Text) + "," + Convert.ToDecimal(txttaxableamount.Text) + ",@BatchCode," + Convert.ToDecimal(txtgross.Text) + "," + Convert.ToInt16(txtdiscper.Text) + "," + Convert.ToDecimal(txtdiscdispaly.Text) + "," + Convert.ToInt16(RateInclusive) +
+                            "values(" + itemid + ",@ItemName," + Convert.ToInt16(txtqty.Text) + "," + Convert.ToDecimal(txtrate.Text) + ", " + Convert.ToInt16(tax.ToString()) + "," + Convert.ToDecimal(txttaxamount.Text) + "," + Convert.ToDecimal(txttaxableamount.Text) + ",@BatchCode," + Convert.ToDecimal(txtgross.Text) + "," + Convert.ToDecimal(txtdiscper.Text) + "," + Convert.ToDecimal(txtdiscdispaly.Text) + "," + Convert.ToInt16(RateInclusive) +
                             "," + Convert.ToDecimal(txtrate.Text) + "," + Convert.ToDecimal(txttaxableamount.Text) + "," + Convert.ToDecimal(txtNetAmt.Text) + "," + Convert.ToInt16(taxclassid.ToString()) + ","
-                            + Convert.ToInt16(variables.LID.ToString()) + "," + (by) + "," + sgstbill + "," + (by) + "," + sgstbill + "," + (gstbill) + "," + gstbilld + ")";
+                            + Convert.ToInt32(variables.LID.ToString()) + "," + (by) + "," + sgstbill + "," + (by) + "," + sgstbill + "," + (gstbill) + "," + gstbilld + ")";
                     }
                     cmd.Parameters.AddWithValue("@ItemName", ItemName.ToString());
                     // A missing batch is stored as an empty string, not NULL.

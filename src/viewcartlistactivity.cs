@@ -226,16 +226,15 @@ namespace EVSAVEL
 
         /// <summary>
         /// The net amount shows the loaded net minus the typed cash discount. For example, 500 with
-        /// a discount of 20 shows 480. Text that is not numeric makes Convert.ToDecimal throw
-        /// inside this handler.
+        /// a discount of 20 shows 480.
         /// </summary>
         private void txtcashdisc_TextChanged(object sender, Android.Text.TextChangedEventArgs e)
         {
-            // An empty box leaves the last net figure showing rather than resetting it to the
-            // total.
-            if (txtcashdisc.Text != "")
+            // An empty box, or text that is not yet a number such as a lone "." or "-", leaves
+            // the last net figure showing rather than resetting it to the total.
+            if (decimal.TryParse(txtcashdisc.Text, out decimal cashdisc))
             {
-                    txtNetAmt.Text = (totalNetAmt - Convert.ToDecimal(txtcashdisc.Text)).ToString();
+                    txtNetAmt.Text = (totalNetAmt - cashdisc).ToString();
             }
         }
 
@@ -707,7 +706,7 @@ namespace EVSAVEL
                         contents111.Parameters.AddWithValue("@InvNo", txtOrderNo.Text);
                         contents111.Parameters.AddWithValue("@AutoNum", ssee);
                         contents111.Parameters.AddWithValue("@VchType", Convert.ToInt16(VchID.ToString()));
-                        contents111.Parameters.AddWithValue("@LedgerID", Convert.ToInt16(LID.ToString()));
+                        contents111.Parameters.AddWithValue("@LedgerID", Convert.ToInt32(LID.ToString()));
                         contents111.Parameters.AddWithValue("@TaxAmt", totaltax);
                         contents111.Parameters.AddWithValue("@GrossAmt", totalgross);
                         contents111.Parameters.AddWithValue("@BillAmt", totalNetAmt);
@@ -716,7 +715,7 @@ namespace EVSAVEL
                         contents111.Parameters.AddWithValue("@MOP", s.SelectedItem.ToString());
                         contents111.Parameters.AddWithValue("@PrimaryCCIDS", variables.PrimaryCCIDS);
                         contents111.Parameters.AddWithValue("@TaxableAmt", totaltaxable);
-                        contents111.Parameters.AddWithValue("@CashDiscount", Convert.ToDecimal(txtcashdisc.Text));
+                        contents111.Parameters.AddWithValue("@CashDiscount", txtcashdisc.Text == "" ? 0 : Convert.ToDecimal(txtcashdisc.Text));
 
                         contents111.ExecuteNonQuery();
                         contents111.Parameters.Clear();
@@ -730,9 +729,7 @@ namespace EVSAVEL
                         {
                             if (ssssrfg["_id"].ToString() != "")
                             {
-                                // The _id passes through Int16, so an id above 32767 throws and
-                                // the whole save is rolled back.
-                                invid = Convert.ToInt16(ssssrfg["_id"].ToString());
+                                invid = Convert.ToInt32(ssssrfg["_id"].ToString());
                             }
                         }
                         ssssrfg.Close();
@@ -803,7 +800,7 @@ namespace EVSAVEL
                             contents111.Parameters.AddWithValue("@ITaxableAmount", Convert.ToDecimal(CartViewModels[i].ITaxableAmount.ToString()));
                             contents111.Parameters.AddWithValue("@INetAmount", Convert.ToDecimal(CartViewModels[i].total.ToString()));
                             contents111.Parameters.AddWithValue("@TaxClassID", Convert.ToInt16(CartViewModels[i].TaxClassID.ToString()));
-                            contents111.Parameters.AddWithValue("@LID", Convert.ToInt16(CartViewModels[i].LID.ToString()));
+                            contents111.Parameters.AddWithValue("@LID", Convert.ToInt32(CartViewModels[i].LID.ToString()));
 
                             contents111.ExecuteNonQuery();
                             stest = "Master; " ;

@@ -49,6 +49,8 @@ namespace EVSAVEL.Tests
             Run("click btnupdatecart", "item listView1 1", "type txtqty 0", "click btnupdatecart");
             Assert.Contains("Please Atleast One Quantity", Device.Toasts);
             Assert.Equal("90.72,228", Local("select INetAmount from TABLESALESITEM order by ItemId"));
+            // 5% splits into 2.5% CGST and 2.5% SGST
+            Assert.Equal("2.5,2.5", Local("select cast(CGSTTaxPer as text) from TABLESALESITEM order by ItemId"));
         }
 
         [Fact]
@@ -62,10 +64,30 @@ namespace EVSAVEL.Tests
         }
 
         [Fact]
+        public void AQuantityBelowOneIsRefused()
+        {
+            Sales(Sugar);
+            Has(Run("type txtqty", "click giqty1"), "txtqty EditText \"1\"");
+            Run("click giqty2", "click giqty2", "click btnupdatecart");
+            Assert.Contains("Please Atleast One Quantity", Device.Toasts);
+            Assert.Equal("0", Local("select count(*) from TABLESALESITEM"));
+        }
+
+        [Fact]
+        public void AFractionalLineDiscountIsSaved()
+        {
+            Sales(Sugar);
+            Has(Run("type txtdiscper .", "type txtdiscper 2.5"), "txtnetamt TextView \"98.28\"");
+            Run("click btnupdatecart", "click btnviewcart", "click btnSave", "dialog Cancel");
+            Assert.Equal("98.28", Server("EVSA01", "select INetAmount from tblAndroidSalesItem"));
+        }
+
+        [Fact]
         public void CartTotalsCashDiscountEditDeleteAndCancel()
         {
             Has(Cart(), "\"S-1\"", "0: 1 | SUGAR 1KG | 2 | 48 | 90.72\n  1: 2 | TEA POWDER 250G | 2 | 120 | 228",
                 "\"336\"\ntxttotalrateDisc TextView \"21.6\"\ntxttaxable TextView \"303.54\"\ntxttax TextView \"15.18\"");
+            Run("type txtItemdisc .");
             Has(Run("type txtItemdisc 5"), "txtBillAmount TextView \"313.72\"");
             // a line edited from the cart keeps its discount and batch, and a discount alone may change
             Has(Run("item listView1 0"), "txtdiscper EditText \"10\"");
@@ -91,6 +113,25 @@ namespace EVSAVEL.Tests
         }
 
         [Fact]
+        public void SaveWithTheCashDiscountBoxClearedAndACustomerIdAbove32767()
+        {
+            Server("EVSA01", "update tblLedger set LID=40000 where LID=102");
+            Cart();
+            Run("type txtItemdisc", "click btnSave", "dialog Cancel");
+            Assert.Equal("S-1", Server("EVSA01", "select InvNo from tblAndroidSales where LedgerID=40000 and CashDiscount=0 and BillAmt=318.72"));
+        }
+
+        [Fact]
+        public void AnItemWithNoStockAtTheCostCentreStopsTheSave()
+        {
+            // TEA POWDER added under SALES (MAIN SHOP), then SUGAR under SALES B2B (GODOWN, no tea there)
+            Sales("click btnnew", "item list 1", "item list 0", "item listView1 1", "click btnupdatecart", "back", "back", "back",
+                "select spinner2 1", "click btnnew", "item list 1", "item list 0", "item listView1 0", "click btnupdatecart", "click btnviewcart", "click btnSave");
+            Assert.Contains("Insufficient stock for the Item:TEA POWDER 250GUpdate stock", Device.Toasts);
+            Assert.Equal("2", Local("select count(*) from TABLESALESITEM"));
+        }
+
+        [Fact]
         public void OfflineSaveStaysPendingAndACancelledCartKeepsIt()
         {
             Android.DeviceSettings.Offline = true;
@@ -99,6 +140,16 @@ namespace EVSAVEL.Tests
             Assert.Equal("S-1:2", Local("select s.InvNo||':'||count(*) from TABLESALES s join TABLESALESITEMTOSYNC i on i.InvID=s._Id"));
             Run("item list 1", "item list 0", "item listView1 0", "click btnupdatecart", "click btnviewcart", "click btnPlus", "dialog Yes");
             Assert.Equal("S-1", Local("select InvNo from TABLESALES"));
+        }
+
+        [Fact]
+        public void ASaleIsStoredWhenTheLocalIdPasses32767()
+        {
+            Android.DeviceSettings.Offline = true;
+            Cart();
+            Local("insert into sqlite_sequence values('TABLESALES',40000)");
+            Run("click btnSave", "dialog Cancel");
+            Assert.Equal("40001:2", Local("select s._Id||':'||count(*) from TABLESALES s join TABLESALESITEMTOSYNC i on i.InvID=s._Id"));
         }
 
         [Fact]
