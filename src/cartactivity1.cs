@@ -289,9 +289,9 @@ namespace EVSAVEL
 
                     using (SqliteCommand sqlcommand = connection.CreateCommand())
                     {
-                        // ItemID must parse as a 16-bit integer; a null extra or a value such as
-                        // 40000 throws here and ends in the toast.
-                        int ID = System.Convert.ToInt16(ItemID.ToString());
+                        // ItemID must parse as an integer; a null extra throws here and ends in the
+                        // toast.
+                        int ID = System.Convert.ToInt32(ItemID.ToString());
                         connection.Open();
                         sqlcommand.CommandText = "select ItemName,qty from  temptable  where ItemId=" + ID + " and LID=@LID";
                         sqlcommand.Parameters.AddWithValue("@LID", LID);
@@ -351,7 +351,7 @@ namespace EVSAVEL
                     using (SqliteCommand sqlcommand = connection.CreateCommand())
                     {
                         connection.Open();
-                        int ID = System.Convert.ToInt16(ItemID.ToString());
+                        int ID = System.Convert.ToInt32(ItemID.ToString());
                         // Every row for this item under this LID gets the new quantity, because
                         // the match is on ItemId and LID only.
                         sqlcommand.CommandText = "update temptable set qty=@qty where ItemId=" + ID + " and LID=@LID";
@@ -422,9 +422,9 @@ namespace EVSAVEL
 
                     connection.Open();
 
-                    // Same 16-bit parse as in datatable; a failure here is caught and dropped, so
+                    // Same parse as in datatable; a failure here is caught and dropped, so
                     // the following screen opens with the item still in the cart.
-                    int ID = System.Convert.ToInt16(ItemID.ToString());
+                    int ID = System.Convert.ToInt32(ItemID.ToString());
                     sqlcommand.CommandText = "delete from temptable where ItemId=" + ID + " and LID=@LID";
                     sqlcommand.Parameters.AddWithValue("@LID", LID);
                     CartViewModels.Clear();

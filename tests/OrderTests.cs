@@ -40,6 +40,16 @@ namespace EVSAVEL.Tests
         }
 
         [Fact]
+        public void AnItemWithALargeIdIsAddedAndDeleted()
+        {
+            Login();
+            Local("update TABLEVWSTOCKQTY set itemid=40000 where itemid=2");
+            Run("click btnorder", "click btnnew", "item list 0", "item list 0", "item listView1 1", "click btnUpdateCart");
+            Assert.Contains("0: 1 | TEA POWDER 250G | 1 | 120.00 | 120.00", Run("click btnviewcart"));
+            Assert.Contains("lstview ListView 0 rows", Run("item lstview 0", "click btndelete", "dialog Yes"));
+        }
+
+        [Fact]
         public void SaveUploadsTheOrderAndKeepsItsNumber()
         {
             var screen = OrderCart();
