@@ -126,9 +126,9 @@ namespace EVSAVEL
         private void btnplus_Click(object sender, EventArgs e)
         {
 
-            // Convert.ToInt16 throws on empty or non-numeric text and on values outside
-            // -32768..32767, so clearing the box and pressing plus raises an unhandled exception.
-            int Number = System.Convert.ToInt16(txtqty.Text);
+            // An empty or non-numeric box counts as 0, so plus then shows 1.
+            int Number;
+            int.TryParse(txtqty.Text, out Number);
             Number++;
             txtqty.Text = Number.ToString();
 
@@ -137,10 +137,10 @@ namespace EVSAVEL
 
         private void btnminus_Click(object sender, EventArgs e)
         {
-            // Nothing stops the count at zero: pressing minus on "1" shows "0", then "-1", and
-            // datatable stores that text as the quantity.
-            int Number = System.Convert.ToInt16(txtqty.Text);
-            Number--;
+            // The count stops at 1: pressing minus on "1" (or on an empty box) shows "1".
+            int Number;
+            int.TryParse(txtqty.Text, out Number);
+            Number = System.Math.Max(Number - 1, 1);
             txtqty.Text = Number.ToString();
 
         }
@@ -266,6 +266,12 @@ namespace EVSAVEL
 
             try
             {
+                // An empty quantity is refused before any write, as the sales line editor does.
+                if (txtqty.Text == "")
+                {
+                    Toast.MakeText(this, "Please Atleast One Quantity", ToastLength.Long).Show();
+                    return;
+                }
                 // This must be the same file that deleteitem and categoryactivity open, or the
                 // cart rows would be split across databases.
                 string dbPath = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments), "cloud.db3");
@@ -365,8 +371,7 @@ namespace EVSAVEL
                     }
                 }
 
-                // The box is emptied after saving; pressing plus or minus afterwards throws
-                // because "" does not parse.
+                // The box is emptied after saving.
                 txtqty.Text = "";
             }
             catch (System.Exception ex)

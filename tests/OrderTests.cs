@@ -50,6 +50,16 @@ namespace EVSAVEL.Tests
         }
 
         [Fact]
+        public void AClearedQuantityIsNotAddedAndPlusStartsAtOne()
+        {
+            OrderCart();
+            Run("click btnAdd", "item list 0", "item listView1 1", "type txtqty", "click btnUpdateCart");
+            Assert.Contains("Please Atleast One Quantity", Device.Toasts);
+            Assert.Contains("1 rows\n  0: 1 | SUGAR 1KG | 2 | 48.00 | 96.00", Run("click btnviewcart"));
+            Assert.Contains("txtqty EditText \"1\"", Run("item lstview 0", "type txtqty", "click btnplus"));
+        }
+
+        [Fact]
         public void SaveUploadsTheOrderAndKeepsItsNumber()
         {
             var screen = OrderCart();
