@@ -427,7 +427,7 @@ namespace EVSAVEL
 
                     connection.Open();
 
-                    // Same parse as in datatable; a failure here is caught and dropped, so
+                    // Same parse as in datatable; a failure here is caught and shown in a toast, and
                     // the following screen opens with the item still in the cart.
                     int ID = System.Convert.ToInt32(ItemID.ToString());
                     sqlcommand.CommandText = "delete from temptable where ItemId=" + ID + " and LID=@LID";
@@ -444,7 +444,7 @@ namespace EVSAVEL
             catch (System.Exception ex)
             {
                 string Message = ex.Message;
-
+                Toast.MakeText(this, Message, ToastLength.Long).Show();
             }
         }
     }
