@@ -331,23 +331,21 @@ namespace EVSAVEL
 
                     }
 
-                    // Int16 parsing limits order numbers to 32767. Beyond that the conversion
-                    // overflows and is swallowed by the catch.
-                    orderno = Convert.ToInt16(sno1.ToString());
+                    orderno = Convert.ToInt32(sno1.ToString());
 
-                    if (Convert.ToInt16(sno1.ToString()) > Convert.ToInt16(sno.ToString()))
+                    if (Convert.ToInt32(sno1.ToString()) > Convert.ToInt32(sno.ToString()))
                     {
 
-                        orderno = Convert.ToInt16(sno1.ToString());
+                        orderno = Convert.ToInt32(sno1.ToString());
 
                     }
                     else
                     {
-                        orderno = Convert.ToInt16(sno.ToString());
+                        orderno = Convert.ToInt32(sno.ToString());
                     }
 
 
-                    orderno1 = Convert.ToInt16(orderno.ToString());
+                    orderno1 = Convert.ToInt32(orderno.ToString());
 
                     txtOrderNo.Text = orderno.ToString();
 
@@ -390,7 +388,7 @@ namespace EVSAVEL
 
 
                     sms.OrderNo = orderno;
-                    sms.LID = Convert.ToInt16(LID.ToString());
+                    sms.LID = Convert.ToInt32(LID.ToString());
                     var itemid = CartViewModels[i].itemid.ToString();
                     sms.ItemID = itemid.ToString();
 
@@ -578,7 +576,7 @@ namespace EVSAVEL
                     OrderNoTable sms = new OrderNoTable();
                     while (rt1.Read())
                     {
-                        sms.MaxOrderNo = Convert.ToInt16(rt1["orderno"].ToString());
+                        sms.MaxOrderNo = Convert.ToInt32(rt1["orderno"].ToString());
                         db.Insert(sms);
                     }
 
@@ -603,7 +601,7 @@ namespace EVSAVEL
                     OrderNoTable sms = new OrderNoTable();
                     while (rt1.Read())
                     {
-                        sms.MaxOrderNo = Convert.ToInt16(rt1["orderno"].ToString());
+                        sms.MaxOrderNo = Convert.ToInt32(rt1["orderno"].ToString());
                         db.Insert(sms);
                     }
                 }

@@ -126,8 +126,8 @@ namespace EVSAVEL
                             sdata.Add(new griddata
                             {
                                 Name = r["Lname"].ToString(),
-                                Id = Convert.ToInt16(r["LID"].ToString()),
-                                OrderNo = Convert.ToInt16(r["OrderNo"].ToString()),
+                                Id = Convert.ToInt32(r["LID"].ToString()),
+                                OrderNo = Convert.ToInt32(r["OrderNo"].ToString()),
                             });
                         }
                         // ArrayAdapter displays each entry by calling griddata.ToString().

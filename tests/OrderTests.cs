@@ -74,6 +74,19 @@ namespace EVSAVEL.Tests
         }
 
         [Fact]
+        public void OrderNumbersAbove32767AreKeptAndListedAsPending()
+        {
+            Server("EVSA01", "insert into tblOrderAndtest(orderno,ItemID,rate,qty,status,LID,username) values(40000,1,48,1,0,101,'ADMIN')");
+            OrderCart();
+            Run("click btnSave");
+            Android.DeviceSettings.Offline = true;
+            Assert.Contains("txtOrderNo TextView \"40001\"", Run("item list 1", "item list 0", "item listView1 0", "click btnUpdateCart", "click btnviewcart"));
+            Run("click btnSave", "back", "back", "click btnorder");
+            Assert.Contains("0: BINDU STORES", Run("click btnview"));
+            Assert.Contains("0: 1 | SUGAR 1KG | 1 | 48.00 | 48.00", Run("item listcategory 0"));
+        }
+
+        [Fact]
         public void ViewOrdersListsTheUploadedOrders()
         {
             OrderCart();
