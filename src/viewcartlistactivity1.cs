@@ -428,9 +428,8 @@ namespace EVSAVEL
 
                 var connectivityManager = (ConnectivityManager)GetSystemService(ConnectivityService);
                 var activeConnection = connectivityManager.ActiveNetworkInfo;
-                // ActiveNetworkInfo is null with no network at all, which throws here. The catch
-                // still navigates to the customer screen.
-                var isOnline = activeConnection.IsConnected;
+                // ActiveNetworkInfo is null with no network at all: the order stays pending.
+                var isOnline = activeConnection != null && activeConnection.IsConnected;
 
                 if (isOnline)
                 {
@@ -443,6 +442,7 @@ namespace EVSAVEL
             catch (Exception ex)
             {
                 string err = ex.Message;
+                Toast.MakeText(ApplicationContext, err, ToastLength.Long).Show();
                 Intent i1 = new Intent(ApplicationContext, typeof(customeractivity));
                 Finish();
                 this.StartActivity(i1);
