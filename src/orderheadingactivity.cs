@@ -173,6 +173,7 @@ namespace EVSAVEL
                             Toast.MakeText(this, "Multiple costcentres has been selected for this vouchertype", ToastLength.Short).Show();
                         }
                     }
+                    connection.Close();
                 }
             }
             catch (Exception ex)
@@ -259,8 +260,9 @@ namespace EVSAVEL
             catch (Exception ex)
             {
                 // Errors are caught and dropped, leaving the spinner with whatever rows were added
-                // before the failure.
+                // before the failure; the connection is closed.
                 string ss = ex.Message;
+                connection.Close();
             }
         }
         public override bool OnOptionsItemSelected(IMenuItem item)

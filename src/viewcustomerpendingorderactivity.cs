@@ -89,6 +89,7 @@ namespace EVSAVEL
 
                 connection = new SqliteConnection("Data Source=" + pathToDatabase);
                 TableQuery<OrderTable> table = db.Table<OrderTable>();
+                db.Close();
 
                 using (var command = connection.CreateCommand())
                 {
@@ -146,6 +147,7 @@ namespace EVSAVEL
             catch (Exception ex)
             {
                 string err = ex.Message;
+                connection?.Close();
             }
 
 
