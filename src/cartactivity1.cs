@@ -126,9 +126,9 @@ namespace EVSAVEL
         private void btnplus_Click(object sender, EventArgs e)
         {
 
-            // Convert.ToInt16 throws on empty or non-numeric text and on values outside
-            // -32768..32767, so clearing the box and pressing plus raises an unhandled exception.
-            int Number = System.Convert.ToInt16(txtqty.Text);
+            // An empty or non-numeric box counts as 0, so plus then shows 1.
+            int Number;
+            int.TryParse(txtqty.Text, out Number);
             Number++;
             txtqty.Text = Number.ToString();
 
@@ -137,10 +137,10 @@ namespace EVSAVEL
 
         private void btnminus_Click(object sender, EventArgs e)
         {
-            // Nothing stops the count at zero: pressing minus on "1" shows "0", then "-1", and
-            // datatable stores that text as the quantity.
-            int Number = System.Convert.ToInt16(txtqty.Text);
-            Number--;
+            // The count stops at 1: pressing minus on "1" (or on an empty box) shows "1".
+            int Number;
+            int.TryParse(txtqty.Text, out Number);
+            Number = System.Math.Max(Number - 1, 1);
             txtqty.Text = Number.ToString();
 
         }
@@ -266,6 +266,12 @@ namespace EVSAVEL
 
             try
             {
+                // An empty quantity is refused before any write, as the sales line editor does.
+                if (txtqty.Text == "")
+                {
+                    Toast.MakeText(this, "Please Atleast One Quantity", ToastLength.Long).Show();
+                    return;
+                }
                 // This must be the same file that deleteitem and categoryactivity open, or the
                 // cart rows would be split across databases.
                 string dbPath = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments), "cloud.db3");
@@ -289,9 +295,9 @@ namespace EVSAVEL
 
                     using (SqliteCommand sqlcommand = connection.CreateCommand())
                     {
-                        // ItemID must parse as a 16-bit integer; a null extra or a value such as
-                        // 40000 throws here and ends in the toast.
-                        int ID = System.Convert.ToInt16(ItemID.ToString());
+                        // ItemID must parse as an integer; a null extra throws here and ends in the
+                        // toast.
+                        int ID = System.Convert.ToInt32(ItemID.ToString());
                         connection.Open();
                         sqlcommand.CommandText = "select ItemName,qty from  temptable  where ItemId=" + ID + " and LID=@LID";
                         sqlcommand.Parameters.AddWithValue("@LID", LID);
@@ -351,7 +357,7 @@ namespace EVSAVEL
                     using (SqliteCommand sqlcommand = connection.CreateCommand())
                     {
                         connection.Open();
-                        int ID = System.Convert.ToInt16(ItemID.ToString());
+                        int ID = System.Convert.ToInt32(ItemID.ToString());
                         // Every row for this item under this LID gets the new quantity, because
                         // the match is on ItemId and LID only.
                         sqlcommand.CommandText = "update temptable set qty=@qty where ItemId=" + ID + " and LID=@LID";
@@ -365,8 +371,7 @@ namespace EVSAVEL
                     }
                 }
 
-                // The box is emptied after saving; pressing plus or minus afterwards throws
-                // because "" does not parse.
+                // The box is emptied after saving.
                 txtqty.Text = "";
             }
             catch (System.Exception ex)
@@ -422,9 +427,9 @@ namespace EVSAVEL
 
                     connection.Open();
 
-                    // Same 16-bit parse as in datatable; a failure here is caught and dropped, so
+                    // Same parse as in datatable; a failure here is caught and shown in a toast, and
                     // the following screen opens with the item still in the cart.
-                    int ID = System.Convert.ToInt16(ItemID.ToString());
+                    int ID = System.Convert.ToInt32(ItemID.ToString());
                     sqlcommand.CommandText = "delete from temptable where ItemId=" + ID + " and LID=@LID";
                     sqlcommand.Parameters.AddWithValue("@LID", LID);
                     CartViewModels.Clear();
@@ -439,7 +444,7 @@ namespace EVSAVEL
             catch (System.Exception ex)
             {
                 string Message = ex.Message;
-
+                Toast.MakeText(this, Message, ToastLength.Long).Show();
             }
         }
     }

@@ -331,23 +331,21 @@ namespace EVSAVEL
 
                     }
 
-                    // Int16 parsing limits order numbers to 32767. Beyond that the conversion
-                    // overflows and is swallowed by the catch.
-                    orderno = Convert.ToInt16(sno1.ToString());
+                    orderno = Convert.ToInt32(sno1.ToString());
 
-                    if (Convert.ToInt16(sno1.ToString()) > Convert.ToInt16(sno.ToString()))
+                    if (Convert.ToInt32(sno1.ToString()) > Convert.ToInt32(sno.ToString()))
                     {
 
-                        orderno = Convert.ToInt16(sno1.ToString());
+                        orderno = Convert.ToInt32(sno1.ToString());
 
                     }
                     else
                     {
-                        orderno = Convert.ToInt16(sno.ToString());
+                        orderno = Convert.ToInt32(sno.ToString());
                     }
 
 
-                    orderno1 = Convert.ToInt16(orderno.ToString());
+                    orderno1 = Convert.ToInt32(orderno.ToString());
 
                     txtOrderNo.Text = orderno.ToString();
 
@@ -390,7 +388,7 @@ namespace EVSAVEL
 
 
                     sms.OrderNo = orderno;
-                    sms.LID = Convert.ToInt16(LID.ToString());
+                    sms.LID = Convert.ToInt32(LID.ToString());
                     var itemid = CartViewModels[i].itemid.ToString();
                     sms.ItemID = itemid.ToString();
 
@@ -430,9 +428,8 @@ namespace EVSAVEL
 
                 var connectivityManager = (ConnectivityManager)GetSystemService(ConnectivityService);
                 var activeConnection = connectivityManager.ActiveNetworkInfo;
-                // ActiveNetworkInfo is null with no network at all, which throws here. The catch
-                // still navigates to the customer screen.
-                var isOnline = activeConnection.IsConnected;
+                // ActiveNetworkInfo is null with no network at all: the order stays pending.
+                var isOnline = activeConnection != null && activeConnection.IsConnected;
 
                 if (isOnline)
                 {
@@ -445,6 +442,7 @@ namespace EVSAVEL
             catch (Exception ex)
             {
                 string err = ex.Message;
+                Toast.MakeText(ApplicationContext, err, ToastLength.Long).Show();
                 Intent i1 = new Intent(ApplicationContext, typeof(customeractivity));
                 Finish();
                 this.StartActivity(i1);
@@ -578,7 +576,7 @@ namespace EVSAVEL
                     OrderNoTable sms = new OrderNoTable();
                     while (rt1.Read())
                     {
-                        sms.MaxOrderNo = Convert.ToInt16(rt1["orderno"].ToString());
+                        sms.MaxOrderNo = Convert.ToInt32(rt1["orderno"].ToString());
                         db.Insert(sms);
                     }
 
@@ -603,7 +601,7 @@ namespace EVSAVEL
                     OrderNoTable sms = new OrderNoTable();
                     while (rt1.Read())
                     {
-                        sms.MaxOrderNo = Convert.ToInt16(rt1["orderno"].ToString());
+                        sms.MaxOrderNo = Convert.ToInt32(rt1["orderno"].ToString());
                         db.Insert(sms);
                     }
                 }

@@ -89,6 +89,7 @@ namespace EVSAVEL
 
                 connection = new SqliteConnection("Data Source=" + pathToDatabase);
                 TableQuery<OrderTable> table = db.Table<OrderTable>();
+                db.Close();
 
                 using (var command = connection.CreateCommand())
                 {
@@ -126,8 +127,8 @@ namespace EVSAVEL
                             sdata.Add(new griddata
                             {
                                 Name = r["Lname"].ToString(),
-                                Id = Convert.ToInt16(r["LID"].ToString()),
-                                OrderNo = Convert.ToInt16(r["OrderNo"].ToString()),
+                                Id = Convert.ToInt32(r["LID"].ToString()),
+                                OrderNo = Convert.ToInt32(r["OrderNo"].ToString()),
                             });
                         }
                         // ArrayAdapter displays each entry by calling griddata.ToString().
@@ -146,6 +147,7 @@ namespace EVSAVEL
             catch (Exception ex)
             {
                 string err = ex.Message;
+                connection?.Close();
             }
 
 

@@ -40,6 +40,26 @@ namespace EVSAVEL.Tests
         }
 
         [Fact]
+        public void AnItemWithALargeIdIsAddedAndDeleted()
+        {
+            Login();
+            Local("update TABLEVWSTOCKQTY set itemid=40000 where itemid=2");
+            Run("click btnorder", "click btnnew", "item list 0", "item list 0", "item listView1 1", "click btnUpdateCart");
+            Assert.Contains("0: 1 | TEA POWDER 250G | 1 | 120.00 | 120.00", Run("click btnviewcart"));
+            Assert.Contains("lstview ListView 0 rows", Run("item lstview 0", "click btndelete", "dialog Yes"));
+        }
+
+        [Fact]
+        public void AClearedQuantityIsNotAddedAndPlusStartsAtOne()
+        {
+            OrderCart();
+            Run("click btnAdd", "item list 0", "item listView1 1", "type txtqty", "click btnUpdateCart");
+            Assert.Contains("Please Atleast One Quantity", Device.Toasts);
+            Assert.Contains("1 rows\n  0: 1 | SUGAR 1KG | 2 | 48.00 | 96.00", Run("click btnviewcart"));
+            Assert.Contains("txtqty EditText \"1\"", Run("item lstview 0", "type txtqty", "click btnplus"));
+        }
+
+        [Fact]
         public void SaveUploadsTheOrderAndKeepsItsNumber()
         {
             var screen = OrderCart();
@@ -51,6 +71,19 @@ namespace EVSAVEL.Tests
             Assert.Equal("0", Local("select count(*) from OrderTable"));
             // The next order takes the number after the uploaded one.
             Assert.Contains("txtOrderNo TextView \"2\"", Run("item list 1", "item list 0", "item listView1 0", "click btnUpdateCart", "click btnviewcart"));
+        }
+
+        [Fact]
+        public void OrderNumbersAbove32767AreKeptAndListedAsPending()
+        {
+            Server("EVSA01", "insert into tblOrderAndtest(orderno,ItemID,rate,qty,status,LID,username) values(40000,1,48,1,0,101,'ADMIN')");
+            OrderCart();
+            Run("click btnSave");
+            Android.DeviceSettings.Offline = true;
+            Assert.Contains("txtOrderNo TextView \"40001\"", Run("item list 1", "item list 0", "item listView1 0", "click btnUpdateCart", "click btnviewcart"));
+            Run("click btnSave", "back", "back", "click btnorder");
+            Assert.Contains("0: BINDU STORES", Run("click btnview"));
+            Assert.Contains("0: 1 | SUGAR 1KG | 1 | 48.00 | 48.00", Run("item listcategory 0"));
         }
 
         [Fact]
