@@ -150,6 +150,11 @@ namespace EVSAVEL.Tests
             Local("insert into sqlite_sequence values('TABLESALES',40000)");
             Run("click btnSave", "dialog Cancel");
             Assert.Equal("40001:2", Local("select s._Id||':'||count(*) from TABLESALES s join TABLESALESITEMTOSYNC i on i.InvID=s._Id"));
+            // and it is uploaded by the next sync
+            Android.DeviceSettings.Offline = false;
+            Run("back", "click btnsync");
+            Assert.Contains("sync doneS-1", Device.Toasts);
+            Assert.Equal("0", Local("select count(*) from TABLESALES"));
         }
 
         [Fact]
