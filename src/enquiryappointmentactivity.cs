@@ -70,19 +70,19 @@ namespace EVSAVEL
 				DateTime date = DateTime.Today;
 				// DatePickerDialog takes a zero-based month, hence Month - 1; for 15 March it is
 				// given 2.
-				DatePickerDialog datePickerDialog2 = new DatePickerDialog(this, appDateSet, date.Year, date.Month - 1, date.Day);
+				DatePickerDialog datePickerDialog = new DatePickerDialog(this, appDateSet, date.Year, date.Month - 1, date.Day);
 				// MinDate is milliseconds since the Unix epoch in UTC, so local midnight today is
 				// converted before subtracting; dates before today cannot be picked.
-				datePickerDialog2.DatePicker.MinDate = (long)(date.ToUniversalTime() - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalMilliseconds;
-				datePickerDialog2.Show();
+				datePickerDialog.DatePicker.MinDate = (long)(date.ToUniversalTime() - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalMilliseconds;
+				datePickerDialog.Show();
 			};
 
 			txtFollowupdate.Click += delegate
 			{
 				DateTime date = DateTime.Today;
-				DatePickerDialog datePickerDialog2 = new DatePickerDialog(this, appfollowupDateSet, date.Year, date.Month - 1, date.Day);
-				datePickerDialog2.DatePicker.MinDate = (long)(date.ToUniversalTime() - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalMilliseconds;
-				datePickerDialog2.Show();
+				DatePickerDialog datePickerDialog = new DatePickerDialog(this, appfollowupDateSet, date.Year, date.Month - 1, date.Day);
+				datePickerDialog.DatePicker.MinDate = (long)(date.ToUniversalTime() - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalMilliseconds;
+				datePickerDialog.Show();
 			};
 
 		}
