@@ -52,11 +52,11 @@ namespace EVSAVEL
 		/// </summary>
 		private List<SuperAwesomeModel> getAllNotes()
 		{
-			List<string> accounttype = new List<string>();
-			accounttype.Add("APPOINTMENT1");
-			accounttype.Add("APPOINTMENT2");
-			accounttype.Add("APPOINTMENT3");
-			accounttype.Add("APPOINTMENT4");
+			List<string> appointmenttype = new List<string>();
+			appointmenttype.Add("APPOINTMENT1");
+			appointmenttype.Add("APPOINTMENT2");
+			appointmenttype.Add("APPOINTMENT3");
+			appointmenttype.Add("APPOINTMENT4");
 
 			List<string> department = new List<string>();
 			department.Add("MANAGEMENT");
@@ -72,9 +72,9 @@ namespace EVSAVEL
 
 			// Cleared first so a second call does not append duplicates to the shared field.
 			SuperAwesomeModels.Clear();
-			for (int i = 0; i < accounttype.Count; i++)
+			for (int i = 0; i < appointmenttype.Count; i++)
 			{
-				SuperAwesomeModels.Add(new SuperAwesomeModel(accounttype[i], "", status[i], department[i], "", "", ""));
+				SuperAwesomeModels.Add(new SuperAwesomeModel(appointmenttype[i], "", status[i], department[i], "", "", ""));
 			}
 			return SuperAwesomeModels;
 		}
