@@ -113,10 +113,10 @@ namespace EVSAVEL
             cloudcon.Close();
             return res;
         }
-        public SqlDataReader dataread(string spname)
+        public SqlDataReader dataread(string s)
         {
             SqlConnection cloudcon = new SqlConnection(str);
-            SqlCommand cmd = new SqlCommand(spname);
+            SqlCommand cmd = new SqlCommand(s);
             cmd.Connection = cloudcon;
             cloudcon.Open();
             SqlDataReader res = cmd.ExecuteReader(CommandBehavior.CloseConnection);
