@@ -213,11 +213,11 @@ namespace EVSAVEL
             return s;
         }
 
-        public SqlDataReader viewrate(string cloud, string code, string name)
+        public SqlDataReader viewrate(string cloud, string code, string itemid)
         {
             SqlDataReader s;
             
-                s = read3("select Srate from tblItemMaster where ItemId=" + idList(name) + "", cloud, code);
+                s = read3("select Srate from tblItemMaster where ItemId=" + idList(itemid) + "", cloud, code);
             return s;
         }
 
