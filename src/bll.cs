@@ -37,8 +37,7 @@ namespace EVSAVEL
 
         public SqlDataReader viewcompany(string id,string cloud)
         {
-            SqlDataReader s = read("SELECT distinct companyid,C.COMPANYCODE,C.COMPANYNAME FROM TBLCOMPANY C WHERE  C.CLIENTId='" + escape(id) + "' and applicationid=33 order by companyname",cloud);
-            return s;
+            return read("SELECT distinct companyid,C.COMPANYCODE,C.COMPANYNAME FROM TBLCOMPANY C WHERE  C.CLIENTId='" + escape(id) + "' and applicationid=33 order by companyname",cloud);
         }
 
         public DataTable viewcompany1(string id,string cloud)
@@ -49,28 +48,24 @@ namespace EVSAVEL
 
         public SqlDataReader readlogin(string cloud,string database,string uname, string pwd)
         {
-            SqlDataReader s = read3("select * from tblUserMaster where UserName='" + escape(uname) + "' and pwd='" + escape(pwd) + "'",cloud,database);
-            return s;
+            return read3("select * from tblUserMaster where UserName='" + escape(uname) + "' and pwd='" + escape(pwd) + "'",cloud,database);
         }
 
         
 
         public SqlDataReader viewsale(string cloud, string database, string fdate, string todate)
         {
-            SqlDataReader s = read3("SELECT  MASTERTABLE.VCHTYPE AS VCHTYPE,SUM(MASTERTABLE.SERVICEAMOUNT) AS SERVICEAMOUNT,SUM(MASTERTABLE.SALEAMOUNT) AS SALEAMOUNT,SUM(MASTERTABLE.BILLAMT) AS BILLAMT from Sales as MasterTable    Where  MasterTable.VchDate between '" + escape(fdate) + "' and '" + escape(todate) + "'  GROUP BY MASTERTABLE.VCHTYPE",cloud,database);
-            return s;
+            return read3("SELECT  MASTERTABLE.VCHTYPE AS VCHTYPE,SUM(MASTERTABLE.SERVICEAMOUNT) AS SERVICEAMOUNT,SUM(MASTERTABLE.SALEAMOUNT) AS SALEAMOUNT,SUM(MASTERTABLE.BILLAMT) AS BILLAMT from Sales as MasterTable    Where  MasterTable.VchDate between '" + escape(fdate) + "' and '" + escape(todate) + "'  GROUP BY MASTERTABLE.VCHTYPE",cloud,database);
         }
 
         public SqlDataReader getcompanycode(string name,string cloud)
         {
-            SqlDataReader s = read("select companycode from tblcompany where companyname='" + escape(name) + "'",cloud);
-            return s;
+            return read("select companycode from tblcompany where companyname='" + escape(name) + "'",cloud);
         }
 
         public SqlDataReader countcompany(string id,string cloud)
         {
-            SqlDataReader s = read("SELECT count(companyid) as id FROM TBLCOMPANY  WHERE CLIENTID='" + escape(id) + "'", cloud);
-            return s;
+            return read("SELECT count(companyid) as id FROM TBLCOMPANY  WHERE CLIENTID='" + escape(id) + "'", cloud);
         }
 
         public int insertimei(string CLIENTID,string IMEI,string DATE,string MOBILE, string EMAIL, string status)
@@ -84,27 +79,23 @@ namespace EVSAVEL
 
         public SqlDataReader getclientwithimei(string imei, string clientid)
         {
-            SqlDataReader s = dataread("select * from tblErpConnectRegn where CLIENTID='" + escape(clientid) + "' and IMEI='"+escape(imei)+"'");
-            return s;
+            return dataread("select * from tblErpConnectRegn where CLIENTID='" + escape(clientid) + "' and IMEI='"+escape(imei)+"'");
         }
 
 
         public SqlDataReader viewvouchertype(string cloud,string code)
         {
-            SqlDataReader s = read3("select VchTypeID,VchType,ParentID,PrimaryCCIDS,Prefix,(select isnull(max(AutoNum),0) from tblAndroidSales s where s.VchType=v.VchTypeID  ) as orderno from tblVchType as v where ParentID in(1,14)", cloud, code);
-            return s;
+            return read3("select VchTypeID,VchType,ParentID,PrimaryCCIDS,Prefix,(select isnull(max(AutoNum),0) from tblAndroidSales s where s.VchType=v.VchTypeID  ) as orderno from tblVchType as v where ParentID in(1,14)", cloud, code);
         }
 
         public SqlDataReader viewcostcentre(string cloud, string code)
         {
-            SqlDataReader s = read3("select CCName from tblCostCentre", cloud, code);
-            return s;
+            return read3("select CCName from tblCostCentre", cloud, code);
         }
 
         public SqlDataReader viewcostcentrename(string cloud, string code,string costname)
         {
-            SqlDataReader s = read3("select CCID from tblCostCentre where CCName='" + escape(costname) + "'", cloud, code);
-            return s;
+            return read3("select CCID from tblCostCentre where CCName='" + escape(costname) + "'", cloud, code);
         }
 
         public SqlDataReader viewcustomer(string cloud,string code,string name)
@@ -113,85 +104,72 @@ namespace EVSAVEL
                 if (name == "")
                 {
 
-                    SqlDataReader s = read3("select LID,LName,Address,Phone,Fax from tblLedger where GroupName='CUSTOMER' and  LID not in(45,46,47,48) and ActiveStatus=1 order by LName", cloud, code);
-                    return s;
+                    return read3("select LID,LName,Address,Phone,Fax from tblLedger where GroupName='CUSTOMER' and  LID not in(45,46,47,48) and ActiveStatus=1 order by LName", cloud, code);
                 }
                 else
                 {
-                    SqlDataReader s = read3("select LID,LName,Fax from tblLedger where GroupName='CUSTOMER' and LName like '%" + escape(name) + "%'  order by LName", cloud, code);
-                    return s;
+                    return read3("select LID,LName,Fax from tblLedger where GroupName='CUSTOMER' and LName like '%" + escape(name) + "%'  order by LName", cloud, code);
                 }
             
         }
 
         public SqlDataReader viewcustomerupdate(string cloud, string code,string lid)
         {
-            SqlDataReader s = read3("select LID,LName,Address,Phone from tblLedger where GroupName='CUSTOMER' and Lid not in(" + idList(lid) + ")  order by LName", cloud, code);
-            return s;
+            return read3("select LID,LName,Address,Phone from tblLedger where GroupName='CUSTOMER' and Lid not in(" + idList(lid) + ")  order by LName", cloud, code);
         }
 
 
 
         public SqlDataReader viewcompanymaster(string cloud, string code)
         {
-            SqlDataReader s = read3("select * from tblCompanyMaster", cloud, code);
-            return s;
+            return read3("select * from tblCompanyMaster", cloud, code);
         }
 
         public SqlDataReader viewcategoryupdate(string cloud, string code, string cid)
         {
-            SqlDataReader s = read3("select CategoryID,Category from tblCategories where CategoryID not in(" + idList(cid) + ")  order by Category",cloud,code);
-            return s;
+            return read3("select CategoryID,Category from tblCategories where CategoryID not in(" + idList(cid) + ")  order by Category",cloud,code);
         }
 
         public SqlDataReader viewitemupdate(string cloud, string code, string itemid)
         {
-            SqlDataReader s = read3("select ItemID,ItemName,ItemCode,CategoryID,Srate from tblItemMaster where ItemID not in(" + idList(itemid) + ") ", cloud, code);
-            return s;
+            return read3("select ItemID,ItemName,ItemCode,CategoryID,Srate from tblItemMaster where ItemID not in(" + idList(itemid) + ") ", cloud, code);
         }
 
         public SqlDataReader viewuserupdate(string cloud, string code, string uname)
         {
-            SqlDataReader s = read3("select UserName,pwd,GroupID from tblUserMaster where UserName not in(" + nameList(uname) + ")", cloud, code);
-            return s;
+            return read3("select UserName,pwd,GroupID from tblUserMaster where UserName not in(" + nameList(uname) + ")", cloud, code);
         }
 
 
         public SqlDataReader viewcategory(string cloud, string code)
         {
-            SqlDataReader s = read3("select CategoryID,Category from tblCategories", cloud, code);
-            return s;
+            return read3("select CategoryID,Category from tblCategories", cloud, code);
         }
 
         public SqlDataReader insertusermaster(string cloud, string code)
         {
-            SqlDataReader s = read3("select UserName,pwd,GroupID,SalesVchTypeIDs from tblUserMaster", cloud, code);
-            return s;
+            return read3("select UserName,pwd,GroupID,SalesVchTypeIDs from tblUserMaster", cloud, code);
         }
         public SqlDataReader insertcompany(string cloud, string code)
         {
-            SqlDataReader s = read3("select CompanyName,CompanyCode from tblUserMaster", cloud, code);
-            return s;
+            return read3("select CompanyName,CompanyCode from tblUserMaster", cloud, code);
         }
 
         
 
         public SqlDataReader vwstockqty(string cloud, string code)
         {
-            SqlDataReader s = read3("select taxclassid,categoryid,itemmrp,blnexpiryitem,ccid,itemid,activestatus,batchcode,expiry,srate,prate,mrp,qoh,itemname,itemcode,RateInclusive,gstper,cstper,blncessontax,crate,GSTPER from vwStockQty where qoh>0", cloud, code);
-            return s;
+            return read3("select taxclassid,categoryid,itemmrp,blnexpiryitem,ccid,itemid,activestatus,batchcode,expiry,srate,prate,mrp,qoh,itemname,itemcode,RateInclusive,gstper,cstper,blncessontax,crate,GSTPER from vwStockQty where qoh>0", cloud, code);
         }
 
         public SqlDataReader insertitem(string cloud, string code)
         {
-            SqlDataReader s = read3("select ItemID,ItemName,ItemCode,CategoryID,Srate from tblItemMaster", cloud, code);
-            return s;
+            return read3("select ItemID,ItemName,ItemCode,CategoryID,Srate from tblItemMaster", cloud, code);
         }
 
         public SqlDataReader viewcustomerdetails(string cloud, string code,string lid)
         {
-            SqlDataReader s = read3("select LName,Address,Phone from tblLedger where GroupName='CUSTOMER' and LID="+idList(lid)+" order by LName",cloud,code);
-            return s;
+            return read3("select LName,Address,Phone from tblLedger where GroupName='CUSTOMER' and LID="+idList(lid)+" order by LName",cloud,code);
         }
 
         
@@ -274,30 +252,25 @@ namespace EVSAVEL
         }
         public SqlDataReader syncstatusview(string cloud, string code)
         {
-            SqlDataReader s = read3("select orderno from tblOrderAndtest where status='0'", cloud, code);
-            return s;
+            return read3("select orderno from tblOrderAndtest where status='0'", cloud, code);
         }
         public SqlDataReader syncsalestatus(string cloud, string code)
         {
-            SqlDataReader s = read3("select InvId as orderno from tblAndroidSalesItem", cloud, code);
-            return s;
+            return read3("select InvId as orderno from tblAndroidSalesItem", cloud, code);
         }
         public SqlDataReader syncstatusview1(string cloud, string code)
         {
-            SqlDataReader s = read3("select isnull(max(orderno),1) as orderno from tblOrderAndtest where status='0'", cloud, code);
-            return s;
+            return read3("select isnull(max(orderno),1) as orderno from tblOrderAndtest where status='0'", cloud, code);
         }
 
         public SqlDataReader syncstatussaleview(string cloud, string code,string vchID)
         {
-            SqlDataReader s = read3("select isnull(max(AutoNum),1) as orderno from tblAndroidSales where VchType='"+ escape(vchID) + "'", cloud, code);
-            return s;
+            return read3("select isnull(max(AutoNum),1) as orderno from tblAndroidSales where VchType='"+ escape(vchID) + "'", cloud, code);
         }
 
         public SqlDataReader syncstatussalevieworderno(string cloud, string code, string vchID,string orderno)
         {
-            SqlDataReader s = read3("select InvNo as orderno from tblAndroidSales where VchType='" + escape(vchID) + "' and InvNo='"+ escape(orderno) + "'", cloud, code);
-            return s;
+            return read3("select InvNo as orderno from tblAndroidSales where VchType='" + escape(vchID) + "' and InvNo='"+ escape(orderno) + "'", cloud, code);
         }
 
         public SqlDataReader itemsummary(string cloud,string database, string fdate, string todate,string voucher,string ccid)
@@ -380,36 +353,30 @@ namespace EVSAVEL
 
         public SqlDataReader InsertStatecode(string cloud, string code)
         {
-            SqlDataReader s = read3("SELECT KeyName, ValueName, ID FROM tblAppSettings WHERE(KeyName = 'INTIMPLEMENTINGSTATECODE')", cloud, code);
-            return s;
+            return read3("SELECT KeyName, ValueName, ID FROM tblAppSettings WHERE(KeyName = 'INTIMPLEMENTINGSTATECODE')", cloud, code);
         }
 
         public SqlDataReader debits(string todate, string cloud, string database)
         {
-            SqlDataReader s = read3("Select LID,lAliasName as LedgerCode,Lname as LedgerName,Phone,MobileNo,cast(round(Sum(AmountD-Amountc),2)as  NUMERIC(36,2)) as Amount from tblVoucher,tblLedger where  LID not in(47,48) and TrDate < '" + escape(todate) + "' and   tblVoucher.drlid= tblLedger.LID  and optional = 0 and AccountgroupID=10  group By lAliasName,Lname,LID,Phone,MobileNo having round(Sum(AmountD-Amountc),4) <>0 order by lAliasName",cloud,database);
-            return s;
+            return read3("Select LID,lAliasName as LedgerCode,Lname as LedgerName,Phone,MobileNo,cast(round(Sum(AmountD-Amountc),2)as  NUMERIC(36,2)) as Amount from tblVoucher,tblLedger where  LID not in(47,48) and TrDate < '" + escape(todate) + "' and   tblVoucher.drlid= tblLedger.LID  and optional = 0 and AccountgroupID=10  group By lAliasName,Lname,LID,Phone,MobileNo having round(Sum(AmountD-Amountc),4) <>0 order by lAliasName",cloud,database);
         }
 
         public SqlDataReader viewAppSettings(string cloud,string code)
         {
-            SqlDataReader s = read3("select * from tblAppSettings",cloud,code);
-            return s;
+            return read3("select * from tblAppSettings",cloud,code);
         }
 
         public SqlDataReader viewonlinesale(string cloud,string code,string ccid)
         {
-            SqlDataReader s = read3("select InvNo,convert(varchar(10),InvDate,103)as Date,BillAmt,LName,LedgerId,MOP from tblAndroidSales s left join tblLedger l on s.LedgerId=l.LID where ccid="+idList(ccid)+" order by InvNo desc",cloud,code);
-            return s;
+            return read3("select InvNo,convert(varchar(10),InvDate,103)as Date,BillAmt,LName,LedgerId,MOP from tblAndroidSales s left join tblLedger l on s.LedgerId=l.LID where ccid="+idList(ccid)+" order by InvNo desc",cloud,code);
         }
         public SqlDataReader viewonlineorder(string cloud, string code)
         {
-            SqlDataReader s = read3("select orderno as InvNo,convert(varchar(10),date,103)as Date,qty*rate as BillAmt,tblledger.lname as Lname,tblOrderAndtest.LID as LedgerID from tblOrderAndtest left outer join tblledger on tblOrderAndtest.lid=tblledger.lid order by orderno desc", cloud, code);
-            return s;
+            return read3("select orderno as InvNo,convert(varchar(10),date,103)as Date,qty*rate as BillAmt,tblledger.lname as Lname,tblOrderAndtest.LID as LedgerID from tblOrderAndtest left outer join tblledger on tblOrderAndtest.lid=tblledger.lid order by orderno desc", cloud, code);
         }
         public SqlDataReader viewonlinesalesItem(string cloud, string code,string orderno)
         {
-            SqlDataReader s = read3("select tblAndroidSales.CashDiscount as CashDiscount,tblAndroidSalesItem.ItemID as ItemId,ItemName,Qty,Rate,TaxPer,TaxAmount,BatchCode,OriginalRate,ItemDiscountPer,tblAndroidSalesItem.Discount as ItemDiscountAmt,RateInclusive,SRate,ITaxableAmount,INetAmount,tblAndroidSalesItem.TaxClassID,CGSTTaxPer,CGSTTaxAmt,SGSTTaxPer,SGSTTaxAmt,IGSTTaxPer,IGSTTaxAmt,tblAndroidSales.LedgerID as LID,tblAndroidSalesItem.Amount as Amount from tblAndroidSales  INNER JOIN tblAndroidSalesItem  ON tblAndroidSales.InvId = tblAndroidSalesItem.InvID INNER JOIN tblItemMaster  ON tblAndroidSalesItem.ItemId = tblItemMaster.ItemID where tblAndroidSales.InvNo=@InvNo", cloud, code, new SqlParameter("@InvNo", orderno));
-            return s;
+            return read3("select tblAndroidSales.CashDiscount as CashDiscount,tblAndroidSalesItem.ItemID as ItemId,ItemName,Qty,Rate,TaxPer,TaxAmount,BatchCode,OriginalRate,ItemDiscountPer,tblAndroidSalesItem.Discount as ItemDiscountAmt,RateInclusive,SRate,ITaxableAmount,INetAmount,tblAndroidSalesItem.TaxClassID,CGSTTaxPer,CGSTTaxAmt,SGSTTaxPer,SGSTTaxAmt,IGSTTaxPer,IGSTTaxAmt,tblAndroidSales.LedgerID as LID,tblAndroidSalesItem.Amount as Amount from tblAndroidSales  INNER JOIN tblAndroidSalesItem  ON tblAndroidSales.InvId = tblAndroidSalesItem.InvID INNER JOIN tblItemMaster  ON tblAndroidSalesItem.ItemId = tblItemMaster.ItemID where tblAndroidSales.InvNo=@InvNo", cloud, code, new SqlParameter("@InvNo", orderno));
         }
        
 
