@@ -110,60 +110,60 @@ namespace EVSAVEL
 
 		public void fillhospital()
 		{
-			List<string> items = new List<string>();
-			items.Add("Hospital1");
-			items.Add("Hospital2");
-			items.Add("Hospital3");
-			items.Add("Hospital4");
+			List<string> accountlist = new List<string>();
+			accountlist.Add("Hospital1");
+			accountlist.Add("Hospital2");
+			accountlist.Add("Hospital3");
+			accountlist.Add("Hospital4");
 
-			ArrayAdapter<string> adapter = new ArrayAdapter<string>(this, Android.Resource.Layout.SimpleSpinnerItem, items);
+			ArrayAdapter<string> adapter = new ArrayAdapter<string>(this, Android.Resource.Layout.SimpleSpinnerItem, accountlist);
 			hospital.Adapter = adapter;
 		}
 
 		public void filldoctor()
 		{
-			List<string> items = new List<string>();
-			items.Add("Doctor1");
-			items.Add("Doctor2");
-			items.Add("Doctor3");
-			items.Add("Doctor4");
+			List<string> accountlist = new List<string>();
+			accountlist.Add("Doctor1");
+			accountlist.Add("Doctor2");
+			accountlist.Add("Doctor3");
+			accountlist.Add("Doctor4");
 
-			ArrayAdapter<string> adapter = new ArrayAdapter<string>(this, Android.Resource.Layout.SimpleSpinnerItem, items);
+			ArrayAdapter<string> adapter = new ArrayAdapter<string>(this, Android.Resource.Layout.SimpleSpinnerItem, accountlist);
 			doctor.Adapter = adapter;
 		}
 
 
 		public void fillType()
 		{
-			List<string> items = new List<string>();
-			items.Add("APPOINTMENT1");
-			items.Add("APPOINTMENT2");
-			items.Add("APPOINTMENT3");
-			items.Add("APPOINTMENT4");
+			List<string> accountlist = new List<string>();
+			accountlist.Add("APPOINTMENT1");
+			accountlist.Add("APPOINTMENT2");
+			accountlist.Add("APPOINTMENT3");
+			accountlist.Add("APPOINTMENT4");
 
-			ArrayAdapter<string> adapter = new ArrayAdapter<string>(this, Android.Resource.Layout.SimpleSpinnerItem, items);
+			ArrayAdapter<string> adapter = new ArrayAdapter<string>(this, Android.Resource.Layout.SimpleSpinnerItem, accountlist);
 			sptype.Adapter = adapter;
 		}
 
 		public void fillDepartment()
 		{
-			List<string> items = new List<string>();
-			items.Add("MANAGEMENT");
-			items.Add("HOSPITAL");
+			List<string> accountlist = new List<string>();
+			accountlist.Add("MANAGEMENT");
+			accountlist.Add("HOSPITAL");
 
-			ArrayAdapter<string> adapter = new ArrayAdapter<string>(this, Android.Resource.Layout.SimpleSpinnerItem, items);
+			ArrayAdapter<string> adapter = new ArrayAdapter<string>(this, Android.Resource.Layout.SimpleSpinnerItem, accountlist);
 			spdepartment.Adapter = adapter;
 		}
 
 		public void fillStatus()
 		{
-			List<string> items = new List<string>();
-			items.Add("WARM");
-			items.Add("COLD");
-			items.Add("HOT");
-			items.Add("CLOSED");
+			List<string> accountlist = new List<string>();
+			accountlist.Add("WARM");
+			accountlist.Add("COLD");
+			accountlist.Add("HOT");
+			accountlist.Add("CLOSED");
 
-			ArrayAdapter<string> adapter = new ArrayAdapter<string>(this, Android.Resource.Layout.SimpleSpinnerItem, items);
+			ArrayAdapter<string> adapter = new ArrayAdapter<string>(this, Android.Resource.Layout.SimpleSpinnerItem, accountlist);
 			spstatus.Adapter = adapter;
 		}
 

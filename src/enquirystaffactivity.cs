@@ -44,37 +44,37 @@ namespace EVSAVEL
 
 		public void fillstaff()
 		{
-			List<string> items = new List<string>();
-			items.Add("Staff1");
-			items.Add("Staff2");
-			items.Add("Staff3");
-			items.Add("Staff4");
+			List<string> accountlist = new List<string>();
+			accountlist.Add("Staff1");
+			accountlist.Add("Staff2");
+			accountlist.Add("Staff3");
+			accountlist.Add("Staff4");
 
-			ArrayAdapter<string> adapter = new ArrayAdapter<string>(this, Android.Resource.Layout.SimpleSpinnerItem, items);
+			ArrayAdapter<string> adapter = new ArrayAdapter<string>(this, Android.Resource.Layout.SimpleSpinnerItem, accountlist);
 			staff.Adapter = adapter;
 		}
 
 		public void fillhospital()
 		{
-			List<string> items = new List<string>();
-			items.Add("Hospital1");
-			items.Add("Hospital2");
-			items.Add("Hospital3");
-			items.Add("Hospital4");
+			List<string> accountlist = new List<string>();
+			accountlist.Add("Hospital1");
+			accountlist.Add("Hospital2");
+			accountlist.Add("Hospital3");
+			accountlist.Add("Hospital4");
 
-			ArrayAdapter<string> adapter = new ArrayAdapter<string>(this, Android.Resource.Layout.SimpleSpinnerItem, items);
+			ArrayAdapter<string> adapter = new ArrayAdapter<string>(this, Android.Resource.Layout.SimpleSpinnerItem, accountlist);
 			hospital.Adapter = adapter;
 		}
 
 		public void filldoctor()
 		{
-			List<string> items = new List<string>();
-			items.Add("Doctor1");
-			items.Add("Doctor2");
-			items.Add("Doctor3");
-			items.Add("Doctor4");
+			List<string> accountlist = new List<string>();
+			accountlist.Add("Doctor1");
+			accountlist.Add("Doctor2");
+			accountlist.Add("Doctor3");
+			accountlist.Add("Doctor4");
 
-			ArrayAdapter<string> adapter = new ArrayAdapter<string>(this, Android.Resource.Layout.SimpleSpinnerItem, items);
+			ArrayAdapter<string> adapter = new ArrayAdapter<string>(this, Android.Resource.Layout.SimpleSpinnerItem, accountlist);
 			doctor.Adapter = adapter;
 		}
 	}
