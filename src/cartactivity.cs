@@ -477,14 +477,14 @@ namespace EVSAVEL
                 }
                 var itemname = "";
                 var qty = "";
-                int ds1 = 0;
+                int found = 0;
                 SqliteDataReader reader = cmd1.ExecuteReader();
                 if (reader.HasRows && reader.Read())
                 {
                     itemname = reader["ItemName"].ToString();
                     _id = Convert.ToInt32(reader["_Id"].ToString());
                     qty = reader["qty"].ToString();
-                    ds1 = 1;
+                    found = 1;
                     reader.Dispose();
                     // Only in this branch is the shared connection disposed. The next Open on it
                     // relies on the connection still being usable after Dispose.
@@ -497,7 +497,7 @@ namespace EVSAVEL
                 SqliteTransaction sqlitetransaction = connection.BeginTransaction();
                 try
                 {
-                    if (ds1 == 1)
+                    if (found == 1)
                     {
                         // If the quantity is unchanged, a new add of the item is refused (an edit
                         // of a cart line, with its _Id, goes ahead). The connection is then
