@@ -601,10 +601,10 @@ namespace EVSAVEL
             }
             catch (Exception ex)
             {
-                var con = ex.Message;
+                var message = ex.Message;
 
                 connection.Close();
-                Toast.MakeText(this, con.ToString(), ToastLength.Long).Show();
+                Toast.MakeText(this, message.ToString(), ToastLength.Long).Show();
             }
         }
         /// <summary>
@@ -641,11 +641,11 @@ namespace EVSAVEL
             }
             catch (Exception ex)
             {
-                var con = ex.Message;
+                var message = ex.Message;
                 sqlitetransaction.Rollback();
                 sqlitetransaction.Dispose();
                 connection.Close();
-                Toast.MakeText(this, con.ToString(), ToastLength.Long).Show();
+                Toast.MakeText(this, message.ToString(), ToastLength.Long).Show();
             }
         }
 
