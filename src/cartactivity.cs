@@ -521,26 +521,26 @@ namespace EVSAVEL
                         int result = cmd.ExecuteNonQuery();
                     }
 
-                    decimal by = 0;
+                    decimal sgstper = 0;
                     decimal sgstbill = 0;
-                    int gstbill = 0;
-                    decimal gstbilld = 0;
+                    int igstper = 0;
+                    decimal igstbill = 0;
                     // Interstate sales put the whole rate into the IGST columns. Otherwise the
                     // rate and the tax amount are split in half between CGST and SGST. For
                     // example, 18% with tax 18.00 gives 9% and 9.00 each, and 5% gives 2.5% each.
                     if (interstate=="true")
                     {
-                        by = 0;
+                        sgstper = 0;
                         sgstbill = 0;
-                        gstbill = Convert.ToInt16(tax.ToString());
+                        igstper = Convert.ToInt16(tax.ToString());
                         // txtigstdisplay, txtcgstdisplay and txtsgstdisplay are never assigned by
                         // FindViewById, so this branch throws a NullReferenceException that is
                         // shown as a toast.
-                        gstbilld = Convert.ToDecimal(txtigstdisplay.Text);
+                        igstbill = Convert.ToDecimal(txtigstdisplay.Text);
                     }
                     else
                     {
-                        by = Convert.ToDecimal(tax.ToString()) / 2;
+                        sgstper = Convert.ToDecimal(tax.ToString()) / 2;
                         sgstbill = Convert.ToDecimal(txttaxamount.Text) / 2;
                     }
 
@@ -568,7 +568,7 @@ namespace EVSAVEL
                             "RateInclusive,SRate,ITaxableAmount,INetAmount,TaxClassID,LID,CGSTTaxPer,CGSTTaxAmt,SGSTTaxPer,SGSTTaxAmt,IGSTTaxPer,IGSTTaxAmt)" +
                             "values(" + itemid + ",@ItemName," + Convert.ToInt16(txtqty.Text) + "," + Convert.ToDecimal(txtrate.Text) + ", " + Convert.ToInt16(tax.ToString()) + "," + Convert.ToDecimal(txttaxamount.Text) + "," + Convert.ToDecimal(txttaxableamount.Text) + ",@BatchCode," + Convert.ToDecimal(txtgross.Text) + "," + Convert.ToDecimal(txtdiscper.Text) + "," + Convert.ToDecimal(txtdiscdispaly.Text) + "," + Convert.ToInt16(i) +
                             "," + Convert.ToDecimal(txtrate.Text) + "," + Convert.ToDecimal(txttaxableamount.Text) + "," + Convert.ToDecimal(txtNetAmt.Text) + "," + Convert.ToInt16(taxclassid.ToString()) + ","
-                            + Convert.ToInt32(j.ToString()) + "," + (by) + "," + sgstbill + "," + (by) + "," + sgstbill + "," + (gstbill) + "," + gstbilld + ")";
+                            + Convert.ToInt32(j.ToString()) + "," + (sgstper) + "," + sgstbill + "," + (sgstper) + "," + sgstbill + "," + (igstper) + "," + igstbill + ")";
                     }
                     else
                     {
@@ -576,7 +576,7 @@ namespace EVSAVEL
                             "RateInclusive,SRate,ITaxableAmount,INetAmount,TaxClassID,LID,CGSTTaxPer,CGSTTaxAmt,SGSTTaxPer,SGSTTaxAmt,IGSTTaxPer,IGSTTaxAmt)" +
                             "values(" + itemid + ",@ItemName," + Convert.ToInt16(txtqty.Text) + "," + Convert.ToDecimal(txtrate.Text) + ", " + Convert.ToInt16(tax.ToString()) + "," + Convert.ToDecimal(txttaxamount.Text) + "," + Convert.ToDecimal(txttaxableamount.Text) + ",@BatchCode," + Convert.ToDecimal(txtgross.Text) + "," + Convert.ToDecimal(txtdiscper.Text) + "," + Convert.ToDecimal(txtdiscdispaly.Text) + "," + Convert.ToInt16(RateInclusive) +
                             "," + Convert.ToDecimal(txtrate.Text) + "," + Convert.ToDecimal(txttaxableamount.Text) + "," + Convert.ToDecimal(txtNetAmt.Text) + "," + Convert.ToInt16(taxclassid.ToString()) + ","
-                            + Convert.ToInt32(variables.LID.ToString()) + "," + (by) + "," + sgstbill + "," + (by) + "," + sgstbill + "," + (gstbill) + "," + gstbilld + ")";
+                            + Convert.ToInt32(variables.LID.ToString()) + "," + (sgstper) + "," + sgstbill + "," + (sgstper) + "," + sgstbill + "," + (igstper) + "," + igstbill + ")";
                     }
                     cmd.Parameters.AddWithValue("@ItemName", ItemName.ToString());
                     // A missing batch is stored as an empty string, not NULL.
