@@ -64,8 +64,8 @@ namespace EVSAVEL
             base.OnCreate(savedInstanceState);
             SetContentView(Resource.Layout.cart1);
 
-            ColorDrawable cc = new ColorDrawable(Color.ParseColor("#08678a"));
-            ActionBar.SetBackgroundDrawable(cc);
+            ColorDrawable colorDrawable = new ColorDrawable(Color.ParseColor("#08678a"));
+            ActionBar.SetBackgroundDrawable(colorDrawable);
             ActionBar.SetDisplayHomeAsUpEnabled(true);
             
             btnUpdateCart = FindViewById<Button>(Resource.Id.btnUpdateCart);

@@ -58,8 +58,8 @@ namespace EVSAVEL
 
             SetContentView(Resource.Layout.category);
 
-            Android.Graphics.Drawables.ColorDrawable cc = new Android.Graphics.Drawables.ColorDrawable(Android.Graphics.Color.ParseColor("#08678a"));
-            ActionBar.SetBackgroundDrawable(cc);
+            Android.Graphics.Drawables.ColorDrawable colorDrawable = new Android.Graphics.Drawables.ColorDrawable(Android.Graphics.Color.ParseColor("#08678a"));
+            ActionBar.SetBackgroundDrawable(colorDrawable);
             ActionBar.SetDisplayHomeAsUpEnabled(true);
             txtcustomer = FindViewById<TextView>(Resource.Id.txtcustomer);
             txtcategory = FindViewById<TextView>(Resource.Id.txtcategory);
