@@ -400,7 +400,7 @@ namespace EVSAVEL
                 bool dbExists = System.IO.File.Exists(dbpath);
                 connection = new SqliteConnection("Data Source=" + dbpath);
 
-                TableQuery<temptable> ContactsTable = db.Table<temptable>();
+                TableQuery<temptable> cartTable = db.Table<temptable>();
 
                 using (SqliteCommand sqlcommand = connection.CreateCommand())
                 {
