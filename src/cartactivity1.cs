@@ -392,9 +392,9 @@ namespace EVSAVEL
         {
             try
             {
-                string dbPath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments);
-                Directory.CreateDirectory(dbPath);
-                string dbpath = System.IO.Path.Combine(dbPath, "cloud.db3");
+                string folder = System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments);
+                Directory.CreateDirectory(folder);
+                string dbpath = System.IO.Path.Combine(folder, "cloud.db3");
 
                 SQLiteConnection db = new SQLiteConnection(dbpath);
                 bool dbExists = System.IO.File.Exists(dbpath);
