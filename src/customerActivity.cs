@@ -96,10 +96,10 @@ namespace EVSAVEL
         string ledgerid;
         private void list_ItemClick(object sender, AdapterView.ItemClickEventArgs e)
         {
-            string value = sdata[(int)e.Position].Name;
-            ledgerid = sdata[(int)e.Position].Id.ToString();
-            variables.LID = sdata[(int)e.Position].Id.ToString();
-            variables.LName = sdata[(int)e.Position].Name;
+            string value = sdata[e.Position].Name;
+            ledgerid = sdata[e.Position].Id.ToString();
+            variables.LID = sdata[e.Position].Id.ToString();
+            variables.LName = sdata[e.Position].Name;
             variables.GSTIN = sdata[(int)e.Position].GSTIN;
             variables.TaxMode = s.SelectedItem.ToString();
             var intent = new Intent(this, typeof(categoryactivity));
