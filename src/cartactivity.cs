@@ -276,7 +276,7 @@ namespace EVSAVEL
                 txtdiscdispaly.Text = discount.ToString();
                 // Here the net amount is gross plus tax minus discount. It is built from the text
                 // shown in the boxes, so it uses the already-rounded values.
-                txtNetAmt.Text = ((Convert.ToDecimal(txtgross.Text)) + Convert.ToDecimal(taxAmt.ToString()) - Convert.ToDecimal(txtdisc.Text)).ToString();
+                txtNetAmt.Text = ((Convert.ToDecimal(txtgross.Text)) + taxAmt - Convert.ToDecimal(txtdisc.Text)).ToString();
             }
             #endregion
         }
@@ -568,7 +568,7 @@ namespace EVSAVEL
                             "RateInclusive,SRate,ITaxableAmount,INetAmount,TaxClassID,LID,CGSTTaxPer,CGSTTaxAmt,SGSTTaxPer,SGSTTaxAmt,IGSTTaxPer,IGSTTaxAmt)" +
                             "values(" + itemid + ",@ItemName," + Convert.ToInt16(txtqty.Text) + "," + Convert.ToDecimal(txtrate.Text) + ", " + Convert.ToInt16(tax.ToString()) + "," + Convert.ToDecimal(txttaxamount.Text) + "," + Convert.ToDecimal(txttaxableamount.Text) + ",@BatchCode," + Convert.ToDecimal(txtgross.Text) + "," + Convert.ToDecimal(txtdiscper.Text) + "," + Convert.ToDecimal(txtdiscdispaly.Text) + "," + Convert.ToInt16(i) +
                             "," + Convert.ToDecimal(txtrate.Text) + "," + Convert.ToDecimal(txttaxableamount.Text) + "," + Convert.ToDecimal(txtNetAmt.Text) + "," + Convert.ToInt16(taxclassid.ToString()) + ","
-                            + Convert.ToInt32(j.ToString()) + "," + (sgstper) + "," + sgstbill + "," + (sgstper) + "," + sgstbill + "," + (igstper) + "," + igstbill + ")";
+                            + j + "," + (sgstper) + "," + sgstbill + "," + (sgstper) + "," + sgstbill + "," + (igstper) + "," + igstbill + ")";
                     }
                     else
                     {
