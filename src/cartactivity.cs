@@ -518,7 +518,7 @@ namespace EVSAVEL
                         {
                             cmd.CommandText = "delete from  TABLESALESITEM where _Id=" + Convert.ToInt16(_id);
                         }
-                        int result = cmd.ExecuteNonQuery();
+                        cmd.ExecuteNonQuery();
                     }
 
                     decimal sgstper = 0;
@@ -581,7 +581,7 @@ namespace EVSAVEL
                     cmd.Parameters.AddWithValue("@ItemName", ItemName.ToString());
                     // A missing batch is stored as an empty string, not NULL.
                     cmd.Parameters.AddWithValue("@BatchCode", batchcodevalue ?? "");
-                    int result1 = cmd.ExecuteNonQuery();
+                    cmd.ExecuteNonQuery();
 
                     sqlitetransaction.Commit();
                     sqlitetransaction.Dispose();
