@@ -100,7 +100,7 @@ namespace EVSAVEL
             ledgerid = sdata[e.Position].Id.ToString();
             variables.LID = sdata[e.Position].Id.ToString();
             variables.LName = sdata[e.Position].Name;
-            variables.GSTIN = sdata[(int)e.Position].GSTIN;
+            variables.GSTIN = sdata[e.Position].GSTIN;
             variables.TaxMode = s.SelectedItem.ToString();
             var intent = new Intent(this, typeof(categoryactivity));
             this.Finish();
