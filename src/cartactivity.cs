@@ -276,7 +276,7 @@ namespace EVSAVEL
                 txtdiscdispaly.Text = discount.ToString();
                 // Here the net amount is gross plus tax minus discount. It is built from the text
                 // shown in the boxes, so it uses the already-rounded values.
-                txtNetAmt.Text = ((Convert.ToDecimal(txtgross.Text)) + Convert.ToDecimal(taxAmt.ToString()) - Convert.ToDecimal(txtdisc.Text)).ToString();
+                txtNetAmt.Text = ((Convert.ToDecimal(txtgross.Text)) + taxAmt - Convert.ToDecimal(txtdisc.Text)).ToString();
             }
             #endregion
         }
@@ -477,14 +477,14 @@ namespace EVSAVEL
                 }
                 var itemname = "";
                 var qty = "";
-                int ds1 = 0;
+                int found = 0;
                 SqliteDataReader reader = cmd1.ExecuteReader();
                 if (reader.HasRows && reader.Read())
                 {
                     itemname = reader["ItemName"].ToString();
                     _id = Convert.ToInt32(reader["_Id"].ToString());
                     qty = reader["qty"].ToString();
-                    ds1 = 1;
+                    found = 1;
                     reader.Dispose();
                     // Only in this branch is the shared connection disposed. The next Open on it
                     // relies on the connection still being usable after Dispose.
@@ -497,7 +497,7 @@ namespace EVSAVEL
                 SqliteTransaction sqlitetransaction = connection.BeginTransaction();
                 try
                 {
-                    if (ds1 == 1)
+                    if (found == 1)
                     {
                         // If the quantity is unchanged, a new add of the item is refused (an edit
                         // of a cart line, with its _Id, goes ahead). The connection is then
@@ -518,29 +518,29 @@ namespace EVSAVEL
                         {
                             cmd.CommandText = "delete from  TABLESALESITEM where _Id=" + Convert.ToInt16(_id);
                         }
-                        int result = cmd.ExecuteNonQuery();
+                        cmd.ExecuteNonQuery();
                     }
 
-                    decimal by = 0;
+                    decimal sgstper = 0;
                     decimal sgstbill = 0;
-                    int gstbill = 0;
-                    decimal gstbilld = 0;
+                    int igstper = 0;
+                    decimal igstbill = 0;
                     // Interstate sales put the whole rate into the IGST columns. Otherwise the
                     // rate and the tax amount are split in half between CGST and SGST. For
                     // example, 18% with tax 18.00 gives 9% and 9.00 each, and 5% gives 2.5% each.
                     if (interstate=="true")
                     {
-                        by = 0;
+                        sgstper = 0;
                         sgstbill = 0;
-                        gstbill = Convert.ToInt16(tax.ToString());
+                        igstper = Convert.ToInt16(tax.ToString());
                         // txtigstdisplay, txtcgstdisplay and txtsgstdisplay are never assigned by
                         // FindViewById, so this branch throws a NullReferenceException that is
                         // shown as a toast.
-                        gstbilld = Convert.ToDecimal(txtigstdisplay.Text);
+                        igstbill = Convert.ToDecimal(txtigstdisplay.Text);
                     }
                     else
                     {
-                        by = Convert.ToDecimal(tax.ToString()) / 2;
+                        sgstper = Convert.ToDecimal(tax.ToString()) / 2;
                         sgstbill = Convert.ToDecimal(txttaxamount.Text) / 2;
                     }
 
@@ -568,7 +568,7 @@ namespace EVSAVEL
                             "RateInclusive,SRate,ITaxableAmount,INetAmount,TaxClassID,LID,CGSTTaxPer,CGSTTaxAmt,SGSTTaxPer,SGSTTaxAmt,IGSTTaxPer,IGSTTaxAmt)" +
                             "values(" + itemid + ",@ItemName," + Convert.ToInt16(txtqty.Text) + "," + Convert.ToDecimal(txtrate.Text) + ", " + Convert.ToInt16(tax.ToString()) + "," + Convert.ToDecimal(txttaxamount.Text) + "," + Convert.ToDecimal(txttaxableamount.Text) + ",@BatchCode," + Convert.ToDecimal(txtgross.Text) + "," + Convert.ToDecimal(txtdiscper.Text) + "," + Convert.ToDecimal(txtdiscdispaly.Text) + "," + Convert.ToInt16(i) +
                             "," + Convert.ToDecimal(txtrate.Text) + "," + Convert.ToDecimal(txttaxableamount.Text) + "," + Convert.ToDecimal(txtNetAmt.Text) + "," + Convert.ToInt16(taxclassid.ToString()) + ","
-                            + Convert.ToInt32(j.ToString()) + "," + (by) + "," + sgstbill + "," + (by) + "," + sgstbill + "," + (gstbill) + "," + gstbilld + ")";
+                            + j + "," + (sgstper) + "," + sgstbill + "," + (sgstper) + "," + sgstbill + "," + (igstper) + "," + igstbill + ")";
                     }
                     else
                     {
@@ -576,12 +576,12 @@ namespace EVSAVEL
                             "RateInclusive,SRate,ITaxableAmount,INetAmount,TaxClassID,LID,CGSTTaxPer,CGSTTaxAmt,SGSTTaxPer,SGSTTaxAmt,IGSTTaxPer,IGSTTaxAmt)" +
                             "values(" + itemid + ",@ItemName," + Convert.ToInt16(txtqty.Text) + "," + Convert.ToDecimal(txtrate.Text) + ", " + Convert.ToInt16(tax.ToString()) + "," + Convert.ToDecimal(txttaxamount.Text) + "," + Convert.ToDecimal(txttaxableamount.Text) + ",@BatchCode," + Convert.ToDecimal(txtgross.Text) + "," + Convert.ToDecimal(txtdiscper.Text) + "," + Convert.ToDecimal(txtdiscdispaly.Text) + "," + Convert.ToInt16(RateInclusive) +
                             "," + Convert.ToDecimal(txtrate.Text) + "," + Convert.ToDecimal(txttaxableamount.Text) + "," + Convert.ToDecimal(txtNetAmt.Text) + "," + Convert.ToInt16(taxclassid.ToString()) + ","
-                            + Convert.ToInt32(variables.LID.ToString()) + "," + (by) + "," + sgstbill + "," + (by) + "," + sgstbill + "," + (gstbill) + "," + gstbilld + ")";
+                            + Convert.ToInt32(variables.LID.ToString()) + "," + (sgstper) + "," + sgstbill + "," + (sgstper) + "," + sgstbill + "," + (igstper) + "," + igstbill + ")";
                     }
                     cmd.Parameters.AddWithValue("@ItemName", ItemName.ToString());
                     // A missing batch is stored as an empty string, not NULL.
                     cmd.Parameters.AddWithValue("@BatchCode", batchcodevalue ?? "");
-                    int result1 = cmd.ExecuteNonQuery();
+                    cmd.ExecuteNonQuery();
 
                     sqlitetransaction.Commit();
                     sqlitetransaction.Dispose();
@@ -601,10 +601,10 @@ namespace EVSAVEL
             }
             catch (Exception ex)
             {
-                var con = ex.Message;
+                var message = ex.Message;
 
                 connection.Close();
-                Toast.MakeText(this, con.ToString(), ToastLength.Long).Show();
+                Toast.MakeText(this, message.ToString(), ToastLength.Long).Show();
             }
         }
         /// <summary>
@@ -641,11 +641,11 @@ namespace EVSAVEL
             }
             catch (Exception ex)
             {
-                var con = ex.Message;
+                var message = ex.Message;
                 sqlitetransaction.Rollback();
                 sqlitetransaction.Dispose();
                 connection.Close();
-                Toast.MakeText(this, con.ToString(), ToastLength.Long).Show();
+                Toast.MakeText(this, message.ToString(), ToastLength.Long).Show();
             }
         }
 

@@ -64,8 +64,8 @@ namespace EVSAVEL
             base.OnCreate(savedInstanceState);
             SetContentView(Resource.Layout.cart1);
 
-            ColorDrawable cc = new ColorDrawable(Color.ParseColor("#08678a"));
-            ActionBar.SetBackgroundDrawable(cc);
+            ColorDrawable colorDrawable = new ColorDrawable(Color.ParseColor("#08678a"));
+            ActionBar.SetBackgroundDrawable(colorDrawable);
             ActionBar.SetDisplayHomeAsUpEnabled(true);
             
             btnUpdateCart = FindViewById<Button>(Resource.Id.btnUpdateCart);
@@ -392,15 +392,15 @@ namespace EVSAVEL
         {
             try
             {
-                string dbPath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments);
-                Directory.CreateDirectory(dbPath);
-                string dbpath = System.IO.Path.Combine(dbPath, "cloud.db3");
+                string folder = System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments);
+                Directory.CreateDirectory(folder);
+                string dbpath = System.IO.Path.Combine(folder, "cloud.db3");
 
                 SQLiteConnection db = new SQLiteConnection(dbpath);
                 bool dbExists = System.IO.File.Exists(dbpath);
                 connection = new SqliteConnection("Data Source=" + dbpath);
 
-                TableQuery<temptable> ContactsTable = db.Table<temptable>();
+                TableQuery<temptable> cartTable = db.Table<temptable>();
 
                 using (SqliteCommand sqlcommand = connection.CreateCommand())
                 {
