@@ -273,7 +273,7 @@ namespace EVSAVEL
                 db.CreateTable<OrderTable>();
                 db.CreateTable<OrderNoTable>();
 
-                OrderTable sms = new OrderTable();
+                OrderTable row = new OrderTable();
 
 
                 using (SqliteCommand command = connection.CreateCommand())
@@ -384,25 +384,25 @@ namespace EVSAVEL
 
                     db.CreateTable<OrderTable>();
 
-                    OrderTable sms = new OrderTable();
+                    OrderTable row = new OrderTable();
 
 
-                    sms.OrderNo = orderno;
-                    sms.LID = Convert.ToInt32(LID.ToString());
+                    row.OrderNo = orderno;
+                    row.LID = Convert.ToInt32(LID.ToString());
                     var itemid = CartViewModels[i].itemid.ToString();
-                    sms.ItemID = itemid.ToString();
+                    row.ItemID = itemid.ToString();
 
-                    sms.Rate = CartViewModels[i].rate.ToString();
-                    sms.qty = CartViewModels[i].qty.ToString();
-                    sms.VchID =  Convert.ToInt16(VchID.ToString());
-                    sms.UserName = user.ToString();
+                    row.Rate = CartViewModels[i].rate.ToString();
+                    row.qty = CartViewModels[i].qty.ToString();
+                    row.VchID =  Convert.ToInt16(VchID.ToString());
+                    row.UserName = user.ToString();
                     
                     // Round-tripping through a formatted string truncates the timestamp to whole
                     // seconds.
                     var date = (System.DateTime.Now.ToString("dd-MMM-yyyy HH:mm:ss"));
 
-                    sms.Date = Convert.ToDateTime(date.ToString());
-                    db.Insert(sms);
+                    row.Date = Convert.ToDateTime(date.ToString());
+                    db.Insert(row);
 
 
                 }
@@ -573,11 +573,11 @@ namespace EVSAVEL
 
                     // A single object is reused for each insert. Each Insert adds a new row
                     // because MaxOrderNo is set before every call.
-                    OrderNoTable sms = new OrderNoTable();
+                    OrderNoTable row = new OrderNoTable();
                     while (rt1.Read())
                     {
-                        sms.MaxOrderNo = Convert.ToInt32(rt1["orderno"].ToString());
-                        db.Insert(sms);
+                        row.MaxOrderNo = Convert.ToInt32(rt1["orderno"].ToString());
+                        db.Insert(row);
                     }
 
 
@@ -598,11 +598,11 @@ namespace EVSAVEL
                 {
                     db.CreateTable<OrderNoTable>();
 
-                    OrderNoTable sms = new OrderNoTable();
+                    OrderNoTable row = new OrderNoTable();
                     while (rt1.Read())
                     {
-                        sms.MaxOrderNo = Convert.ToInt32(rt1["orderno"].ToString());
-                        db.Insert(sms);
+                        row.MaxOrderNo = Convert.ToInt32(rt1["orderno"].ToString());
+                        db.Insert(row);
                     }
                 }
 
