@@ -318,8 +318,8 @@ namespace EVSAVEL
                     {
 
 
-                        var sno11 = rdr1["MaxOrderNo"].ToString();
-                        if (sno11 == "")
+                        var value = rdr1["MaxOrderNo"].ToString();
+                        if (value == "")
                         {
 
                             sno1 = "1";
@@ -486,16 +486,16 @@ namespace EVSAVEL
 
 
 
-                    var g = obj.syncstatusview(variables.cloudname, variables.code);
+                    var syncedReader = obj.syncstatusview(variables.cloudname, variables.code);
 
 
-                    List<string> _itemlist = new List<string>();
+                    List<string> syncedOrderNos = new List<string>();
 
-                    _itemlist.Clear();
+                    syncedOrderNos.Clear();
 
-                    while (g.Read())
+                    while (syncedReader.Read())
                     {
-                        _itemlist.Add(g["orderno"].ToString());
+                        syncedOrderNos.Add(syncedReader["orderno"].ToString());
                     }
 
 
@@ -503,14 +503,14 @@ namespace EVSAVEL
                     {
                         // Only orders the server confirmed are deleted, so unsent rows stay
                         // pending for the next sync.
-                        for (int i = 0; i < _itemlist.Count(); i++)
+                        for (int i = 0; i < syncedOrderNos.Count(); i++)
                         {
-                            var sno1 = _itemlist[i].ToString();
+                            var syncedOrderNo = syncedOrderNos[i].ToString();
                             connection.Close();
                             connection.Open();
                             command2.CommandText = "delete from OrderTable where orderno=@orderno";
                             command2.Parameters.Clear();
-                            command2.Parameters.AddWithValue("@orderno", sno1);
+                            command2.Parameters.AddWithValue("@orderno", syncedOrderNo);
                             var r2 = command2.ExecuteReader();
                             command2.Dispose();
                             connection.Close();
@@ -554,7 +554,7 @@ namespace EVSAVEL
         public void maxorderno()
         {
             var db = new SQLiteConnection(dbPath, false);
-            var rt1 = obj.syncstatusview1(variables.cloudname, variables.code);
+            var orderNoReader = obj.syncstatusview1(variables.cloudname, variables.code);
             string sno = string.Empty;
 
             try
@@ -574,9 +574,9 @@ namespace EVSAVEL
                     // A single object is reused for each insert. Each Insert adds a new row
                     // because MaxOrderNo is set before every call.
                     OrderNoTable row = new OrderNoTable();
-                    while (rt1.Read())
+                    while (orderNoReader.Read())
                     {
-                        row.MaxOrderNo = Convert.ToInt32(rt1["orderno"].ToString());
+                        row.MaxOrderNo = Convert.ToInt32(orderNoReader["orderno"].ToString());
                         db.Insert(row);
                     }
 
@@ -599,9 +599,9 @@ namespace EVSAVEL
                     db.CreateTable<OrderNoTable>();
 
                     OrderNoTable row = new OrderNoTable();
-                    while (rt1.Read())
+                    while (orderNoReader.Read())
                     {
-                        row.MaxOrderNo = Convert.ToInt32(rt1["orderno"].ToString());
+                        row.MaxOrderNo = Convert.ToInt32(orderNoReader["orderno"].ToString());
                         db.Insert(row);
                     }
                 }
