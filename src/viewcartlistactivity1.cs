@@ -220,9 +220,9 @@ namespace EVSAVEL
                             // Example: qty 3 at rate 12.345 gives 37.035, which rounds to 37.04
                             // and is added to the total.
                             Decimal subtotal = qtys * itemrate;
-                            Decimal subtotal1 = Decimal.Round(subtotal, 2);
+                            Decimal roundedSubtotal = Decimal.Round(subtotal, 2);
 
-                            rate = rate + subtotal1;
+                            rate = rate + roundedSubtotal;
 
 
 
@@ -233,7 +233,7 @@ namespace EVSAVEL
                                 r["ItemId"].ToString(),
                                 r["qty"].ToString(),
                                 r["Rate"].ToString(),
-                                subtotal1.ToString(),
+                                roundedSubtotal.ToString(),
                                 "","","","","","","","","","","","",""
                                 
                                 )
