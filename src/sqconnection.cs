@@ -239,7 +239,7 @@ namespace EVSAVEL
                             }
                             catch (Exception ex)
                             {
-                                var rr = ex.Message;
+                                var err = ex.Message;
 
                                 // A failed header abandons this invoice's open transaction. The
                                 // rows that follow are then skipped by the else branch until the
@@ -303,7 +303,7 @@ namespace EVSAVEL
                             }
                             catch (Exception ex)
                             {
-                                var rr = ex.Message; 
+                                var err = ex.Message; 
                                 transaction.Rollback();
                                 blntrans = false;
                                  invno = "";
@@ -354,10 +354,10 @@ namespace EVSAVEL
                     for (int i = 0; i < stringList.Count; i++)
                     {
 
-                        string dataname = stringList[i].ToString();
-                        string[] strValue = dataname.Split('@');
-                        String crmname = strValue[0];
-                        String crate = strValue[1];
+                        string entry = stringList[i].ToString();
+                        string[] strValue = entry.Split('@');
+                        String uploadedInvNo = strValue[0];
+                        String uploadedVchType = strValue[1];
                         using (var cmd2 = connection.CreateCommand())
                         {
 
@@ -387,7 +387,7 @@ namespace EVSAVEL
                         }
                         // Runs once per uploaded invoice, in upload order, so the last invoice of
                         // each voucher type sets that type's stored order number.
-                        maxorderno(crmname, crate);
+                        maxorderno(uploadedInvNo, uploadedVchType);
                     }
                 }
 
@@ -435,29 +435,29 @@ namespace EVSAVEL
             var Database = new SQLiteConnection(dbPath, false);
             try
             {
-                string no1 = no;
-                string[] s = no1.Split('-');
+                string orderno = no;
+                string[] s = orderno.Split('-');
                 string no2 = VchID;
 
                 // Only the part after the last '-' is kept. A number with no '-' is used whole.
                 foreach (string number in s)
                 {
-                    no1 = number.ToString();
+                    orderno = number.ToString();
                 }
                 // variables.Orderno is overwritten with the parsed tail before the comparison
                 // below.
-                variables.Orderno = no1;
+                variables.Orderno = orderno;
                 // Convert.ToInt16 throws for a tail that is not a number or is above 32767. That
                 // case ends in the catch, and the order number is not updated.
-                if (Convert.ToInt16(no1) < Convert.ToInt16(variables.Orderno))
+                if (Convert.ToInt16(orderno) < Convert.ToInt16(variables.Orderno))
                 {
-                    no1 = (Convert.ToInt16(variables.Orderno) + 1).ToString();
+                    orderno = (Convert.ToInt16(variables.Orderno) + 1).ToString();
                 }
                 using (var cmd = connection.CreateCommand())
                 {
                     connection.Open();
                     cmd.CommandText = "update vouchertable set orderno=@orderno where VchID=@VchID";
-                    cmd.Parameters.AddWithValue("@orderno", no1.ToString());
+                    cmd.Parameters.AddWithValue("@orderno", orderno.ToString());
                     cmd.Parameters.AddWithValue("@VchID", no2);
 
                     Mono.Data.Sqlite.SqliteDataReader reader = cmd.ExecuteReader();
@@ -485,7 +485,7 @@ namespace EVSAVEL
         public int getstatecode()
         {
 
-            int statename = 0;
+            int statecode = 0;
             try
             {
                 using (var cmd = connection.CreateCommand())
@@ -504,7 +504,7 @@ namespace EVSAVEL
 
                             // The value must parse as Int16. Otherwise the catch returns whatever
                             // value was read before.
-                            statename = Convert.ToInt16(reader["ValueName"].ToString());
+                            statecode = Convert.ToInt16(reader["ValueName"].ToString());
 
                         }
 
@@ -522,7 +522,7 @@ namespace EVSAVEL
                 string txt = ex.Message;
 
             }
-            return statename;
+            return statecode;
         }
        
       
