@@ -392,9 +392,7 @@ namespace EVSAVEL
                 }
 
                 connection.Close();
-                string value = "";
-                value = "sync done" + invoicestatus;
-                return value;
+                return "sync done" + invoicestatus;
 
             }
 
@@ -437,7 +435,6 @@ namespace EVSAVEL
             {
                 string orderno = no;
                 string[] s = orderno.Split('-');
-                string no2 = VchID;
 
                 // Only the part after the last '-' is kept. A number with no '-' is used whole.
                 foreach (string number in s)
@@ -458,7 +455,7 @@ namespace EVSAVEL
                     connection.Open();
                     cmd.CommandText = "update vouchertable set orderno=@orderno where VchID=@VchID";
                     cmd.Parameters.AddWithValue("@orderno", orderno.ToString());
-                    cmd.Parameters.AddWithValue("@VchID", no2);
+                    cmd.Parameters.AddWithValue("@VchID", VchID);
 
                     Mono.Data.Sqlite.SqliteDataReader reader = cmd.ExecuteReader();
                     cmd.Dispose();
