@@ -192,8 +192,8 @@ namespace EVSAVEL
         /// </summary>
         private void btnsync_Click(object sender, EventArgs e)
         {
-            sqconnection valid = new sqconnection();
-            string msg = valid.sync(variables.cloudname, variables.code, variables.VchID, variables.user.ToString());
+            sqconnection sqobj = new sqconnection();
+            string msg = sqobj.sync(variables.cloudname, variables.code, variables.VchID, variables.user.ToString());
             Toast.MakeText(this, msg.ToString(), ToastLength.Short).Show();
         }
         /// <summary>
@@ -204,10 +204,10 @@ namespace EVSAVEL
         {
             try
             {
-                string dbpath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal);
+                string folderPath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal);
                 // Creates the folder if needed so that opening the database file can go ahead.
-                System.IO.Directory.CreateDirectory(dbpath);
-                string path = System.IO.Path.Combine(dbpath, "cloud.db3");
+                System.IO.Directory.CreateDirectory(folderPath);
+                string path = System.IO.Path.Combine(folderPath, "cloud.db3");
                 bool exists = System.IO.File.Exists(path);
                 connection = new SqliteConnection("Data Source=" + path);
                 using (var command = connection.CreateCommand())
@@ -261,7 +261,7 @@ namespace EVSAVEL
             {
                 // Errors are caught and dropped, leaving the spinner with whatever rows were added
                 // before the failure; the connection is closed.
-                string ss = ex.Message;
+                string err = ex.Message;
                 connection.Close();
             }
         }
