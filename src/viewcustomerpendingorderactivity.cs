@@ -85,7 +85,7 @@ namespace EVSAVEL
                 string pathToDatabase = System.IO.Path.Combine(folderPath, "cloud.db3");
 
                 var db = new SQLiteConnection(pathToDatabase, false);
-                bool doesTableExist = System.IO.File.Exists(pathToDatabase);
+                bool exists = System.IO.File.Exists(pathToDatabase);
 
                 connection = new SqliteConnection("Data Source=" + pathToDatabase);
                 TableQuery<OrderTable> table = db.Table<OrderTable>();
