@@ -220,9 +220,9 @@ namespace EVSAVEL
                             // Example: qty 3 at rate 12.345 gives 37.035, which rounds to 37.04
                             // and is added to the total.
                             Decimal subtotal = qtys * itemrate;
-                            Decimal subtotal1 = Decimal.Round(subtotal, 2);
+                            Decimal roundedSubtotal = Decimal.Round(subtotal, 2);
 
-                            rate = rate + subtotal1;
+                            rate = rate + roundedSubtotal;
 
 
 
@@ -233,7 +233,7 @@ namespace EVSAVEL
                                 r["ItemId"].ToString(),
                                 r["qty"].ToString(),
                                 r["Rate"].ToString(),
-                                subtotal1.ToString(),
+                                roundedSubtotal.ToString(),
                                 "","","","","","","","","","","","",""
                                 
                                 )
@@ -273,7 +273,7 @@ namespace EVSAVEL
                 db.CreateTable<OrderTable>();
                 db.CreateTable<OrderNoTable>();
 
-                OrderTable sms = new OrderTable();
+                OrderTable row = new OrderTable();
 
 
                 using (SqliteCommand command = connection.CreateCommand())
@@ -318,8 +318,8 @@ namespace EVSAVEL
                     {
 
 
-                        var sno11 = rdr1["MaxOrderNo"].ToString();
-                        if (sno11 == "")
+                        var value = rdr1["MaxOrderNo"].ToString();
+                        if (value == "")
                         {
 
                             sno1 = "1";
@@ -384,25 +384,25 @@ namespace EVSAVEL
 
                     db.CreateTable<OrderTable>();
 
-                    OrderTable sms = new OrderTable();
+                    OrderTable row = new OrderTable();
 
 
-                    sms.OrderNo = orderno;
-                    sms.LID = Convert.ToInt32(LID.ToString());
+                    row.OrderNo = orderno;
+                    row.LID = Convert.ToInt32(LID.ToString());
                     var itemid = CartViewModels[i].itemid.ToString();
-                    sms.ItemID = itemid.ToString();
+                    row.ItemID = itemid.ToString();
 
-                    sms.Rate = CartViewModels[i].rate.ToString();
-                    sms.qty = CartViewModels[i].qty.ToString();
-                    sms.VchID =  Convert.ToInt16(VchID.ToString());
-                    sms.UserName = user.ToString();
+                    row.Rate = CartViewModels[i].rate.ToString();
+                    row.qty = CartViewModels[i].qty.ToString();
+                    row.VchID =  Convert.ToInt16(VchID.ToString());
+                    row.UserName = user.ToString();
                     
                     // Round-tripping through a formatted string truncates the timestamp to whole
                     // seconds.
                     var date = (System.DateTime.Now.ToString("dd-MMM-yyyy HH:mm:ss"));
 
-                    sms.Date = Convert.ToDateTime(date.ToString());
-                    db.Insert(sms);
+                    row.Date = Convert.ToDateTime(date.ToString());
+                    db.Insert(row);
 
 
                 }
@@ -486,16 +486,16 @@ namespace EVSAVEL
 
 
 
-                    var g = obj.syncstatusview(variables.cloudname, variables.code);
+                    var syncedReader = obj.syncstatusview(variables.cloudname, variables.code);
 
 
-                    List<string> _itemlist = new List<string>();
+                    List<string> syncedOrderNos = new List<string>();
 
-                    _itemlist.Clear();
+                    syncedOrderNos.Clear();
 
-                    while (g.Read())
+                    while (syncedReader.Read())
                     {
-                        _itemlist.Add(g["orderno"].ToString());
+                        syncedOrderNos.Add(syncedReader["orderno"].ToString());
                     }
 
 
@@ -503,14 +503,14 @@ namespace EVSAVEL
                     {
                         // Only orders the server confirmed are deleted, so unsent rows stay
                         // pending for the next sync.
-                        for (int i = 0; i < _itemlist.Count(); i++)
+                        for (int i = 0; i < syncedOrderNos.Count(); i++)
                         {
-                            var sno1 = _itemlist[i].ToString();
+                            var syncedOrderNo = syncedOrderNos[i].ToString();
                             connection.Close();
                             connection.Open();
                             command2.CommandText = "delete from OrderTable where orderno=@orderno";
                             command2.Parameters.Clear();
-                            command2.Parameters.AddWithValue("@orderno", sno1);
+                            command2.Parameters.AddWithValue("@orderno", syncedOrderNo);
                             var r2 = command2.ExecuteReader();
                             command2.Dispose();
                             connection.Close();
@@ -554,7 +554,7 @@ namespace EVSAVEL
         public void maxorderno()
         {
             var db = new SQLiteConnection(dbPath, false);
-            var rt1 = obj.syncstatusview1(variables.cloudname, variables.code);
+            var orderNoReader = obj.syncstatusview1(variables.cloudname, variables.code);
             string sno = string.Empty;
 
             try
@@ -573,11 +573,11 @@ namespace EVSAVEL
 
                     // A single object is reused for each insert. Each Insert adds a new row
                     // because MaxOrderNo is set before every call.
-                    OrderNoTable sms = new OrderNoTable();
-                    while (rt1.Read())
+                    OrderNoTable row = new OrderNoTable();
+                    while (orderNoReader.Read())
                     {
-                        sms.MaxOrderNo = Convert.ToInt32(rt1["orderno"].ToString());
-                        db.Insert(sms);
+                        row.MaxOrderNo = Convert.ToInt32(orderNoReader["orderno"].ToString());
+                        db.Insert(row);
                     }
 
 
@@ -598,11 +598,11 @@ namespace EVSAVEL
                 {
                     db.CreateTable<OrderNoTable>();
 
-                    OrderNoTable sms = new OrderNoTable();
-                    while (rt1.Read())
+                    OrderNoTable row = new OrderNoTable();
+                    while (orderNoReader.Read())
                     {
-                        sms.MaxOrderNo = Convert.ToInt32(rt1["orderno"].ToString());
-                        db.Insert(sms);
+                        row.MaxOrderNo = Convert.ToInt32(orderNoReader["orderno"].ToString());
+                        db.Insert(row);
                     }
                 }
 
