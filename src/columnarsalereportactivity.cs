@@ -149,15 +149,15 @@ namespace EVSAVEL
             // Rows are looked up by the clicked position, so SuperAwesomeModels must stay in the
             // same order as the list the adapter shows; every adapter refresh passes in this same
             // list.
-            variables.RateInclusive = SuperAwesomeModels[(int)e.Position].RateInclusive.ToString();
+            variables.RateInclusive = SuperAwesomeModels[e.Position].RateInclusive.ToString();
             var t = ls.GetItemAtPosition(e.Position);
-            var ItemName = SuperAwesomeModels[(int)e.Position].Name.ToString();
-            var ItemPrice = SuperAwesomeModels[(int)e.Position].rate.ToString();
-            var ItemId = SuperAwesomeModels[(int)e.Position].code.ToString();
-            var tax = SuperAwesomeModels[(int)e.Position].tax.ToString();
-            var RateInclusive = SuperAwesomeModels[(int)e.Position].RateInclusive.ToString();
-            var taxclassid = SuperAwesomeModels[(int)e.Position].taxclassid.ToString();
-            var qoh = SuperAwesomeModels[(int)e.Position].qoh.ToString();
+            var ItemName = SuperAwesomeModels[e.Position].Name.ToString();
+            var ItemPrice = SuperAwesomeModels[e.Position].rate.ToString();
+            var ItemId = SuperAwesomeModels[e.Position].code.ToString();
+            var tax = SuperAwesomeModels[e.Position].tax.ToString();
+            var RateInclusive = SuperAwesomeModels[e.Position].RateInclusive.ToString();
+            var taxclassid = SuperAwesomeModels[e.Position].taxclassid.ToString();
+            var qoh = SuperAwesomeModels[e.Position].qoh.ToString();
             intent.PutExtra("ItemName", ItemName);
             intent.PutExtra("rate", ItemPrice);
             intent.PutExtra("ItemID", ItemId);
@@ -224,7 +224,7 @@ namespace EVSAVEL
                     // different orders. The sale rate is rounded to two places before it becomes
                     // text, so 12.345 is shown and passed on as 12.34 (banker's rounding), and
                     // 12.355 as 12.36.
-                    SuperAwesomeModels.Add(new SuperAwesomeModel(mReader["itemname"].ToString(), mReader["itemid"].ToString(), (Convert.ToDecimal(Math.Round(SR, 2)).ToString()), mReader["tax"].ToString(), mReader["RateInclusive"].ToString(), mReader["taxclassid"].ToString(), mReader["qoh"].ToString()));
+                    SuperAwesomeModels.Add(new SuperAwesomeModel(mReader["itemname"].ToString(), mReader["itemid"].ToString(), (Math.Round(SR, 2).ToString()), mReader["tax"].ToString(), mReader["RateInclusive"].ToString(), mReader["taxclassid"].ToString(), mReader["qoh"].ToString()));
                 }
                 mReader.Close();
                 cmd.Dispose();
