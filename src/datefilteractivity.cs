@@ -65,16 +65,16 @@ namespace EVSAVEL
             }
             if (demo != "demo")
             {
-                SqlDataReader cost;
-                cost = obj.viewcostcentre(variables.cloudname, variables.code);
-                var cost1 = new List<string>();
-                while (cost.Read())
+                SqlDataReader costReader;
+                costReader = obj.viewcostcentre(variables.cloudname, variables.code);
+                var costNames = new List<string>();
+                while (costReader.Read())
                 {
-                    cost1.Add(cost["CCName"].ToString());
+                    costNames.Add(costReader["CCName"].ToString());
                 }
-                cost.Close();
+                costReader.Close();
 
-                ListAdapter = new ArrayAdapter<String>(this, Android.Resource.Layout.SimpleListItemMultipleChoice, cost1.ToArray());
+                ListAdapter = new ArrayAdapter<String>(this, Android.Resource.Layout.SimpleListItemMultipleChoice, costNames.ToArray());
                 list.ChoiceMode = ChoiceMode.Multiple;
                 list.IsItemChecked(1);
 
@@ -231,18 +231,18 @@ namespace EVSAVEL
 
                     if (item == true)
                     {
-                        string ss = list.GetItemAtPosition(key).ToString();
-                        SqlDataReader type = obj.viewcostcentrename(variables.cloudname, variables.code, ss);
-                        type.Read();
-                        if (type.HasRows == true)
+                        string costName = list.GetItemAtPosition(key).ToString();
+                        SqlDataReader idReader = obj.viewcostcentrename(variables.cloudname, variables.code, costName);
+                        idReader.Read();
+                        if (idReader.HasRows == true)
                         {
-                            selected.Add(type["CCID"].ToString());
+                            selected.Add(idReader["CCID"].ToString());
                             str = String.Empty;
                             foreach (String s in selected)
                                 str += s + ",";
                             str = str.Remove(str.Length - 1);
                         }
-                        type.Close();
+                        idReader.Close();
                     }
                 }
             }
