@@ -349,12 +349,12 @@ namespace EVSAVEL
                     }
                     printBuilder.Append(SuperAwesomeModels[i].rate.ToString());
 
-                    int space = SuperAwesomeModels[i].rate.ToString().Length;
+                    int rateLength = SuperAwesomeModels[i].rate.ToString().Length;
                     // Pads the rate to 5 characters before the quantity. A rate of 5 or more
                     // characters gets no padding, so the columns shift.
-                    int h = 5 - space;
+                    int padding = 5 - rateLength;
 
-                    for (int j2 = 0; j2 < h; j2++)
+                    for (int j2 = 0; j2 < padding; j2++)
                     {
                         printBuilder.Append(" ");
                     }
