@@ -44,9 +44,9 @@ namespace EVSAVEL
             ccid = Intent.Extras.GetString("ccid");
             voucher = Intent.Extras.GetString("voucher");
             ls = FindViewById<ListView>(Resource.Id.listView);
-            var emplistAdapter = new _4ListAdapter(this, Resource.Layout.salesitemlayout, getItemSummary());
+            var adapter = new _4ListAdapter(this, Resource.Layout.salesitemlayout, getItemSummary());
 
-            ls.Adapter = emplistAdapter;
+            ls.Adapter = adapter;
 
 
         }

@@ -44,9 +44,9 @@ namespace EVSAVEL
             // The voucher extra is read but the query below filters only by dates and cost centre.
             voucher = Intent.Extras.GetString("voucher");
             ls = FindViewById<ListView>(Resource.Id.listView);
-            var emplistAdapter = new _4ListAdapter(this, Resource.Layout.SalesServiceSummaryLayout, getItemSummary());
+            var adapter = new _4ListAdapter(this, Resource.Layout.SalesServiceSummaryLayout, getItemSummary());
 
-            ls.Adapter = emplistAdapter;
+            ls.Adapter = adapter;
 
 
         }
