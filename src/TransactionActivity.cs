@@ -27,7 +27,7 @@ namespace EVSAVEL
         string todate;
         string ccid;
         bll obj = new bll();
-        List<TransactionModel> taranslist = new List<TransactionModel>();
+        List<TransactionModel> translist = new List<TransactionModel>();
         ListView ls;
 
         protected override void OnCreate(Bundle savedInstanceState)
@@ -63,7 +63,7 @@ namespace EVSAVEL
             while (dr.Read())
             {
 
-                taranslist.Add(new TransactionModel(dr["SALESCASH"].ToString(), dr["SALESCREDIT"].ToString(), dr["Salestotal"].ToString(), dr["QUICKCASH1"].ToString(), dr["SALESRETURNCASH"].ToString(), dr["SALESRETURNCREDIT"].ToString(), dr["SALESRETURNTOTAL"].ToString(), dr["PURCHASECASH"].ToString(), dr["PURCHASECREDIT"].ToString(), dr["PURCHASEtotal"].ToString(), dr["PurchaseReturnCASH"].ToString(), dr["PurchaseReturnCREDIT"].ToString(), dr["PurchaseReturntotal"].ToString(), dr["ReceiptAmt"].ToString(), dr["PaymentAmt"].ToString(), dr["BalanceAmt"].ToString()));
+                translist.Add(new TransactionModel(dr["SALESCASH"].ToString(), dr["SALESCREDIT"].ToString(), dr["Salestotal"].ToString(), dr["QUICKCASH1"].ToString(), dr["SALESRETURNCASH"].ToString(), dr["SALESRETURNCREDIT"].ToString(), dr["SALESRETURNTOTAL"].ToString(), dr["PURCHASECASH"].ToString(), dr["PURCHASECREDIT"].ToString(), dr["PURCHASEtotal"].ToString(), dr["PurchaseReturnCASH"].ToString(), dr["PurchaseReturnCREDIT"].ToString(), dr["PurchaseReturntotal"].ToString(), dr["ReceiptAmt"].ToString(), dr["PaymentAmt"].ToString(), dr["BalanceAmt"].ToString()));
             }
             dr.Close();
 
@@ -71,7 +71,7 @@ namespace EVSAVEL
 
 
 
-            return taranslist;
+            return translist;
 
         }
 
