@@ -32,7 +32,7 @@ namespace EVSAVEL
 		{
 			View view = convertView; // re-use an existing view, if one is available
 
-			view = view ?? ((LayoutInflater)Context.GetSystemService("layout_inflater")).Inflate(Resource.Layout.cartgridrows, parent, false);
+			view = view ?? ((LayoutInflater)Context.GetSystemService(Context.LayoutInflaterService)).Inflate(Resource.Layout.cartgridrows, parent, false);
 
 			view.FindViewById<TextView>(Resource.Id.sno).Text = CartViewModels[position].id;
 			view.FindViewById<TextView>(Resource.Id.itemname).Text = CartViewModels[position].Name;

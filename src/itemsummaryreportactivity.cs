@@ -34,7 +34,7 @@ namespace EVSAVEL
 			// Reused rows keep old text, so every field is set again on each call.
 			View view = convertView; // re-use an existing view, if one is available
 
-			view = view ?? ((LayoutInflater)Context.GetSystemService("layout_inflater")).Inflate(Resource.Layout.ItemSummarytrn, parent, false);
+			view = view ?? ((LayoutInflater)Context.GetSystemService(Context.LayoutInflaterService)).Inflate(Resource.Layout.ItemSummarytrn, parent, false);
 
 			view.FindViewById<TextView>((Resource.Id.itemname)).Text = ItemSummaryModels[position].Name;
 			view.FindViewById<TextView>((Resource.Id.amount)).Text = ItemSummaryModels[position].Amount.ToString();
