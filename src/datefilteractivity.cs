@@ -32,7 +32,7 @@ namespace EVSAVEL
         string cost;
         ListView list;
         string str;
-        TextView testview;
+        TextView lblcostcentre;
         TextView textview1;
         protected override void OnCreate(Bundle savedInstanceState)
         {
@@ -49,19 +49,19 @@ namespace EVSAVEL
             demo = Intent.Extras.GetString("demo");
             layout = FindViewById<LinearLayout>(Resource.Id.linearLayout3);
             list = FindViewById<ListView>(Android.Resource.Id.List);
-            testview = FindViewById<TextView>(Resource.Id.textView1);
+            lblcostcentre = FindViewById<TextView>(Resource.Id.textView1);
             textview1 = FindViewById<TextView>(Resource.Id.textview1);
             if (position == "Debits List")
             {
                 textview1.Visibility = ViewStates.Gone;
                 txtfdate.Visibility = ViewStates.Gone;
                 list.Visibility = ViewStates.Gone;
-                testview.Visibility = ViewStates.Gone;
+                lblcostcentre.Visibility = ViewStates.Gone;
             }
             if (position == "Cheque register")
             {
                 list.Visibility = ViewStates.Gone;
-                testview.Visibility = ViewStates.Gone;
+                lblcostcentre.Visibility = ViewStates.Gone;
             }
             if (demo != "demo")
             {
