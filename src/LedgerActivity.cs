@@ -66,10 +66,10 @@ namespace EVSAVEL
 			ccid = Intent.Extras.GetString("ccid");
 
 			ls = FindViewById<ListView>(Resource.Id.list);
-			ls.Adapter = new LedgerAdapter(this, Resource.Layout.cartgridrows, getItemSummary());
+			ls.Adapter = new LedgerAdapter(this, Resource.Layout.cartgridrows, getDebits());
 		}
 
-		private List<CartViewModel> getItemSummary()
+		private List<CartViewModel> getDebits()
 		{
 			// Cloud name and code come from the shared variables class, not from intent extras.
 			var dr = obj.debits(todate, variables.cloudname, variables.code);

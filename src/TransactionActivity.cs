@@ -45,7 +45,7 @@ namespace EVSAVEL
             todate = Intent.Extras.GetString("todate");
             ccid = Intent.Extras.GetString("ccid");
             ls = FindViewById<ListView>(Resource.Id.listView1);
-            ls.Adapter = new TransactionAdapter(this, Resource.Layout.Transaction_Item, getItemSummary());
+            ls.Adapter = new TransactionAdapter(this, Resource.Layout.Transaction_Item, getTransactions());
 
         }
 
@@ -53,7 +53,7 @@ namespace EVSAVEL
         /// Each server row becomes a TransactionModel. The constructor arguments follow the column
         /// order in the call below, from SALESCASH to BalanceAmt.
         /// </summary>
-        private List<TransactionModel> getItemSummary()
+        private List<TransactionModel> getTransactions()
         {
           
 
