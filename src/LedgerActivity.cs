@@ -32,7 +32,7 @@ namespace EVSAVEL
 		{
 			View view = convertView; // re-use an existing view, if one is available
 
-			view = view ?? ((LayoutInflater)Context.GetSystemService("layout_inflater")).Inflate(Resource.Layout.cartgridrows, parent, false);
+			view = view ?? ((LayoutInflater)Context.GetSystemService(Context.LayoutInflaterService)).Inflate(Resource.Layout.cartgridrows, parent, false);
 
 			view.FindViewById<TextView>(Resource.Id.sno).Text = CartViewModels[position].id;
 			view.FindViewById<TextView>(Resource.Id.itemname).Text = CartViewModels[position].Name;
@@ -66,10 +66,10 @@ namespace EVSAVEL
 			ccid = Intent.Extras.GetString("ccid");
 
 			ls = FindViewById<ListView>(Resource.Id.list);
-			ls.Adapter = new LedgerAdapter(this, Resource.Layout.cartgridrows, getItemSummary());
+			ls.Adapter = new LedgerAdapter(this, Resource.Layout.cartgridrows, getDebits());
 		}
 
-		private List<CartViewModel> getItemSummary()
+		private List<CartViewModel> getDebits()
 		{
 			// Cloud name and code come from the shared variables class, not from intent extras.
 			var dr = obj.debits(todate, variables.cloudname, variables.code);

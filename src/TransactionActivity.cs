@@ -27,7 +27,7 @@ namespace EVSAVEL
         string todate;
         string ccid;
         bll obj = new bll();
-        List<TransactionModel> taranslist = new List<TransactionModel>();
+        List<TransactionModel> translist = new List<TransactionModel>();
         ListView ls;
 
         protected override void OnCreate(Bundle savedInstanceState)
@@ -45,7 +45,7 @@ namespace EVSAVEL
             todate = Intent.Extras.GetString("todate");
             ccid = Intent.Extras.GetString("ccid");
             ls = FindViewById<ListView>(Resource.Id.listView1);
-            ls.Adapter = new TransactionAdapter(this, Resource.Layout.Transaction_Item, getItemSummary());
+            ls.Adapter = new TransactionAdapter(this, Resource.Layout.Transaction_Item, getTransactions());
 
         }
 
@@ -53,7 +53,7 @@ namespace EVSAVEL
         /// Each server row becomes a TransactionModel. The constructor arguments follow the column
         /// order in the call below, from SALESCASH to BalanceAmt.
         /// </summary>
-        private List<TransactionModel> getItemSummary()
+        private List<TransactionModel> getTransactions()
         {
           
 
@@ -63,7 +63,7 @@ namespace EVSAVEL
             while (dr.Read())
             {
 
-                taranslist.Add(new TransactionModel(dr["SALESCASH"].ToString(), dr["SALESCREDIT"].ToString(), dr["Salestotal"].ToString(), dr["QUICKCASH1"].ToString(), dr["SALESRETURNCASH"].ToString(), dr["SALESRETURNCREDIT"].ToString(), dr["SALESRETURNTOTAL"].ToString(), dr["PURCHASECASH"].ToString(), dr["PURCHASECREDIT"].ToString(), dr["PURCHASEtotal"].ToString(), dr["PurchaseReturnCASH"].ToString(), dr["PurchaseReturnCREDIT"].ToString(), dr["PurchaseReturntotal"].ToString(), dr["ReceiptAmt"].ToString(), dr["PaymentAmt"].ToString(), dr["BalanceAmt"].ToString()));
+                translist.Add(new TransactionModel(dr["SALESCASH"].ToString(), dr["SALESCREDIT"].ToString(), dr["Salestotal"].ToString(), dr["QUICKCASH1"].ToString(), dr["SALESRETURNCASH"].ToString(), dr["SALESRETURNCREDIT"].ToString(), dr["SALESRETURNTOTAL"].ToString(), dr["PURCHASECASH"].ToString(), dr["PURCHASECREDIT"].ToString(), dr["PURCHASEtotal"].ToString(), dr["PurchaseReturnCASH"].ToString(), dr["PurchaseReturnCREDIT"].ToString(), dr["PurchaseReturntotal"].ToString(), dr["ReceiptAmt"].ToString(), dr["PaymentAmt"].ToString(), dr["BalanceAmt"].ToString()));
             }
             dr.Close();
 
@@ -71,7 +71,7 @@ namespace EVSAVEL
 
 
 
-            return taranslist;
+            return translist;
 
         }
 
