@@ -81,9 +81,9 @@ namespace EVSAVEL
                 try
                 {
 
-                    SqlDataReader count = obj.countcompany(txtclientid.Text,txtcloudname.Text);
-                    count.Read();
-                    i = Convert.ToInt16(count["id"].ToString());
+                    SqlDataReader countReader = obj.countcompany(txtclientid.Text,txtcloudname.Text);
+                    countReader.Read();
+                    i = Convert.ToInt16(countReader["id"].ToString());
                     if (txtcloudname.Text != "" && txtclientid.Text != "" && txtmobile.Text!="")
                     {
                             if (i > 0)
@@ -105,11 +105,11 @@ namespace EVSAVEL
                             update = 1;
                             online();
 
-                            SqlDataReader count2 = obj.getclientwithimei(telephonyDeviceID,txtclientid.Text);
-                            count2.Read();
-                            if (count2.HasRows)
+                            SqlDataReader clientReader = obj.getclientwithimei(telephonyDeviceID,txtclientid.Text);
+                            clientReader.Read();
+                            if (clientReader.HasRows)
                             {
-                                string Blocked = count2["BLNBlocked"].ToString();
+                                string Blocked = clientReader["BLNBlocked"].ToString();
                                 if (Blocked == "1")
                                 {
                                     Toast.MakeText(this, "Blocked", ToastLength.Long).Show();
@@ -181,8 +181,8 @@ namespace EVSAVEL
                     connection.Close();
                     connection.Open();
                     command2.CommandText = "SELECT count(_Id) as count from LOGINTABLE";
-                    SqliteDataReader reader92 = command2.ExecuteReader();
-                    int count = Convert.ToInt16(reader92["count"].ToString());
+                    SqliteDataReader countReader = command2.ExecuteReader();
+                    int count = Convert.ToInt16(countReader["count"].ToString());
                     command2.Dispose();
                     connection.Close();
                     if (count >= 0)
@@ -191,7 +191,7 @@ namespace EVSAVEL
                         {
                             command3.CommandText = "delete from LOGINTABLE";
                             connection.Open();
-                            SqliteDataReader reader93 = command3.ExecuteReader();
+                            SqliteDataReader deleteReader = command3.ExecuteReader();
 
 
 
@@ -248,14 +248,14 @@ namespace EVSAVEL
                     connection.Close();
                     connection.Open();
                     command2.CommandText = "SELECT count(_Id) as count from memlasttable";
-                    SqliteDataReader reader92 = command2.ExecuteReader();
-                    int j = Convert.ToInt16(reader92["count"].ToString());
+                    SqliteDataReader countReader = command2.ExecuteReader();
+                    int j = Convert.ToInt16(countReader["count"].ToString());
                     command2.Dispose();
                     connection.Close();
 
                     connection.Open();
                     command2.CommandText = "delete from memlasttable";
-                    SqliteDataReader reader92w = command2.ExecuteReader();
+                    SqliteDataReader deleteReader = command2.ExecuteReader();
                     memlasttable tbl = new memlasttable();
                     tbl.company = "1";
                     conn.Insert(tbl);
@@ -349,12 +349,12 @@ namespace EVSAVEL
                 {
                     connection.Open();
                     command2.CommandText = "SELECT upper(name) FROM sqlite_master WHERE type='table' AND name='cloud.db3'";
-                    SqliteDataReader reader92 = command2.ExecuteReader();
+                    SqliteDataReader tableReader = command2.ExecuteReader();
 
 
 
 
-                    reader92.Read();
+                    tableReader.Read();
                         connection = new SqliteConnection("Data Source=" + dpath);
 
                         using (var command = connection.CreateCommand())
