@@ -316,11 +316,11 @@ namespace EVSAVEL
                     string dpath= System.IO.Path.Combine(
                          System.Environment.GetFolderPath(
                              System.Environment.SpecialFolder.Personal), "cloud.db3");
-                    SQLiteConnection imeitable = new SQLiteConnection(dpath, false);
-                    bool imei = File.Exists(dpath);
-                    imeitable.CreateTable<imeitable>();
+                    SQLiteConnection conn = new SQLiteConnection(dpath, false);
+                    bool file = File.Exists(dpath);
+                    conn.CreateTable<imeitable>();
                     imeitable ime = new imeitable();
-                    if (imei == true)
+                    if (file == true)
                     {
                         ime.clientid = txtclientid.Text;
                         ime.imei = telephonyDeviceID.ToString();
@@ -328,7 +328,7 @@ namespace EVSAVEL
                         ime.mobile = txtmobile.Text;
                         ime.email = txtemail.Text;
                         ime.status = status.ToString();
-                        imeitable.Insert(ime);
+                        conn.Insert(ime);
                     }
                 }
 
