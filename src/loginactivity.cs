@@ -145,8 +145,8 @@ namespace EVSAVEL
                     i.PutExtra("Reports", Reports);
                     decript(pwd.Text);
                     {
-                        SqlDataReader privilegereader = obj.readlogin(cloud,code, uname.Text, z);
-                        z = "";
+                        SqlDataReader privilegereader = obj.readlogin(cloud,code, uname.Text, encodedpwd);
+                        encodedpwd = "";
                         privilegereader.Read();
                         username = true;
                         if (privilegereader.HasRows)
@@ -183,11 +183,11 @@ namespace EVSAVEL
                         connection.Open();
                         commandu.CommandText = "select * from usertable where UserName=@user and pwd=@pwd";
                         commandu.Parameters.AddWithValue("@user", uname.Text);
-                        commandu.Parameters.AddWithValue("@pwd", z);
+                        commandu.Parameters.AddWithValue("@pwd", encodedpwd);
 
                         var reader = commandu.ExecuteReader();
 
-                        z = "";
+                        encodedpwd = "";
                         username = true;
                         while (reader.Read())
                         {
@@ -214,7 +214,7 @@ namespace EVSAVEL
 
             catch (Exception e)
             {
-                z = "";
+                encodedpwd = "";
                 connection?.Close();
                 Toast.MakeText(this, e.Message, ToastLength.Long).Show();
             }
@@ -231,15 +231,15 @@ namespace EVSAVEL
 
         }
         private bll obj = new bll();
-        string z = "";
+        string encodedpwd = "";
         public void decript(string word)
         {
             ASCIIEncoding encoding = new ASCIIEncoding();
-            byte[] charset1 = encoding.GetBytes(word);
-            for (int i = 0; i < charset1.Length; i++)
+            byte[] bytes = encoding.GetBytes(word);
+            for (int i = 0; i < bytes.Length; i++)
             {
 
-                z = z + charset1[i].ToString();
+                encodedpwd = encodedpwd + bytes[i].ToString();
             }
         }
 
