@@ -33,7 +33,7 @@ namespace EVSAVEL
         LinearLayout layout;
         string code;
         ProgressBar bar;
-        bool username;
+        bool usernotfound;
         string privilege;
         string user;
         string Reports;
@@ -148,20 +148,20 @@ namespace EVSAVEL
                         SqlDataReader privilegereader = obj.readlogin(cloud,code, uname.Text, encodedpwd);
                         encodedpwd = "";
                         privilegereader.Read();
-                        username = true;
+                        usernotfound = true;
                         if (privilegereader.HasRows)
                         {
                             if (privilegereader["GroupID"].ToString() != "1")
                             {
                                 privilege = "admin";
-                                username = false;
+                                usernotfound = false;
 
                             }
                             else
                             {
                                 Finish();
                                 StartActivity(i);
-                                username = false;
+                                usernotfound = false;
                                 privilege = "";
                             }
                         }
@@ -188,7 +188,7 @@ namespace EVSAVEL
                         var reader = commandu.ExecuteReader();
 
                         encodedpwd = "";
-                        username = true;
+                        usernotfound = true;
                         while (reader.Read())
                         {
 
@@ -196,7 +196,7 @@ namespace EVSAVEL
 
                                 Finish();
                                 StartActivity(i);
-                                username = false;
+                                usernotfound = false;
                                 privilege = "";
                         }
                         reader.Close();
@@ -219,7 +219,7 @@ namespace EVSAVEL
                 Toast.MakeText(this, e.Message, ToastLength.Long).Show();
             }
 
-            if (username)
+            if (usernotfound)
             {
                 Toast.MakeText(this, "Check Username and password",ToastLength.Long).Show();
                 login.Visibility = ViewStates.Visible;
