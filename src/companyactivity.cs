@@ -398,15 +398,15 @@ namespace EVSAVEL
                 {
                     SQLiteConnection db = new SQLiteConnection(dbPath, false);
                     connection.Close();
-                    using (SqliteCommand contents = connection.CreateCommand())
+                    using (SqliteCommand cmd = connection.CreateCommand())
                     {
                         connection.Open();
-                        contents.CommandText = " select companyCode from memlasttable where company=@company";
-                        contents.Parameters.AddWithValue("@company", s.SelectedItem.ToString());
-                        SqliteDataReader sqlQuery = contents.ExecuteReader();
-                        sqlQuery.Read();
-                     code = sqlQuery["companyCode"].ToString();
-                        contents.Dispose();
+                        cmd.CommandText = " select companyCode from memlasttable where company=@company";
+                        cmd.Parameters.AddWithValue("@company", s.SelectedItem.ToString());
+                        SqliteDataReader reader = cmd.ExecuteReader();
+                        reader.Read();
+                     code = reader["companyCode"].ToString();
+                        cmd.Dispose();
                         connection.Close();
 
                     }
