@@ -269,7 +269,7 @@ namespace EVSAVEL
         {
             try
             {
-                Intent activity2 = new Intent(this, typeof(loginactivity));
+                Intent intent = new Intent(this, typeof(loginactivity));
                 if (s.SelectedItem.ToString() == "EvsaVelERPDemo36")
                 {
                     code = "IBIZERPDemo36";
@@ -287,10 +287,10 @@ namespace EVSAVEL
                 }
 
                 variables.code = code;
-                activity2.PutExtra("Reports", "true");
+                intent.PutExtra("Reports", "true");
 
                 this.Finish();
-                StartActivity(activity2);
+                StartActivity(intent);
             }
             catch (System.Exception ex)
             {
@@ -383,7 +383,7 @@ namespace EVSAVEL
 
         private async void btnlogin_Click(object sender, EventArgs e)
         {
-            Intent activity2 = new Intent(this, typeof(loginactivity));
+            Intent intent = new Intent(this, typeof(loginactivity));
             try
             {
                 
@@ -418,7 +418,7 @@ namespace EVSAVEL
                 this.Finish();
               
 
-                StartActivity(activity2);
+                StartActivity(intent);
             }
             catch (System.Exception ex)
             {
@@ -431,7 +431,7 @@ namespace EVSAVEL
                     this.Finish();
 
 
-                    StartActivity(activity2);
+                    StartActivity(intent);
 
 
                 }
@@ -458,10 +458,10 @@ namespace EVSAVEL
             await update();
             progressDialog.Dismiss();
 
-            Intent activity2 = new Intent(this, typeof(loginactivity));
+            Intent intent = new Intent(this, typeof(loginactivity));
             this.Finish();
 
-            StartActivity(activity2);
+            StartActivity(intent);
         }
       
         public void usermaster()
