@@ -168,7 +168,7 @@ namespace EVSAVEL
                     alert.SetMessage("Click Synchronize Mode to make Transactions and Report to get Reports View?");
                     alert.SetPositiveButton("Syncronize", (senderAlert, args) =>
                     {
-                        ayncsync();
+                        synchronize();
 
                     });
                     alert.SetNegativeButton("Report", (senderAlert, args) =>
@@ -207,7 +207,7 @@ namespace EVSAVEL
             switch (item.ItemId)
             {
                 case 0:
-                    ayncsync();
+                    synchronize();
                     return true;
 
                 case 1:
@@ -438,7 +438,7 @@ namespace EVSAVEL
                 Toast.MakeText(this, error, ToastLength.Long).Show();
             }
         }
-        async void ayncsync()
+        async void synchronize()
         {
             progressDialog = ProgressDialog.Show(this, string.Empty, "Please wait while updating...", true);
             progressDialog.SetProgressStyle(ProgressDialogStyle.Spinner);
