@@ -868,7 +868,7 @@ namespace EVSAVEL
                     connection.Open();
                     cmd.CommandText = "SELECT count(_Id) as count from memlasttable";
                     SqliteDataReader r = cmd.ExecuteReader();
-                    int count1 = Convert.ToInt16(r["count"].ToString());
+                    int count = Convert.ToInt16(r["count"].ToString());
                     cmd.Dispose();
                     connection.Close();
                     connection.Open();
