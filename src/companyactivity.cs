@@ -91,7 +91,7 @@ namespace EVSAVEL
             }
             if (demo != "demo" && exist != "1")
             {
-                var resultslist = obj.viewcompany(variables.clientid.ToString(), variables.cloudname.ToString());
+                var companyreader = obj.viewcompany(variables.clientid.ToString(), variables.cloudname.ToString());
 
                 List<string> streams = new List<string>();
                 sdatachar.Add(new spinnerchardata()
@@ -99,12 +99,12 @@ namespace EVSAVEL
                     Name = "Select Company",
                     Id = "0"
                 });
-                while (resultslist.Read())
+                while (companyreader.Read())
                 {
                     sdatachar.Add(new spinnerchardata()
                     {
-                        Name = resultslist["COMPANYNAME"].ToString(),
-                        Id = resultslist["COMPANYCODE"].ToString()
+                        Name = companyreader["COMPANYNAME"].ToString(),
+                        Id = companyreader["COMPANYCODE"].ToString()
                     });
                 }
 
