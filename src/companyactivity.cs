@@ -93,7 +93,7 @@ namespace EVSAVEL
             {
                 var companyreader = obj.viewcompany(variables.clientid.ToString(), variables.cloudname.ToString());
 
-                List<string> streams = new List<string>();
+                List<string> names = new List<string>();
                 sdatachar.Add(new spinnerchardata()
                 {
                     Name = "Select Company",
@@ -108,30 +108,30 @@ namespace EVSAVEL
                     });
                 }
 
-                var streamsArrayAdapter = new ArrayAdapter(this, Android.Resource.Layout.SimpleDropDownItem1Line, sdatachar);
+                var adapter = new ArrayAdapter(this, Android.Resource.Layout.SimpleDropDownItem1Line, sdatachar);
 
-                s.Adapter = (streamsArrayAdapter);
+                s.Adapter = (adapter);
                 s.SetSelection(0);
 
-                streamsArrayAdapter.SetDropDownViewResource(Android.Resource.Layout.SimpleDropDownItem1Line);
+                adapter.SetDropDownViewResource(Android.Resource.Layout.SimpleDropDownItem1Line);
             }
             else if (demo == "demo")
             {
                 sdatachar.Add(new spinnerchardata() { Name = "EvsaVelERPDemo36", Id = "EvsaVelERPDemo36" });
-                var streamsArrayAdapter = new ArrayAdapter(this, Android.Resource.Layout.SimpleSpinnerItem, sdatachar);
-                s.Adapter = streamsArrayAdapter;
+                var adapter = new ArrayAdapter(this, Android.Resource.Layout.SimpleSpinnerItem, sdatachar);
+                s.Adapter = adapter;
                 btnlogin.Visibility = ViewStates.Gone;
             }
             else
             {
                 btnlogin.Visibility = ViewStates.Visible;
                 lastsave();
-                List<string> streams = new List<string>();
+                List<string> names = new List<string>();
                 List<string> companys = new List<string>();
-                streams.Add(company);
-                var streamsArrayAdapter = new ArrayAdapter<string>(this, Resource.Layout.company_row, streams);
+                names.Add(company);
+                var adapter = new ArrayAdapter<string>(this, Resource.Layout.company_row, names);
 
-                s.Adapter = streamsArrayAdapter;
+                s.Adapter = adapter;
             }
             btnlogin.Click += btnlogin_Click; ;
             btnReports.Click += btnReports_Click; ;
