@@ -110,7 +110,7 @@ namespace EVSAVEL
 
                 var adapter = new ArrayAdapter(this, Android.Resource.Layout.SimpleDropDownItem1Line, sdatachar);
 
-                s.Adapter = (adapter);
+                s.Adapter = adapter;
                 s.SetSelection(0);
 
                 adapter.SetDropDownViewResource(Android.Resource.Layout.SimpleDropDownItem1Line);
