@@ -846,11 +846,11 @@ namespace EVSAVEL
         {
 
             string personalFolder = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal);
-            var db = System.IO.Path.Combine(personalFolder, "cloud.db3");
-            SQLiteConnection SQLconnection = new SQLiteConnection(db, false);
-            bool exist1 = File.Exists(db);
+            var dpath = System.IO.Path.Combine(personalFolder, "cloud.db3");
+            SQLiteConnection SQLconnection = new SQLiteConnection(dpath, false);
+            bool exist1 = File.Exists(dpath);
             string statecode = string.Empty;
-            connection = new SqliteConnection("Data Source=" + db);
+            connection = new SqliteConnection("Data Source=" + dpath);
             dr = obj.InsertStatecode(variables.cloudname, variables.code);
             while (dr.Read())
             {
