@@ -874,11 +874,11 @@ namespace EVSAVEL
                     connection.Open();
                     cmd.CommandText = "delete from memlasttable";
                     var rd = cmd.ExecuteReader();
-                    memlasttable v1 = new memlasttable();
-                    v1.company = companyname.ToString();
-                    v1.companyCode = companycode.ToString();
-                    v1.StateCode = statecode.ToString();
-                    SQLconnection.Insert(v1);
+                    memlasttable tbl = new memlasttable();
+                    tbl.company = companyname.ToString();
+                    tbl.companyCode = companycode.ToString();
+                    tbl.StateCode = statecode.ToString();
+                    SQLconnection.Insert(tbl);
 
                     
                     cmd.Dispose();
