@@ -877,7 +877,7 @@ namespace EVSAVEL
                     memlasttable tbl = new memlasttable();
                     tbl.company = companyname.ToString();
                     tbl.companyCode = companycode.ToString();
-                    tbl.StateCode = statecode.ToString();
+                    tbl.StateCode = statecode;
                     SQLconnection.Insert(tbl);
 
                     
