@@ -28,7 +28,7 @@ namespace EVSAVEL
     public class MainActivity : Activity
     {
         bll obj = new bll();
-        Button demo1;
+        Button demo;
         int i = 0;
         static readonly string dbPath = System.IO.Path.Combine(
                       System.Environment.GetFolderPath(
@@ -55,8 +55,8 @@ namespace EVSAVEL
             ActionBar.SetBackgroundDrawable(colorDrawable);
             layout = FindViewById<LinearLayout>(Resource.Id.MainLayout);
             Button register = FindViewById<Button>(Resource.Id.btnregister);
-            demo1 = FindViewById<Button>(Resource.Id.demo);
-            demo1.Click += demo_Click;
+            demo = FindViewById<Button>(Resource.Id.demo);
+            demo.Click += demo_Click;
 
             txtcloudname = FindViewById<EditText>(Resource.Id.cloudname);
             txtclientid = FindViewById<EditText>(Resource.Id.clientid);
