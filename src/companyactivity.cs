@@ -91,47 +91,47 @@ namespace EVSAVEL
             }
             if (demo != "demo" && exist != "1")
             {
-                var resultslist = obj.viewcompany(variables.clientid.ToString(), variables.cloudname.ToString());
+                var companyreader = obj.viewcompany(variables.clientid.ToString(), variables.cloudname.ToString());
 
-                List<string> streams = new List<string>();
+                List<string> names = new List<string>();
                 sdatachar.Add(new spinnerchardata()
                 {
                     Name = "Select Company",
                     Id = "0"
                 });
-                while (resultslist.Read())
+                while (companyreader.Read())
                 {
                     sdatachar.Add(new spinnerchardata()
                     {
-                        Name = resultslist["COMPANYNAME"].ToString(),
-                        Id = resultslist["COMPANYCODE"].ToString()
+                        Name = companyreader["COMPANYNAME"].ToString(),
+                        Id = companyreader["COMPANYCODE"].ToString()
                     });
                 }
 
-                var streamsArrayAdapter = new ArrayAdapter(this, Android.Resource.Layout.SimpleDropDownItem1Line, sdatachar);
+                var adapter = new ArrayAdapter(this, Android.Resource.Layout.SimpleDropDownItem1Line, sdatachar);
 
-                s.Adapter = (streamsArrayAdapter);
+                s.Adapter = adapter;
                 s.SetSelection(0);
 
-                streamsArrayAdapter.SetDropDownViewResource(Android.Resource.Layout.SimpleDropDownItem1Line);
+                adapter.SetDropDownViewResource(Android.Resource.Layout.SimpleDropDownItem1Line);
             }
             else if (demo == "demo")
             {
                 sdatachar.Add(new spinnerchardata() { Name = "EvsaVelERPDemo36", Id = "EvsaVelERPDemo36" });
-                var streamsArrayAdapter = new ArrayAdapter(this, Android.Resource.Layout.SimpleSpinnerItem, sdatachar);
-                s.Adapter = streamsArrayAdapter;
+                var adapter = new ArrayAdapter(this, Android.Resource.Layout.SimpleSpinnerItem, sdatachar);
+                s.Adapter = adapter;
                 btnlogin.Visibility = ViewStates.Gone;
             }
             else
             {
                 btnlogin.Visibility = ViewStates.Visible;
                 lastsave();
-                List<string> streams = new List<string>();
+                List<string> names = new List<string>();
                 List<string> companys = new List<string>();
-                streams.Add(company);
-                var streamsArrayAdapter = new ArrayAdapter<string>(this, Resource.Layout.company_row, streams);
+                names.Add(company);
+                var adapter = new ArrayAdapter<string>(this, Resource.Layout.company_row, names);
 
-                s.Adapter = streamsArrayAdapter;
+                s.Adapter = adapter;
             }
             btnlogin.Click += btnlogin_Click; ;
             btnReports.Click += btnReports_Click; ;
@@ -168,7 +168,7 @@ namespace EVSAVEL
                     alert.SetMessage("Click Synchronize Mode to make Transactions and Report to get Reports View?");
                     alert.SetPositiveButton("Syncronize", (senderAlert, args) =>
                     {
-                        ayncsync();
+                        synchronize();
 
                     });
                     alert.SetNegativeButton("Report", (senderAlert, args) =>
@@ -207,7 +207,7 @@ namespace EVSAVEL
             switch (item.ItemId)
             {
                 case 0:
-                    ayncsync();
+                    synchronize();
                     return true;
 
                 case 1:
@@ -269,7 +269,7 @@ namespace EVSAVEL
         {
             try
             {
-                Intent activity2 = new Intent(this, typeof(loginactivity));
+                Intent intent = new Intent(this, typeof(loginactivity));
                 if (s.SelectedItem.ToString() == "EvsaVelERPDemo36")
                 {
                     code = "IBIZERPDemo36";
@@ -287,10 +287,10 @@ namespace EVSAVEL
                 }
 
                 variables.code = code;
-                activity2.PutExtra("Reports", "true");
+                intent.PutExtra("Reports", "true");
 
                 this.Finish();
-                StartActivity(activity2);
+                StartActivity(intent);
             }
             catch (System.Exception ex)
             {
@@ -383,7 +383,7 @@ namespace EVSAVEL
 
         private async void btnlogin_Click(object sender, EventArgs e)
         {
-            Intent activity2 = new Intent(this, typeof(loginactivity));
+            Intent intent = new Intent(this, typeof(loginactivity));
             try
             {
                 
@@ -398,15 +398,15 @@ namespace EVSAVEL
                 {
                     SQLiteConnection db = new SQLiteConnection(dbPath, false);
                     connection.Close();
-                    using (SqliteCommand contents = connection.CreateCommand())
+                    using (SqliteCommand cmd = connection.CreateCommand())
                     {
                         connection.Open();
-                        contents.CommandText = " select companyCode from memlasttable where company=@company";
-                        contents.Parameters.AddWithValue("@company", s.SelectedItem.ToString());
-                        SqliteDataReader sqlQuery = contents.ExecuteReader();
-                        sqlQuery.Read();
-                     code = sqlQuery["companyCode"].ToString();
-                        contents.Dispose();
+                        cmd.CommandText = " select companyCode from memlasttable where company=@company";
+                        cmd.Parameters.AddWithValue("@company", s.SelectedItem.ToString());
+                        SqliteDataReader reader = cmd.ExecuteReader();
+                        reader.Read();
+                     code = reader["companyCode"].ToString();
+                        cmd.Dispose();
                         connection.Close();
 
                     }
@@ -418,7 +418,7 @@ namespace EVSAVEL
                 this.Finish();
               
 
-                StartActivity(activity2);
+                StartActivity(intent);
             }
             catch (System.Exception ex)
             {
@@ -431,14 +431,14 @@ namespace EVSAVEL
                     this.Finish();
 
 
-                    StartActivity(activity2);
+                    StartActivity(intent);
 
 
                 }
                 Toast.MakeText(this, error, ToastLength.Long).Show();
             }
         }
-        async void ayncsync()
+        async void synchronize()
         {
             progressDialog = ProgressDialog.Show(this, string.Empty, "Please wait while updating...", true);
             progressDialog.SetProgressStyle(ProgressDialogStyle.Spinner);
@@ -458,10 +458,10 @@ namespace EVSAVEL
             await update();
             progressDialog.Dismiss();
 
-            Intent activity2 = new Intent(this, typeof(loginactivity));
+            Intent intent = new Intent(this, typeof(loginactivity));
             this.Finish();
 
-            StartActivity(activity2);
+            StartActivity(intent);
         }
       
         public void usermaster()
@@ -846,11 +846,11 @@ namespace EVSAVEL
         {
 
             string personalFolder = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal);
-            var db = System.IO.Path.Combine(personalFolder, "cloud.db3");
-            SQLiteConnection SQLconnection = new SQLiteConnection(db, false);
-            bool exist1 = File.Exists(db);
+            var dpath = System.IO.Path.Combine(personalFolder, "cloud.db3");
+            SQLiteConnection SQLconnection = new SQLiteConnection(dpath, false);
+            bool exist1 = File.Exists(dpath);
             string statecode = string.Empty;
-            connection = new SqliteConnection("Data Source=" + db);
+            connection = new SqliteConnection("Data Source=" + dpath);
             dr = obj.InsertStatecode(variables.cloudname, variables.code);
             while (dr.Read())
             {
@@ -868,17 +868,17 @@ namespace EVSAVEL
                     connection.Open();
                     cmd.CommandText = "SELECT count(_Id) as count from memlasttable";
                     SqliteDataReader r = cmd.ExecuteReader();
-                    int count1 = Convert.ToInt16(r["count"].ToString());
+                    int count = Convert.ToInt16(r["count"].ToString());
                     cmd.Dispose();
                     connection.Close();
                     connection.Open();
                     cmd.CommandText = "delete from memlasttable";
                     var rd = cmd.ExecuteReader();
-                    memlasttable v1 = new memlasttable();
-                    v1.company = companyname.ToString();
-                    v1.companyCode = companycode.ToString();
-                    v1.StateCode = statecode.ToString();
-                    SQLconnection.Insert(v1);
+                    memlasttable tbl = new memlasttable();
+                    tbl.company = companyname.ToString();
+                    tbl.companyCode = companycode.ToString();
+                    tbl.StateCode = statecode;
+                    SQLconnection.Insert(tbl);
 
                     
                     cmd.Dispose();

@@ -33,7 +33,7 @@ namespace EVSAVEL
         LinearLayout layout;
         string code;
         ProgressBar bar;
-        bool username;
+        bool usernotfound;
         string privilege;
         string user;
         string Reports;
@@ -145,23 +145,23 @@ namespace EVSAVEL
                     i.PutExtra("Reports", Reports);
                     decript(pwd.Text);
                     {
-                        SqlDataReader privilegereader = obj.readlogin(cloud,code, uname.Text, z);
-                        z = "";
+                        SqlDataReader privilegereader = obj.readlogin(cloud,code, uname.Text, encodedpwd);
+                        encodedpwd = "";
                         privilegereader.Read();
-                        username = true;
+                        usernotfound = true;
                         if (privilegereader.HasRows)
                         {
                             if (privilegereader["GroupID"].ToString() != "1")
                             {
                                 privilege = "admin";
-                                username = false;
+                                usernotfound = false;
 
                             }
                             else
                             {
                                 Finish();
                                 StartActivity(i);
-                                username = false;
+                                usernotfound = false;
                                 privilege = "";
                             }
                         }
@@ -183,12 +183,12 @@ namespace EVSAVEL
                         connection.Open();
                         commandu.CommandText = "select * from usertable where UserName=@user and pwd=@pwd";
                         commandu.Parameters.AddWithValue("@user", uname.Text);
-                        commandu.Parameters.AddWithValue("@pwd", z);
+                        commandu.Parameters.AddWithValue("@pwd", encodedpwd);
 
                         var reader = commandu.ExecuteReader();
 
-                        z = "";
-                        username = true;
+                        encodedpwd = "";
+                        usernotfound = true;
                         while (reader.Read())
                         {
 
@@ -196,7 +196,7 @@ namespace EVSAVEL
 
                                 Finish();
                                 StartActivity(i);
-                                username = false;
+                                usernotfound = false;
                                 privilege = "";
                         }
                         reader.Close();
@@ -214,12 +214,12 @@ namespace EVSAVEL
 
             catch (Exception e)
             {
-                z = "";
+                encodedpwd = "";
                 connection?.Close();
                 Toast.MakeText(this, e.Message, ToastLength.Long).Show();
             }
 
-            if (username)
+            if (usernotfound)
             {
                 Toast.MakeText(this, "Check Username and password",ToastLength.Long).Show();
                 login.Visibility = ViewStates.Visible;
@@ -231,15 +231,15 @@ namespace EVSAVEL
 
         }
         private bll obj = new bll();
-        string z = "";
+        string encodedpwd = "";
         public void decript(string word)
         {
             ASCIIEncoding encoding = new ASCIIEncoding();
-            byte[] charset1 = encoding.GetBytes(word);
-            for (int i = 0; i < charset1.Length; i++)
+            byte[] bytes = encoding.GetBytes(word);
+            for (int i = 0; i < bytes.Length; i++)
             {
 
-                z = z + charset1[i].ToString();
+                encodedpwd = encodedpwd + bytes[i].ToString();
             }
         }
 
