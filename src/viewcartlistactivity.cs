@@ -291,30 +291,30 @@ namespace EVSAVEL
                     Intent intent = new Intent(this, typeof(cartactivity));
                     var item = ls.GetItemAtPosition(e.Position);
                     var customer = new List<CartViewModel>();
-                    var itemid = CartViewModels[e.Position].id;
+                    var itemNo = CartViewModels[e.Position].id;
                     var _Id = CartViewModels[e.Position]._Id;
 
                     var qty = CartViewModels[e.Position].qty;
-                    var name111 = CartViewModels[e.Position].Name;
-                    var taxx = CartViewModels[e.Position].TaxPer;
+                    var nameOrId = CartViewModels[e.Position].Name;
+                    var tax = CartViewModels[e.Position].TaxPer;
                     var rate = CartViewModels[e.Position].rate;
                     var taxclassid = CartViewModels[e.Position].TaxClassID;
                     var rinclusive = CartViewModels[e.Position].RateInclusive;
                     var lid = CartViewModels[e.Position].LID;
                     // The display name is the part of Name before the first '_'.
-                    var SplitVals = name111.Split('_');
-                    name111 = CartViewModels[e.Position].itemid;
+                    var SplitVals = nameOrId.Split('_');
+                    nameOrId = CartViewModels[e.Position].itemid;
                     var name = SplitVals[0];
 
                     intent.PutExtra("cid", cid);
                     intent.PutExtra("RateInclusive", rinclusive);
                     intent.PutExtra("LID", lid);
-                    intent.PutExtra("ItemNo", itemid);
-                    intent.PutExtra("ItemID", name111);
+                    intent.PutExtra("ItemNo", itemNo);
+                    intent.PutExtra("ItemID", nameOrId);
                     intent.PutExtra("qty", qty);
                     intent.PutExtra("ItemName", name);
                     intent.PutExtra("edit", edit);
-                    intent.PutExtra("tax", taxx);
+                    intent.PutExtra("tax", tax);
                     intent.PutExtra("rate", rate);
                     intent.PutExtra("editable", "false");
                     intent.PutExtra("taxclassid", taxclassid);
@@ -329,7 +329,7 @@ namespace EVSAVEL
                         connection.Close();
                         connection.Open();
                         contents66.CommandText = "SELECT qoh from TABLEVWSTOCKQTY where itemid=@itemid and ccid=@ccid";
-                        contents66.Parameters.AddWithValue("@itemid", name111);
+                        contents66.Parameters.AddWithValue("@itemid", nameOrId);
                         contents66.Parameters.AddWithValue("@ccid", variables.PrimaryCCIDS);
 
                         SqliteDataReader c66 = contents66.ExecuteReader();
