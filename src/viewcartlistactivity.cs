@@ -324,18 +324,18 @@ namespace EVSAVEL
 
                     // The item's on-hand quantity at the voucher's cost centre goes to the edit
                     // screen as "QOD". If none match, the extra is absent.
-                    using (var contents66 = connection.CreateCommand())
+                    using (var cmd = connection.CreateCommand())
                     {
                         connection.Close();
                         connection.Open();
-                        contents66.CommandText = "SELECT qoh from TABLEVWSTOCKQTY where itemid=@itemid and ccid=@ccid";
-                        contents66.Parameters.AddWithValue("@itemid", nameOrId);
-                        contents66.Parameters.AddWithValue("@ccid", variables.PrimaryCCIDS);
+                        cmd.CommandText = "SELECT qoh from TABLEVWSTOCKQTY where itemid=@itemid and ccid=@ccid";
+                        cmd.Parameters.AddWithValue("@itemid", nameOrId);
+                        cmd.Parameters.AddWithValue("@ccid", variables.PrimaryCCIDS);
 
-                        SqliteDataReader c66 = contents66.ExecuteReader();
-                        while (c66.Read())
+                        SqliteDataReader reader = cmd.ExecuteReader();
+                        while (reader.Read())
                         {
-                            intent.PutExtra("QOD", c66["qoh"].ToString());
+                            intent.PutExtra("QOD", reader["qoh"].ToString());
                         }
                     }
                     this.Finish();
@@ -1075,39 +1075,39 @@ namespace EVSAVEL
         /// </summary>
         public void getcompanydetails()
         {
-            using (var contents66 = connection.CreateCommand())
+            using (var cmd = connection.CreateCommand())
             {
                 connection.Close();
                 connection.Open();
-                contents66.CommandText = "select * from TABLECOMPANY";
-                SqliteDataReader c66 = contents66.ExecuteReader();
-                while (c66.Read())
+                cmd.CommandText = "select * from TABLECOMPANY";
+                SqliteDataReader reader = cmd.ExecuteReader();
+                while (reader.Read())
                 {
-                    companyname = c66["CompanyName"].ToString();
-                    Address = c66["Address"].ToString();
-                    PIN = c66["PIN"].ToString();
-                    companystate = c66["State"].ToString();
-                    phone = c66["Phone"].ToString();
-                    compaystatecode = c66["StateID"].ToString();
-                    TaxNo = c66["TAXNO"].ToString();
+                    companyname = reader["CompanyName"].ToString();
+                    Address = reader["Address"].ToString();
+                    PIN = reader["PIN"].ToString();
+                    companystate = reader["State"].ToString();
+                    phone = reader["Phone"].ToString();
+                    compaystatecode = reader["StateID"].ToString();
+                    TaxNo = reader["TAXNO"].ToString();
                 }
-                contents66.Dispose();
+                cmd.Dispose();
                 connection.Close();
             }
 
-            using (var contents66 = connection.CreateCommand())
+            using (var cmd = connection.CreateCommand())
             {
                 connection.Open();
-                contents66.CommandText = "select * from customertable where LID=@LID";
-                contents66.Parameters.AddWithValue("@LID", LID);
-                SqliteDataReader c66 = contents66.ExecuteReader();
-                while (c66.Read())
+                cmd.CommandText = "select * from customertable where LID=@LID";
+                cmd.Parameters.AddWithValue("@LID", LID);
+                SqliteDataReader reader = cmd.ExecuteReader();
+                while (reader.Read())
                 {
-                    partygstin = c66["GSTIN"].ToString();
-                    partyaddress = c66["Address"].ToString();
-                    partyphone = c66["Phone"].ToString();
+                    partygstin = reader["GSTIN"].ToString();
+                    partyaddress = reader["Address"].ToString();
+                    partyphone = reader["Phone"].ToString();
                 }
-                contents66.Dispose();
+                cmd.Dispose();
                 connection.Close();
             }
 
