@@ -508,7 +508,7 @@ namespace EVSAVEL
             catch (Exception ex)
             {
                 // Any failure while loading returns whatever lines were added before the error.
-                var ssfsdf = ex.Message;
+                var message = ex.Message;
                 connection.Close();
 
             }
@@ -2024,7 +2024,7 @@ namespace EVSAVEL
             cmd.Parameters.AddWithValue("@orderno", ssee);
             cmd.Parameters.AddWithValue("@VchID", VchID);
 
-            var s1111rfgg = cmd.ExecuteReader();
+            var reader = cmd.ExecuteReader();
 
         }
 
@@ -2092,7 +2092,7 @@ namespace EVSAVEL
 
                         CartViewModels.Clear();
 
-                        SqliteDataReader gh = contents1.ExecuteReader();
+                        SqliteDataReader reader = contents1.ExecuteReader();
                         contents1.Dispose();
                         connection.Close();
                     }
@@ -2110,7 +2110,7 @@ namespace EVSAVEL
                        
                         CartViewModels.Clear();
 
-                        SqliteDataReader rrr = contents11.ExecuteReader();
+                        SqliteDataReader reader = contents11.ExecuteReader();
                         
                         contents11.Dispose();
                         connection.Close();
