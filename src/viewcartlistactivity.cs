@@ -693,18 +693,18 @@ namespace EVSAVEL
 
                         // Keeps only the text after the last '-' as AutoNum. For example, "INV-42"
                         // gives "42". Text with no '-' is kept whole.
-                        var ssee = txtOrderNo.Text.ToString();
-                        string[] strAlpha = ssee.Split('-');
+                        var autoNum = txtOrderNo.Text.ToString();
+                        string[] strAlpha = autoNum.Split('-');
                         foreach (string part in strAlpha)
                         {
-                            ssee = part.ToString();
+                            autoNum = part;
                         }
 
                         contents111.Parameters.Clear();
                         contents111.CommandText = "Insert into TABLESALES(InvNo,AutoNum,InvDate,VchType,LedgerID,TaxAmt,GrossAmt,BillAmt,TaxMode,PartyGSTIN,MOP,PrimaryCCIDS,TaxableAmt,CashDiscount) " +
                             "Values (@InvNo,@AutoNum,datetime('now', 'localtime'),@VchType,@LedgerID,@TaxAmt,@GrossAmt,@BillAmt,@TaxMode,@PartyGSTIN,@MOP,@PrimaryCCIDS,@TaxableAmt,@CashDiscount)";
                         contents111.Parameters.AddWithValue("@InvNo", txtOrderNo.Text);
-                        contents111.Parameters.AddWithValue("@AutoNum", ssee);
+                        contents111.Parameters.AddWithValue("@AutoNum", autoNum);
                         contents111.Parameters.AddWithValue("@VchType", Convert.ToInt16(VchID.ToString()));
                         contents111.Parameters.AddWithValue("@LedgerID", Convert.ToInt32(LID.ToString()));
                         contents111.Parameters.AddWithValue("@TaxAmt", totaltax);
@@ -724,16 +724,16 @@ namespace EVSAVEL
                         contents111.CommandText = "select _id from TABLESALES where InvNo=@InvNo";
                         contents111.Parameters.AddWithValue("@InvNo", txtOrderNo.Text);
 
-                        SqliteDataReader ssssrfg = contents111.ExecuteReader();
-                        while (ssssrfg.Read())
+                        SqliteDataReader idReader = contents111.ExecuteReader();
+                        while (idReader.Read())
                         {
-                            if (ssssrfg["_id"].ToString() != "")
+                            if (idReader["_id"].ToString() != "")
                             {
-                                invid = Convert.ToInt32(ssssrfg["_id"].ToString());
+                                invid = Convert.ToInt32(idReader["_id"].ToString());
                             }
                         }
-                        ssssrfg.Close();
-                        ssssrfg.Dispose();
+                        idReader.Close();
+                        idReader.Dispose();
                         // syncstatus records how far the save got: 1 after the header row is
                         // found, 2 after all lines are written, 3 after commit, and 4 once a
                         // server sync has started. The print prompt below appears only when the
@@ -752,17 +752,17 @@ namespace EVSAVEL
                             contents111.Parameters.AddWithValue("@ItemID", CartViewModels[i].itemid.ToString());
                             contents111.Parameters.AddWithValue("@ccid", variables.PrimaryCCIDS);
 
-                            SqliteDataReader s99 = contents111.ExecuteReader();
-                            while (s99.Read())
+                            SqliteDataReader stockReader = contents111.ExecuteReader();
+                            while (stockReader.Read())
                             {
-                                if (s99["qoh"].ToString() != "")
+                                if (stockReader["qoh"].ToString() != "")
                                 {
-                                    qoh = Convert.ToDecimal(s99["qoh"].ToString());
+                                    qoh = Convert.ToDecimal(stockReader["qoh"].ToString());
                                 }
 
                             }
-                            s99.Close();
-                            s99.Dispose();
+                            stockReader.Close();
+                            stockReader.Dispose();
                             // The stock check runs before each line insert, so a shortfall on a
                             // later item rolls back the header and every earlier line too.
                             // Quantity goes through Int16, so a qty above 32767 or one with a
@@ -818,41 +818,41 @@ namespace EVSAVEL
                             // The cart line, the stock row and the stock update are all matched on
                             // this item id. Stock is also matched on the single cost centre in
                             // PrimaryCCIDS.
-                            string sparentguid = CartViewModels[i].itemid.ToString();
+                            string itemId = CartViewModels[i].itemid.ToString();
                             stest = "delete salesitem " + i.ToString();
                             contents111.Parameters.Clear();
                             contents111.CommandText = "delete from TABLESALESITEM where ItemID=@ItemID and LID=@LID";
-                            contents111.Parameters.AddWithValue("@ItemID", sparentguid);
+                            contents111.Parameters.AddWithValue("@ItemID", itemId);
                             contents111.Parameters.AddWithValue("@LID", variables.LID);
 
                             contents111.ExecuteNonQuery();
                             stest = "successfully deleted salesitem " + i.ToString();
                             contents111.Parameters.Clear();
                             contents111.CommandText = "select qoh from TABLEVWSTOCKQTY where ItemID=@ItemID and ccid=@ccid";
-                            contents111.Parameters.AddWithValue("@ItemID", sparentguid);
+                            contents111.Parameters.AddWithValue("@ItemID", itemId);
                             contents111.Parameters.AddWithValue("@ccid", variables.PrimaryCCIDS);
 
-                            SqliteDataReader rerere = contents111.ExecuteReader();
+                            SqliteDataReader stockReader = contents111.ExecuteReader();
                             stest = "stock " + i.ToString();
-                            while (rerere.Read())
+                            while (stockReader.Read())
                             {
-                                if (rerere["qoh"].ToString() != "")
+                                if (stockReader["qoh"].ToString() != "")
                                 {
-                                    qoh = Convert.ToDecimal(rerere["qoh"].ToString());
+                                    qoh = Convert.ToDecimal(stockReader["qoh"].ToString());
                                 }
 
                             }
-                            rerere.Close();
-                            rerere.Dispose();
-                            var qunitty = Convert.ToInt16(CartViewModels[i].qty.ToString());
+                            stockReader.Close();
+                            stockReader.Dispose();
+                            var quantity = Convert.ToInt16(CartViewModels[i].qty.ToString());
                             // The new on-hand quantity is the old one minus the quantity sold. For
                             // example, 10 on hand and 3 sold leaves 7.
-                            qoh = qoh - qunitty;
+                            qoh = qoh - quantity;
 
                             contents111.Parameters.Clear();
                             contents111.CommandText = "update TABLEVWSTOCKQTY set qoh=@qoh where ItemID=@ItemID and ccid=@ccid";
                             contents111.Parameters.AddWithValue("@qoh", qoh);
-                            contents111.Parameters.AddWithValue("@ItemID", sparentguid);
+                            contents111.Parameters.AddWithValue("@ItemID", itemId);
                             contents111.Parameters.AddWithValue("@ccid", variables.PrimaryCCIDS);
 
                             contents111.ExecuteNonQuery();
@@ -2012,16 +2012,16 @@ namespace EVSAVEL
         /// </summary>
         public void offlineUpdate(SqliteCommand cmd)
         {
-            var ssee = txtOrderNo.Text.ToString();
-            string[] strAlpha = ssee.Split('-');
+            var autoNum = txtOrderNo.Text.ToString();
+            string[] strAlpha = autoNum.Split('-');
             foreach (string s in strAlpha)
             {
-                ssee = s.ToString();
+                autoNum = s;
             }
 
             cmd.Parameters.Clear();
             cmd.CommandText = "update vouchertable set orderno=@orderno where VchID=@VchID";
-            cmd.Parameters.AddWithValue("@orderno", ssee);
+            cmd.Parameters.AddWithValue("@orderno", autoNum);
             cmd.Parameters.AddWithValue("@VchID", VchID);
 
             var reader = cmd.ExecuteReader();
@@ -2038,24 +2038,24 @@ namespace EVSAVEL
 
             try
             {
-                var ssee = txtOrderNo.Text.ToString();
-                string[] strAlpha = ssee.Split('-');
+                var autoNum = txtOrderNo.Text.ToString();
+                string[] strAlpha = autoNum.Split('-');
                 foreach (string s in strAlpha)
                 {
-                    ssee = s.ToString();
+                    autoNum = s;
                 }
 
                 // variables.Orderno takes the shown number before the comparison below.
-                variables.Orderno = ssee;
-                if (Convert.ToInt16(ssee.ToString()) < Convert.ToInt16(variables.Orderno))
+                variables.Orderno = autoNum;
+                if (Convert.ToInt16(autoNum) < Convert.ToInt16(variables.Orderno))
                 {
-                    ssee = (Convert.ToInt16(variables.Orderno)+1).ToString();
+                    autoNum = (Convert.ToInt16(variables.Orderno)+1).ToString();
                 }
                 using (var contents1 = connection.CreateCommand())
                 {
                     connection.Open();
                     contents1.CommandText = "update vouchertable set orderno=@orderno where VchID=@VchID";
-                    contents1.Parameters.AddWithValue("@orderno", ssee.ToString());
+                    contents1.Parameters.AddWithValue("@orderno", autoNum);
                     contents1.Parameters.AddWithValue("@VchID", VchID);
 
                     SqliteDataReader q = contents1.ExecuteReader();
