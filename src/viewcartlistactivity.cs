@@ -678,7 +678,7 @@ namespace EVSAVEL
         {
             connection.Close();
             connection.Open();
-            string stest = "";
+            string step = "";
             SqliteCommand contents111 = new SqliteCommand(connection);
             SqliteTransaction transaction = connection.BeginTransaction();
             try
@@ -803,7 +803,7 @@ namespace EVSAVEL
                             contents111.Parameters.AddWithValue("@LID", Convert.ToInt32(CartViewModels[i].LID.ToString()));
 
                             contents111.ExecuteNonQuery();
-                            stest = "Master; " ;
+                            step = "Master; " ;
                         }
                      
                         // Every line has been inserted at this point, because any failure above
@@ -819,21 +819,21 @@ namespace EVSAVEL
                             // this item id. Stock is also matched on the single cost centre in
                             // PrimaryCCIDS.
                             string itemId = CartViewModels[i].itemid.ToString();
-                            stest = "delete salesitem " + i.ToString();
+                            step = "delete salesitem " + i.ToString();
                             contents111.Parameters.Clear();
                             contents111.CommandText = "delete from TABLESALESITEM where ItemID=@ItemID and LID=@LID";
                             contents111.Parameters.AddWithValue("@ItemID", itemId);
                             contents111.Parameters.AddWithValue("@LID", variables.LID);
 
                             contents111.ExecuteNonQuery();
-                            stest = "successfully deleted salesitem " + i.ToString();
+                            step = "successfully deleted salesitem " + i.ToString();
                             contents111.Parameters.Clear();
                             contents111.CommandText = "select qoh from TABLEVWSTOCKQTY where ItemID=@ItemID and ccid=@ccid";
                             contents111.Parameters.AddWithValue("@ItemID", itemId);
                             contents111.Parameters.AddWithValue("@ccid", variables.PrimaryCCIDS);
 
                             SqliteDataReader stockReader = contents111.ExecuteReader();
-                            stest = "stock " + i.ToString();
+                            step = "stock " + i.ToString();
                             while (stockReader.Read())
                             {
                                 if (stockReader["qoh"].ToString() != "")
@@ -856,7 +856,7 @@ namespace EVSAVEL
                             contents111.Parameters.AddWithValue("@ccid", variables.PrimaryCCIDS);
 
                             contents111.ExecuteNonQuery();
-                                stest = "updated " + i.ToString();
+                                step = "updated " + i.ToString();
                             }
                             // The cart list is emptied before the counter update so that a second
                             // save of the same screen finds no items.
@@ -935,9 +935,9 @@ namespace EVSAVEL
             }
             catch (Exception ex)
             {
-                // stest holds the last step reached, so the toast shows where the save stopped
+                // step holds the last step reached, so the toast shows where the save stopped
                 // together with the exception text.
-                var ss = stest+"  "+ ex.Message;
+                var ss = step+"  "+ ex.Message;
                 Toast.MakeText(this, ss.ToString(), ToastLength.Long).Show();
                 transaction.Rollback();
                 transaction.Dispose();
