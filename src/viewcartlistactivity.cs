@@ -1848,40 +1848,40 @@ namespace EVSAVEL
 
                     printBuilder.Append(salesitemsync[i].qty.ToString());
                     var Qtylength = salesitemsync[i].qty.ToString().Length;
-                    var len111 = (3 - Qtylength).ToString();
+                    var qtyPadding = (3 - Qtylength).ToString();
 
-                    for (int l = 0; l < Convert.ToInt16(len111); l++)
+                    for (int l = 0; l < Convert.ToInt16(qtyPadding); l++)
                     {
                         printBuilder.Append(" ");
                     }
 
                     printBuilder.Append(salesitemsync[i].TaxPer.ToString());
-                    var Taxlength11 = salesitemsync[i].TaxPer.ToString().Length;
-                    var len2222 = (4 - (Taxlength11)).ToString();
-                    for (int l = 0; l < Convert.ToInt16(len2222); l++)
+                    var Taxlength = salesitemsync[i].TaxPer.ToString().Length;
+                    var taxPadding = (4 - (Taxlength)).ToString();
+                    for (int l = 0; l < Convert.ToInt16(taxPadding); l++)
                     {
                         printBuilder.Append(" ");
                     }
 
-                    var vlde = Convert.ToDecimal(salesitemsync[i].Rate);
+                    var lineRate = Convert.ToDecimal(salesitemsync[i].Rate);
 
                     // Math.Round uses banker's rounding by default. For example, 12.345 prints as
                     // 12.34 and 12.355 as 12.36.
-                    vlde = Math.Round(vlde, 2);
-                    printBuilder.Append(vlde.ToString());
+                    lineRate = Math.Round(lineRate, 2);
+                    printBuilder.Append(lineRate.ToString());
                     // The padding is based on the unrounded rate text, so a rounded value can end
                     // up a few characters narrower than its column.
                     var Ratelength = salesitemsync[i].Rate.ToString().Length;
-                    var len22 = (7 - (Ratelength)).ToString();
+                    var ratePadding = (7 - (Ratelength)).ToString();
 
-                    for (int l = 0; l < Convert.ToInt16(len22); l++)
+                    for (int l = 0; l < Convert.ToInt16(ratePadding); l++)
                     {
                         printBuilder.Append(" ");
                     }
-                    var Valud = Convert.ToDecimal(salesitemsync[i].Amount);
+                    var lineAmount = Convert.ToDecimal(salesitemsync[i].Amount);
 
-                    Valud = Math.Round(Valud, 2);
-                    printBuilder.Append(Valud.ToString());
+                    lineAmount = Math.Round(lineAmount, 2);
+                    printBuilder.Append(lineAmount.ToString());
 
                     total = total + Convert.ToDecimal(salesitemsync[i].Amount.ToString());
                     qty = qty + Convert.ToInt16(salesitemsync[i].qty.ToString());
@@ -1946,8 +1946,8 @@ namespace EVSAVEL
                 printBuilder.Append("\n");
 
                 printBuilder.Append(sgstTotal);
-                var one = sgstTotal.ToString().Length;
-                var eone = (12 - one).ToString();
+                var sgstLength = sgstTotal.ToString().Length;
+                var eone = (12 - sgstLength).ToString();
                
                 for (int l = 0; l < Convert.ToInt16(eone); l++)
                 {
@@ -1955,8 +1955,8 @@ namespace EVSAVEL
                 }
                 printBuilder.Append(cgstTotal);
 
-                var two = cgstTotal.ToString().Length;
-                var etwo = (12 - two).ToString();
+                var cgstLength = cgstTotal.ToString().Length;
+                var etwo = (12 - cgstLength).ToString();
                 
                 for (int l = 0; l < Convert.ToInt16(etwo); l++)
                 {
@@ -1964,8 +1964,8 @@ namespace EVSAVEL
                 }
                 printBuilder.Append(igstTotal);
 
-                var three = igstTotal.ToString().Length;
-                var ethree = (10 - three).ToString();
+                var igstLength = igstTotal.ToString().Length;
+                var ethree = (10 - igstLength).ToString();
                 
                 for (int l = 0; l < Convert.ToInt16(ethree); l++)
                 {
