@@ -1206,8 +1206,7 @@ namespace EVSAVEL
                     // Single-digit line numbers get a leading space, so numbers 1 to 9 line up
                     // with 10 and above.
                     var length = (i + 1).ToString().Length;
-                    var eyttt = length.ToString();
-                    if (Convert.ToInt16(eyttt) == 1)
+                    if (length == 1)
                     {
                         printBuilder.Append(" ");
                     }
@@ -1622,17 +1621,15 @@ namespace EVSAVEL
                 }
                 printBuilder.Append(qty);
                 var p = qty.ToString().Length;
-                var p1 = (8 - p).ToString();
 
-                for (int l = 0; l < Convert.ToInt16(p1); l++)
+                for (int l = 0; l < 8 - p; l++)
                 {
                     printBuilder.Append(" ");
                 }
                 printBuilder.Append(rate);
                 var t = rate.ToString().Length;
-                var t1p = (8 - t).ToString();
 
-                for (int l = 0; l < Convert.ToInt16(t1p); l++)
+                for (int l = 0; l < 8 - t; l++)
                 {
                     printBuilder.Append(" ");
                 }
@@ -1905,18 +1902,16 @@ namespace EVSAVEL
                 printBuilder.Append(qty);
 
                 var p = qty.ToString().Length;
-                var p1 = (6 - p).ToString();
                
-                for (int l = 0; l < Convert.ToInt16(p1); l++)
+                for (int l = 0; l < 6 - p; l++)
                 {
                     printBuilder.Append(" ");
                 }
                 printBuilder.Append(rate);
 
                 var t = rate.ToString().Length;
-                var t1p = (6 - t).ToString();
 
-                for (int l = 0; l < Convert.ToInt16(t1p); l++)
+                for (int l = 0; l < 6 - t; l++)
                 {
                     printBuilder.Append(" ");
                 }
@@ -1947,27 +1942,24 @@ namespace EVSAVEL
 
                 printBuilder.Append(sgstTotal);
                 var sgstLength = sgstTotal.ToString().Length;
-                var eone = (12 - sgstLength).ToString();
                
-                for (int l = 0; l < Convert.ToInt16(eone); l++)
+                for (int l = 0; l < 12 - sgstLength; l++)
                 {
                     printBuilder.Append(" ");
                 }
                 printBuilder.Append(cgstTotal);
 
                 var cgstLength = cgstTotal.ToString().Length;
-                var etwo = (12 - cgstLength).ToString();
                 
-                for (int l = 0; l < Convert.ToInt16(etwo); l++)
+                for (int l = 0; l < 12 - cgstLength; l++)
                 {
                     printBuilder.Append(" ");
                 }
                 printBuilder.Append(igstTotal);
 
                 var igstLength = igstTotal.ToString().Length;
-                var ethree = (10 - igstLength).ToString();
                 
-                for (int l = 0; l < Convert.ToInt16(ethree); l++)
+                for (int l = 0; l < 10 - igstLength; l++)
                 {
                     printBuilder.Append(" ");
                 }
