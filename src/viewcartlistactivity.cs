@@ -600,7 +600,7 @@ namespace EVSAVEL
                 finally
                 {
                     if (contents3 != null)
-                        ((IDisposable)contents3).Dispose();
+                        contents3.Dispose();
                 }
             }
             catch (Exception ex)
@@ -1882,12 +1882,12 @@ namespace EVSAVEL
 
                     total = total + Convert.ToDecimal(salesitemsync[i].Amount.ToString());
                     qty = qty + Convert.ToInt16(salesitemsync[i].qty.ToString());
-                    rate = Math.Round(Convert.ToDecimal(rate + Convert.ToDecimal(salesitemsync[i].Rate.ToString())), 2);
+                    rate = Math.Round(rate + Convert.ToDecimal(salesitemsync[i].Rate.ToString()), 2);
                     sgstTotal = sgstTotal + Convert.ToDecimal(salesitemsync[i].SGSTTaxAmt.ToString());
                     cgstTotal = cgstTotal + Convert.ToDecimal(salesitemsync[i].CGSTTaxAmt.ToString());
                     igstTotal = igstTotal + Convert.ToDecimal(salesitemsync[i].IGSTTaxAmt.ToString());
                     rdisc = rdisc + Convert.ToDecimal(salesitemsync[i].ItemDiscountAmt.ToString());
-                    t1 = Math.Round(Convert.ToDecimal(t1 + Convert.ToDecimal(salesitemsync[i].INetAmount.ToString())), 2);
+                    t1 = Math.Round(t1 + Convert.ToDecimal(salesitemsync[i].INetAmount.ToString()), 2);
                 }
 
                 printBuilder.Append("\n");
