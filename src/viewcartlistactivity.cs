@@ -1212,24 +1212,24 @@ namespace EVSAVEL
                     }
                     printBuilder.Append((i + 1));
 
-                    var Mydata = salesitemsync[i].ItemName.ToString();
-                    var MydataLenghth = Mydata.Length;
+                    var itemName = salesitemsync[i].ItemName.ToString();
+                    var nameLength = itemName.Length;
                     var PageLength = 0;
                     var PageCount = 13;
                     var PageIndex = 0;
                     // Names longer than 13 characters are cut into 13-character pieces on separate
                     // lines. For example, 30 characters give pieces of 13, 13 and 4.
-                    if (MydataLenghth > 13)
+                    if (nameLength > 13)
                     {
                         List<string> wrapped1 = new List<string>();
 
-                        for (int k = 0; k <= MydataLenghth; k++)
+                        for (int k = 0; k <= nameLength; k++)
                         {
                             PageIndex = PageIndex + 1;
                             PageLength = 13 * PageIndex;
-                            if (((MydataLenghth - PageLength) < 13) && (k != 0))
+                            if (((nameLength - PageLength) < 13) && (k != 0))
                             {
-                                PageLength = MydataLenghth - ((PageIndex - 1) * 13);
+                                PageLength = nameLength - ((PageIndex - 1) * 13);
 
                                 if (PageLength > 13)
                                 {
@@ -1245,9 +1245,9 @@ namespace EVSAVEL
                                     k = k - 1;
                             }
 
-                            wrapped1.Add(Mydata.Substring(k, PageLength));
+                            wrapped1.Add(itemName.Substring(k, PageLength));
                             k = PageCount * PageIndex;
-                            if ((PageCount * PageIndex) >= MydataLenghth)
+                            if ((PageCount * PageIndex) >= nameLength)
                             {
                                 break;
                             }
@@ -1273,10 +1273,10 @@ namespace EVSAVEL
                         printBuilder.Append(salesitemsync[i].ItemName.ToString());
                         // For short names, PageLength becomes the padding left in a 13-wide
                         // column. For example, "Soap" gives 9, and 9 + 4 = 13 spaces.
-                        PageLength = 13 - MydataLenghth;
+                        PageLength = 13 - nameLength;
                     }
 
-                    if (MydataLenghth > 13)
+                    if (nameLength > 13)
                     {
                         // After a wrap, PageLength is the length of the last piece. For a
                         // 4-character last piece, 13 - (4 - 3) = 12 spaces.
@@ -1502,22 +1502,22 @@ namespace EVSAVEL
                     printBuilder.Append("\n");
                     printBuilder.Append((i + 1));
                     printBuilder.Append(" ");
-                    var Mydata = salesitemsync[i].ItemName.ToString();
-                    var MydataLenghth = Mydata.Length;
+                    var itemName = salesitemsync[i].ItemName.ToString();
+                    var nameLength = itemName.Length;
                     var PageLength = 0;
                     var PageCount = 10;
                     var PageIndex = 0;
-                    if (MydataLenghth > 10)
+                    if (nameLength > 10)
                     {
                         List<string> wrapped1 = new List<string>();
 
-                        for (int k = 0; k <= MydataLenghth; k++)
+                        for (int k = 0; k <= nameLength; k++)
                         {
                             PageIndex = PageIndex + 1;
                             PageLength = 10 * PageIndex;
-                            if (((MydataLenghth - PageLength) < 10) && (k != 0))
+                            if (((nameLength - PageLength) < 10) && (k != 0))
                             {
-                                PageLength = MydataLenghth - ((PageIndex - 1) * 10);
+                                PageLength = nameLength - ((PageIndex - 1) * 10);
 
                                 if (PageLength > 10)
                                 {
@@ -1533,9 +1533,9 @@ namespace EVSAVEL
                                     k = k - 1;
                             }
 
-                            wrapped1.Add(Mydata.Substring(k, PageLength));
+                            wrapped1.Add(itemName.Substring(k, PageLength));
                             k = PageCount * PageIndex;
-                            if ((PageCount * PageIndex) >= MydataLenghth)
+                            if ((PageCount * PageIndex) >= nameLength)
                             {
                                 break;
                             }
@@ -1560,10 +1560,10 @@ namespace EVSAVEL
                     {
                         printBuilder.Append(" ");
                         printBuilder.Append(salesitemsync[i].ItemName.ToString());
-                        PageLength = 10 - MydataLenghth;
+                        PageLength = 10 - nameLength;
                     }
 
-                    if (MydataLenghth > 10)
+                    if (nameLength > 10)
                     {
                         for (int k = 0; k < 10 - (PageLength - 5); k++)
                         {
@@ -1770,22 +1770,22 @@ namespace EVSAVEL
                     printBuilder.Append("\n");
                     printBuilder.Append((i + 1));
                     printBuilder.Append(" ");
-                    var Mydata = salesitemsync[i].ItemName.ToString();
-                    var MydataLenghth = Mydata.Length;
+                    var itemName = salesitemsync[i].ItemName.ToString();
+                    var nameLength = itemName.Length;
                     var PageLength = 0;
                     var PageCount = 16;
                     var PageIndex = 0;
-                    if (MydataLenghth > 16)
+                    if (nameLength > 16)
                     {
                         List<string> wrapped1 = new List<string>();
 
-                        for (int j = 0; j <= MydataLenghth; j++)
+                        for (int j = 0; j <= nameLength; j++)
                         {
                             PageIndex = PageIndex + 1;
                             PageLength = 16 * PageIndex;
-                            if (((MydataLenghth - ((PageIndex - 1) * 16)) < 16) && (j != 0))
+                            if (((nameLength - ((PageIndex - 1) * 16)) < 16) && (j != 0))
                             {
-                                PageLength = MydataLenghth - ((PageIndex - 1) * 16);
+                                PageLength = nameLength - ((PageIndex - 1) * 16);
                                 j = j - 1;
                             }
                             else
@@ -1797,9 +1797,9 @@ namespace EVSAVEL
                                 
                             }
 
-                            wrapped1.Add(Mydata.Substring(j, PageLength));
+                            wrapped1.Add(itemName.Substring(j, PageLength));
                             j = PageCount * PageIndex;
-                            if ((PageCount * PageIndex) >= MydataLenghth)
+                            if ((PageCount * PageIndex) >= nameLength)
                             {
                                 break;
                             }
@@ -1824,10 +1824,10 @@ namespace EVSAVEL
                         printBuilder.Append(" ");
                         printBuilder.Append(salesitemsync[i].ItemName.ToString());
                         // Short names are padded to fill a 21-wide space.
-                        PageLength = 21 - MydataLenghth;
+                        PageLength = 21 - nameLength;
                     }
 
-                    if (MydataLenghth > 16)
+                    if (nameLength > 16)
                     {
                         for (int k = 0; k < 20 - PageLength; k++)
                         {
