@@ -1122,7 +1122,7 @@ namespace EVSAVEL
             try
             {
                 getcompanydetails();
-                decimal total = 0, kg = 0, t1 = 0;
+                decimal total = 0, kg = 0, billAmount = 0;
                 int qty = 0;
                 decimal rate = 0,rdisc=0;
 
@@ -1328,7 +1328,7 @@ namespace EVSAVEL
                     qty = qty + Convert.ToInt16(salesitemsync[i].qty.ToString());
                     rate = rate + Convert.ToDecimal(salesitemsync[i].Rate.ToString());
                     rdisc = rdisc + Convert.ToDecimal(salesitemsync[i].ItemDiscountAmt.ToString());
-                    t1 = t1 + Convert.ToDecimal(salesitemsync[i].INetAmount.ToString());
+                    billAmount = billAmount + Convert.ToDecimal(salesitemsync[i].INetAmount.ToString());
                 }
 
                 printBuilder.Append("\n");
@@ -1387,7 +1387,7 @@ namespace EVSAVEL
                 }
                 printBuilder.Append("BillAmt : ");
                 printBuilder.Append(" ");
-                printBuilder.Append(t1);
+                printBuilder.Append(billAmount);
                 printBuilder.Append("\n");
                 printBuilder.Append("===============================================");
                 printBuilder.Append("\n");
@@ -1431,7 +1431,7 @@ namespace EVSAVEL
             try
             {
                 getcompanydetails();
-                decimal total = 0, t1 = 0,CashDisc=0;
+                decimal total = 0, billAmount = 0,CashDisc=0;
                 int qty = 0;
                 decimal rate = 0,rdisc=0;
                 for (int i = 0; i < 20; i++)
@@ -1609,7 +1609,7 @@ namespace EVSAVEL
                     qty = qty + Convert.ToInt16(salesitemsync[i].qty.ToString());
                     rate = rate + Convert.ToDecimal(salesitemsync[i].Rate.ToString());
                     rdisc = rdisc + Convert.ToDecimal(salesitemsync[i].ItemDiscountAmt.ToString());
-                    t1 = t1 + Convert.ToDecimal(salesitemsync[i].INetAmount.ToString());
+                    billAmount = billAmount + Convert.ToDecimal(salesitemsync[i].INetAmount.ToString());
                 }
 
                 printBuilder.Append("\n");
@@ -1651,7 +1651,7 @@ namespace EVSAVEL
                 }
                 printBuilder.Append("BillAmount : ");
                 printBuilder.Append(" ");
-                printBuilder.Append(t1);
+                printBuilder.Append(billAmount);
                 printBuilder.Append("\n");
                 printBuilder.Append("==================================================");
                 printBuilder.Append("\n");
@@ -1687,7 +1687,7 @@ namespace EVSAVEL
             try
             {
                 getcompanydetails();
-                decimal total = 0, t1 = 0, CashDisc = 0,sgstTotal=0,cgstTotal=0,igstTotal=0;
+                decimal total = 0, billAmount = 0, CashDisc = 0,sgstTotal=0,cgstTotal=0,igstTotal=0;
                 int qty = 0;
                 decimal rate = 0, rdisc = 0;
 
@@ -1887,7 +1887,7 @@ namespace EVSAVEL
                     cgstTotal = cgstTotal + Convert.ToDecimal(salesitemsync[i].CGSTTaxAmt.ToString());
                     igstTotal = igstTotal + Convert.ToDecimal(salesitemsync[i].IGSTTaxAmt.ToString());
                     rdisc = rdisc + Convert.ToDecimal(salesitemsync[i].ItemDiscountAmt.ToString());
-                    t1 = Math.Round(t1 + Convert.ToDecimal(salesitemsync[i].INetAmount.ToString()), 2);
+                    billAmount = Math.Round(billAmount + Convert.ToDecimal(salesitemsync[i].INetAmount.ToString()), 2);
                 }
 
                 printBuilder.Append("\n");
@@ -1975,7 +1975,7 @@ namespace EVSAVEL
                 printBuilder.Append("<b>");
                 printBuilder.Append("BillAmount : ");
                 printBuilder.Append(" ");
-                printBuilder.Append(t1);
+                printBuilder.Append(billAmount);
                 printBuilder.Append("</b>");
                 printBuilder.Append("\n");
                 printBuilder.Append("\n");
