@@ -951,23 +951,23 @@ namespace EVSAVEL
         /// Removes every line of the saved sale and then its header, both found by invid. It does
         /// nothing until invid is set.
         /// </summary>
-        public void DeletEntry(SqliteCommand contents111)
+        public void DeletEntry(SqliteCommand cmd)
         {
             if(invid>0)
             { 
                 Toast.MakeText(this, "Something went wrong!Please delete and renter bill", ToastLength.Long).Show();
 
-                contents111.Parameters.Clear();
-                contents111.CommandText = "delete from  TABLESALESITEMTOSYNC where InvID=@InvID";
-                contents111.Parameters.AddWithValue("@InvID", invid);
+                cmd.Parameters.Clear();
+                cmd.CommandText = "delete from  TABLESALESITEMTOSYNC where InvID=@InvID";
+                cmd.Parameters.AddWithValue("@InvID", invid);
 
-                var c9 = contents111.ExecuteReader();
-                contents111.Parameters.Clear();
-                contents111.CommandText = "delete from  TABLESALES where _id=@InvID";
-                contents111.Parameters.AddWithValue("@InvID", invid);
+                var c9 = cmd.ExecuteReader();
+                cmd.Parameters.Clear();
+                cmd.CommandText = "delete from  TABLESALES where _id=@InvID";
+                cmd.Parameters.AddWithValue("@InvID", invid);
 
 
-                var c6 = contents111.ExecuteReader();
+                var c6 = cmd.ExecuteReader();
                 
             }
         }
