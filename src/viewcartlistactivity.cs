@@ -290,7 +290,6 @@ namespace EVSAVEL
                 {
                     Intent intent = new Intent(this, typeof(cartactivity));
                     var item = ls.GetItemAtPosition(e.Position);
-                    var customer = new List<CartViewModel>();
                     var itemNo = CartViewModels[e.Position].id;
                     var _Id = CartViewModels[e.Position]._Id;
 
@@ -482,7 +481,6 @@ namespace EVSAVEL
                             totalcgst = totalcgst + Convert.ToDecimal(drSalesitem["CGSTTaxAmt"].ToString());
                             totalsgst = totalsgst + Convert.ToDecimal(drSalesitem["SGSTTaxAmt"].ToString());
                             totaligst = totaligst + Convert.ToDecimal(drSalesitem["IGSTTaxAmt"].ToString());
-                            var tighst = drSalesitem["IGSTTaxAmt"].ToString();
                             totaltaxable = totaltaxable + Convert.ToDecimal(drSalesitem["ITaxableAmount"].ToString());
                             totaltax = totaltax + Convert.ToDecimal(drSalesitem["TaxAmount"].ToString());
                             totalNetAmt = totalNetAmt + Convert.ToDecimal(drSalesitem["INetAmount"].ToString());
@@ -590,7 +588,6 @@ namespace EVSAVEL
                     {
                         orderno = Convert.ToInt16(res.ToString());
                     }
-                    var aa = Convert.ToInt16(orderno.ToString());
                     txtOrderNo.Text = pref + "-" + orderno.ToString();
 
                     txtCustomer.Text = variables.LName.ToString();
@@ -1007,7 +1004,6 @@ namespace EVSAVEL
                     }
                 }
 
-                var boundDevices11 = Android.Bluetooth.BluetoothAdapter.DefaultAdapter.BondedDevices;
 
                 BluetoothSocket cSocket = null;
 
