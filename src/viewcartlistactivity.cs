@@ -290,31 +290,30 @@ namespace EVSAVEL
                 {
                     Intent intent = new Intent(this, typeof(cartactivity));
                     var item = ls.GetItemAtPosition(e.Position);
-                    var customer = new List<CartViewModel>();
-                    var itemid = CartViewModels[e.Position].id;
+                    var itemNo = CartViewModels[e.Position].id;
                     var _Id = CartViewModels[e.Position]._Id;
 
                     var qty = CartViewModels[e.Position].qty;
-                    var name111 = CartViewModels[e.Position].Name;
-                    var taxx = CartViewModels[e.Position].TaxPer;
+                    var nameOrId = CartViewModels[e.Position].Name;
+                    var tax = CartViewModels[e.Position].TaxPer;
                     var rate = CartViewModels[e.Position].rate;
                     var taxclassid = CartViewModels[e.Position].TaxClassID;
                     var rinclusive = CartViewModels[e.Position].RateInclusive;
                     var lid = CartViewModels[e.Position].LID;
                     // The display name is the part of Name before the first '_'.
-                    var SplitVals = name111.Split('_');
-                    name111 = CartViewModels[e.Position].itemid;
+                    var SplitVals = nameOrId.Split('_');
+                    nameOrId = CartViewModels[e.Position].itemid;
                     var name = SplitVals[0];
 
                     intent.PutExtra("cid", cid);
                     intent.PutExtra("RateInclusive", rinclusive);
                     intent.PutExtra("LID", lid);
-                    intent.PutExtra("ItemNo", itemid);
-                    intent.PutExtra("ItemID", name111);
+                    intent.PutExtra("ItemNo", itemNo);
+                    intent.PutExtra("ItemID", nameOrId);
                     intent.PutExtra("qty", qty);
                     intent.PutExtra("ItemName", name);
                     intent.PutExtra("edit", edit);
-                    intent.PutExtra("tax", taxx);
+                    intent.PutExtra("tax", tax);
                     intent.PutExtra("rate", rate);
                     intent.PutExtra("editable", "false");
                     intent.PutExtra("taxclassid", taxclassid);
@@ -324,18 +323,18 @@ namespace EVSAVEL
 
                     // The item's on-hand quantity at the voucher's cost centre goes to the edit
                     // screen as "QOD". If none match, the extra is absent.
-                    using (var contents66 = connection.CreateCommand())
+                    using (var cmd = connection.CreateCommand())
                     {
                         connection.Close();
                         connection.Open();
-                        contents66.CommandText = "SELECT qoh from TABLEVWSTOCKQTY where itemid=@itemid and ccid=@ccid";
-                        contents66.Parameters.AddWithValue("@itemid", name111);
-                        contents66.Parameters.AddWithValue("@ccid", variables.PrimaryCCIDS);
+                        cmd.CommandText = "SELECT qoh from TABLEVWSTOCKQTY where itemid=@itemid and ccid=@ccid";
+                        cmd.Parameters.AddWithValue("@itemid", nameOrId);
+                        cmd.Parameters.AddWithValue("@ccid", variables.PrimaryCCIDS);
 
-                        SqliteDataReader c66 = contents66.ExecuteReader();
-                        while (c66.Read())
+                        SqliteDataReader reader = cmd.ExecuteReader();
+                        while (reader.Read())
                         {
-                            intent.PutExtra("QOD", c66["qoh"].ToString());
+                            intent.PutExtra("QOD", reader["qoh"].ToString());
                         }
                     }
                     this.Finish();
@@ -482,7 +481,6 @@ namespace EVSAVEL
                             totalcgst = totalcgst + Convert.ToDecimal(drSalesitem["CGSTTaxAmt"].ToString());
                             totalsgst = totalsgst + Convert.ToDecimal(drSalesitem["SGSTTaxAmt"].ToString());
                             totaligst = totaligst + Convert.ToDecimal(drSalesitem["IGSTTaxAmt"].ToString());
-                            var tighst = drSalesitem["IGSTTaxAmt"].ToString();
                             totaltaxable = totaltaxable + Convert.ToDecimal(drSalesitem["ITaxableAmount"].ToString());
                             totaltax = totaltax + Convert.ToDecimal(drSalesitem["TaxAmount"].ToString());
                             totalNetAmt = totalNetAmt + Convert.ToDecimal(drSalesitem["INetAmount"].ToString());
@@ -508,7 +506,7 @@ namespace EVSAVEL
             catch (Exception ex)
             {
                 // Any failure while loading returns whatever lines were added before the error.
-                var ssfsdf = ex.Message;
+                var message = ex.Message;
                 connection.Close();
 
             }
@@ -590,7 +588,6 @@ namespace EVSAVEL
                     {
                         orderno = Convert.ToInt16(res.ToString());
                     }
-                    var aa = Convert.ToInt16(orderno.ToString());
                     txtOrderNo.Text = pref + "-" + orderno.ToString();
 
                     txtCustomer.Text = variables.LName.ToString();
@@ -600,7 +597,7 @@ namespace EVSAVEL
                 finally
                 {
                     if (contents3 != null)
-                        ((IDisposable)contents3).Dispose();
+                        contents3.Dispose();
                 }
             }
             catch (Exception ex)
@@ -678,7 +675,7 @@ namespace EVSAVEL
         {
             connection.Close();
             connection.Open();
-            string stest = "";
+            string step = "";
             SqliteCommand contents111 = new SqliteCommand(connection);
             SqliteTransaction transaction = connection.BeginTransaction();
             try
@@ -693,18 +690,18 @@ namespace EVSAVEL
 
                         // Keeps only the text after the last '-' as AutoNum. For example, "INV-42"
                         // gives "42". Text with no '-' is kept whole.
-                        var ssee = txtOrderNo.Text.ToString();
-                        string[] strAlpha = ssee.Split('-');
+                        var autoNum = txtOrderNo.Text.ToString();
+                        string[] strAlpha = autoNum.Split('-');
                         foreach (string part in strAlpha)
                         {
-                            ssee = part.ToString();
+                            autoNum = part;
                         }
 
                         contents111.Parameters.Clear();
                         contents111.CommandText = "Insert into TABLESALES(InvNo,AutoNum,InvDate,VchType,LedgerID,TaxAmt,GrossAmt,BillAmt,TaxMode,PartyGSTIN,MOP,PrimaryCCIDS,TaxableAmt,CashDiscount) " +
                             "Values (@InvNo,@AutoNum,datetime('now', 'localtime'),@VchType,@LedgerID,@TaxAmt,@GrossAmt,@BillAmt,@TaxMode,@PartyGSTIN,@MOP,@PrimaryCCIDS,@TaxableAmt,@CashDiscount)";
                         contents111.Parameters.AddWithValue("@InvNo", txtOrderNo.Text);
-                        contents111.Parameters.AddWithValue("@AutoNum", ssee);
+                        contents111.Parameters.AddWithValue("@AutoNum", autoNum);
                         contents111.Parameters.AddWithValue("@VchType", Convert.ToInt16(VchID.ToString()));
                         contents111.Parameters.AddWithValue("@LedgerID", Convert.ToInt32(LID.ToString()));
                         contents111.Parameters.AddWithValue("@TaxAmt", totaltax);
@@ -724,16 +721,16 @@ namespace EVSAVEL
                         contents111.CommandText = "select _id from TABLESALES where InvNo=@InvNo";
                         contents111.Parameters.AddWithValue("@InvNo", txtOrderNo.Text);
 
-                        SqliteDataReader ssssrfg = contents111.ExecuteReader();
-                        while (ssssrfg.Read())
+                        SqliteDataReader idReader = contents111.ExecuteReader();
+                        while (idReader.Read())
                         {
-                            if (ssssrfg["_id"].ToString() != "")
+                            if (idReader["_id"].ToString() != "")
                             {
-                                invid = Convert.ToInt32(ssssrfg["_id"].ToString());
+                                invid = Convert.ToInt32(idReader["_id"].ToString());
                             }
                         }
-                        ssssrfg.Close();
-                        ssssrfg.Dispose();
+                        idReader.Close();
+                        idReader.Dispose();
                         // syncstatus records how far the save got: 1 after the header row is
                         // found, 2 after all lines are written, 3 after commit, and 4 once a
                         // server sync has started. The print prompt below appears only when the
@@ -752,17 +749,17 @@ namespace EVSAVEL
                             contents111.Parameters.AddWithValue("@ItemID", CartViewModels[i].itemid.ToString());
                             contents111.Parameters.AddWithValue("@ccid", variables.PrimaryCCIDS);
 
-                            SqliteDataReader s99 = contents111.ExecuteReader();
-                            while (s99.Read())
+                            SqliteDataReader stockReader = contents111.ExecuteReader();
+                            while (stockReader.Read())
                             {
-                                if (s99["qoh"].ToString() != "")
+                                if (stockReader["qoh"].ToString() != "")
                                 {
-                                    qoh = Convert.ToDecimal(s99["qoh"].ToString());
+                                    qoh = Convert.ToDecimal(stockReader["qoh"].ToString());
                                 }
 
                             }
-                            s99.Close();
-                            s99.Dispose();
+                            stockReader.Close();
+                            stockReader.Dispose();
                             // The stock check runs before each line insert, so a shortfall on a
                             // later item rolls back the header and every earlier line too.
                             // Quantity goes through Int16, so a qty above 32767 or one with a
@@ -803,7 +800,7 @@ namespace EVSAVEL
                             contents111.Parameters.AddWithValue("@LID", Convert.ToInt32(CartViewModels[i].LID.ToString()));
 
                             contents111.ExecuteNonQuery();
-                            stest = "Master; " ;
+                            step = "Master; " ;
                         }
                      
                         // Every line has been inserted at this point, because any failure above
@@ -818,45 +815,45 @@ namespace EVSAVEL
                             // The cart line, the stock row and the stock update are all matched on
                             // this item id. Stock is also matched on the single cost centre in
                             // PrimaryCCIDS.
-                            string sparentguid = CartViewModels[i].itemid.ToString();
-                            stest = "delete salesitem " + i.ToString();
+                            string itemId = CartViewModels[i].itemid.ToString();
+                            step = "delete salesitem " + i.ToString();
                             contents111.Parameters.Clear();
                             contents111.CommandText = "delete from TABLESALESITEM where ItemID=@ItemID and LID=@LID";
-                            contents111.Parameters.AddWithValue("@ItemID", sparentguid);
+                            contents111.Parameters.AddWithValue("@ItemID", itemId);
                             contents111.Parameters.AddWithValue("@LID", variables.LID);
 
                             contents111.ExecuteNonQuery();
-                            stest = "successfully deleted salesitem " + i.ToString();
+                            step = "successfully deleted salesitem " + i.ToString();
                             contents111.Parameters.Clear();
                             contents111.CommandText = "select qoh from TABLEVWSTOCKQTY where ItemID=@ItemID and ccid=@ccid";
-                            contents111.Parameters.AddWithValue("@ItemID", sparentguid);
+                            contents111.Parameters.AddWithValue("@ItemID", itemId);
                             contents111.Parameters.AddWithValue("@ccid", variables.PrimaryCCIDS);
 
-                            SqliteDataReader rerere = contents111.ExecuteReader();
-                            stest = "stock " + i.ToString();
-                            while (rerere.Read())
+                            SqliteDataReader stockReader = contents111.ExecuteReader();
+                            step = "stock " + i.ToString();
+                            while (stockReader.Read())
                             {
-                                if (rerere["qoh"].ToString() != "")
+                                if (stockReader["qoh"].ToString() != "")
                                 {
-                                    qoh = Convert.ToDecimal(rerere["qoh"].ToString());
+                                    qoh = Convert.ToDecimal(stockReader["qoh"].ToString());
                                 }
 
                             }
-                            rerere.Close();
-                            rerere.Dispose();
-                            var qunitty = Convert.ToInt16(CartViewModels[i].qty.ToString());
+                            stockReader.Close();
+                            stockReader.Dispose();
+                            var quantity = Convert.ToInt16(CartViewModels[i].qty.ToString());
                             // The new on-hand quantity is the old one minus the quantity sold. For
                             // example, 10 on hand and 3 sold leaves 7.
-                            qoh = qoh - qunitty;
+                            qoh = qoh - quantity;
 
                             contents111.Parameters.Clear();
                             contents111.CommandText = "update TABLEVWSTOCKQTY set qoh=@qoh where ItemID=@ItemID and ccid=@ccid";
                             contents111.Parameters.AddWithValue("@qoh", qoh);
-                            contents111.Parameters.AddWithValue("@ItemID", sparentguid);
+                            contents111.Parameters.AddWithValue("@ItemID", itemId);
                             contents111.Parameters.AddWithValue("@ccid", variables.PrimaryCCIDS);
 
                             contents111.ExecuteNonQuery();
-                                stest = "updated " + i.ToString();
+                                step = "updated " + i.ToString();
                             }
                             // The cart list is emptied before the counter update so that a second
                             // save of the same screen finds no items.
@@ -935,9 +932,9 @@ namespace EVSAVEL
             }
             catch (Exception ex)
             {
-                // stest holds the last step reached, so the toast shows where the save stopped
+                // step holds the last step reached, so the toast shows where the save stopped
                 // together with the exception text.
-                var ss = stest+"  "+ ex.Message;
+                var ss = step+"  "+ ex.Message;
                 Toast.MakeText(this, ss.ToString(), ToastLength.Long).Show();
                 transaction.Rollback();
                 transaction.Dispose();
@@ -951,23 +948,23 @@ namespace EVSAVEL
         /// Removes every line of the saved sale and then its header, both found by invid. It does
         /// nothing until invid is set.
         /// </summary>
-        public void DeletEntry(SqliteCommand contents111)
+        public void DeletEntry(SqliteCommand cmd)
         {
             if(invid>0)
             { 
                 Toast.MakeText(this, "Something went wrong!Please delete and renter bill", ToastLength.Long).Show();
 
-                contents111.Parameters.Clear();
-                contents111.CommandText = "delete from  TABLESALESITEMTOSYNC where InvID=@InvID";
-                contents111.Parameters.AddWithValue("@InvID", invid);
+                cmd.Parameters.Clear();
+                cmd.CommandText = "delete from  TABLESALESITEMTOSYNC where InvID=@InvID";
+                cmd.Parameters.AddWithValue("@InvID", invid);
 
-                var c9 = contents111.ExecuteReader();
-                contents111.Parameters.Clear();
-                contents111.CommandText = "delete from  TABLESALES where _id=@InvID";
-                contents111.Parameters.AddWithValue("@InvID", invid);
+                var c9 = cmd.ExecuteReader();
+                cmd.Parameters.Clear();
+                cmd.CommandText = "delete from  TABLESALES where _id=@InvID";
+                cmd.Parameters.AddWithValue("@InvID", invid);
 
 
-                var c6 = contents111.ExecuteReader();
+                var c6 = cmd.ExecuteReader();
                 
             }
         }
@@ -1007,7 +1004,6 @@ namespace EVSAVEL
                     }
                 }
 
-                var boundDevices11 = Android.Bluetooth.BluetoothAdapter.DefaultAdapter.BondedDevices;
 
                 BluetoothSocket cSocket = null;
 
@@ -1075,39 +1071,39 @@ namespace EVSAVEL
         /// </summary>
         public void getcompanydetails()
         {
-            using (var contents66 = connection.CreateCommand())
+            using (var cmd = connection.CreateCommand())
             {
                 connection.Close();
                 connection.Open();
-                contents66.CommandText = "select * from TABLECOMPANY";
-                SqliteDataReader c66 = contents66.ExecuteReader();
-                while (c66.Read())
+                cmd.CommandText = "select * from TABLECOMPANY";
+                SqliteDataReader reader = cmd.ExecuteReader();
+                while (reader.Read())
                 {
-                    companyname = c66["CompanyName"].ToString();
-                    Address = c66["Address"].ToString();
-                    PIN = c66["PIN"].ToString();
-                    companystate = c66["State"].ToString();
-                    phone = c66["Phone"].ToString();
-                    compaystatecode = c66["StateID"].ToString();
-                    TaxNo = c66["TAXNO"].ToString();
+                    companyname = reader["CompanyName"].ToString();
+                    Address = reader["Address"].ToString();
+                    PIN = reader["PIN"].ToString();
+                    companystate = reader["State"].ToString();
+                    phone = reader["Phone"].ToString();
+                    compaystatecode = reader["StateID"].ToString();
+                    TaxNo = reader["TAXNO"].ToString();
                 }
-                contents66.Dispose();
+                cmd.Dispose();
                 connection.Close();
             }
 
-            using (var contents66 = connection.CreateCommand())
+            using (var cmd = connection.CreateCommand())
             {
                 connection.Open();
-                contents66.CommandText = "select * from customertable where LID=@LID";
-                contents66.Parameters.AddWithValue("@LID", LID);
-                SqliteDataReader c66 = contents66.ExecuteReader();
-                while (c66.Read())
+                cmd.CommandText = "select * from customertable where LID=@LID";
+                cmd.Parameters.AddWithValue("@LID", LID);
+                SqliteDataReader reader = cmd.ExecuteReader();
+                while (reader.Read())
                 {
-                    partygstin = c66["GSTIN"].ToString();
-                    partyaddress = c66["Address"].ToString();
-                    partyphone = c66["Phone"].ToString();
+                    partygstin = reader["GSTIN"].ToString();
+                    partyaddress = reader["Address"].ToString();
+                    partyphone = reader["Phone"].ToString();
                 }
-                contents66.Dispose();
+                cmd.Dispose();
                 connection.Close();
             }
 
@@ -1122,7 +1118,7 @@ namespace EVSAVEL
             try
             {
                 getcompanydetails();
-                decimal total = 0, kg = 0, t1 = 0;
+                decimal total = 0, kg = 0, billAmount = 0;
                 int qty = 0;
                 decimal rate = 0,rdisc=0;
 
@@ -1206,31 +1202,30 @@ namespace EVSAVEL
                     // Single-digit line numbers get a leading space, so numbers 1 to 9 line up
                     // with 10 and above.
                     var length = (i + 1).ToString().Length;
-                    var eyttt = length.ToString();
-                    if (Convert.ToInt16(eyttt) == 1)
+                    if (length == 1)
                     {
                         printBuilder.Append(" ");
                     }
                     printBuilder.Append((i + 1));
 
-                    var Mydata = salesitemsync[i].ItemName.ToString();
-                    var MydataLenghth = Mydata.Length;
+                    var itemName = salesitemsync[i].ItemName.ToString();
+                    var nameLength = itemName.Length;
                     var PageLength = 0;
                     var PageCount = 13;
                     var PageIndex = 0;
                     // Names longer than 13 characters are cut into 13-character pieces on separate
                     // lines. For example, 30 characters give pieces of 13, 13 and 4.
-                    if (MydataLenghth > 13)
+                    if (nameLength > 13)
                     {
                         List<string> wrapped1 = new List<string>();
 
-                        for (int k = 0; k <= MydataLenghth; k++)
+                        for (int k = 0; k <= nameLength; k++)
                         {
                             PageIndex = PageIndex + 1;
                             PageLength = 13 * PageIndex;
-                            if (((MydataLenghth - PageLength) < 13) && (k != 0))
+                            if (((nameLength - PageLength) < 13) && (k != 0))
                             {
-                                PageLength = MydataLenghth - ((PageIndex - 1) * 13);
+                                PageLength = nameLength - ((PageIndex - 1) * 13);
 
                                 if (PageLength > 13)
                                 {
@@ -1246,9 +1241,9 @@ namespace EVSAVEL
                                     k = k - 1;
                             }
 
-                            wrapped1.Add(Mydata.Substring(k, PageLength));
+                            wrapped1.Add(itemName.Substring(k, PageLength));
                             k = PageCount * PageIndex;
-                            if ((PageCount * PageIndex) >= MydataLenghth)
+                            if ((PageCount * PageIndex) >= nameLength)
                             {
                                 break;
                             }
@@ -1274,10 +1269,10 @@ namespace EVSAVEL
                         printBuilder.Append(salesitemsync[i].ItemName.ToString());
                         // For short names, PageLength becomes the padding left in a 13-wide
                         // column. For example, "Soap" gives 9, and 9 + 4 = 13 spaces.
-                        PageLength = 13 - MydataLenghth;
+                        PageLength = 13 - nameLength;
                     }
 
-                    if (MydataLenghth > 13)
+                    if (nameLength > 13)
                     {
                         // After a wrap, PageLength is the length of the last piece. For a
                         // 4-character last piece, 13 - (4 - 3) = 12 spaces.
@@ -1329,7 +1324,7 @@ namespace EVSAVEL
                     qty = qty + Convert.ToInt16(salesitemsync[i].qty.ToString());
                     rate = rate + Convert.ToDecimal(salesitemsync[i].Rate.ToString());
                     rdisc = rdisc + Convert.ToDecimal(salesitemsync[i].ItemDiscountAmt.ToString());
-                    t1 = t1 + Convert.ToDecimal(salesitemsync[i].INetAmount.ToString());
+                    billAmount = billAmount + Convert.ToDecimal(salesitemsync[i].INetAmount.ToString());
                 }
 
                 printBuilder.Append("\n");
@@ -1388,7 +1383,7 @@ namespace EVSAVEL
                 }
                 printBuilder.Append("BillAmt : ");
                 printBuilder.Append(" ");
-                printBuilder.Append(t1);
+                printBuilder.Append(billAmount);
                 printBuilder.Append("\n");
                 printBuilder.Append("===============================================");
                 printBuilder.Append("\n");
@@ -1432,7 +1427,7 @@ namespace EVSAVEL
             try
             {
                 getcompanydetails();
-                decimal total = 0, t1 = 0,CashDisc=0;
+                decimal total = 0, billAmount = 0,CashDisc=0;
                 int qty = 0;
                 decimal rate = 0,rdisc=0;
                 for (int i = 0; i < 20; i++)
@@ -1503,22 +1498,22 @@ namespace EVSAVEL
                     printBuilder.Append("\n");
                     printBuilder.Append((i + 1));
                     printBuilder.Append(" ");
-                    var Mydata = salesitemsync[i].ItemName.ToString();
-                    var MydataLenghth = Mydata.Length;
+                    var itemName = salesitemsync[i].ItemName.ToString();
+                    var nameLength = itemName.Length;
                     var PageLength = 0;
                     var PageCount = 10;
                     var PageIndex = 0;
-                    if (MydataLenghth > 10)
+                    if (nameLength > 10)
                     {
                         List<string> wrapped1 = new List<string>();
 
-                        for (int k = 0; k <= MydataLenghth; k++)
+                        for (int k = 0; k <= nameLength; k++)
                         {
                             PageIndex = PageIndex + 1;
                             PageLength = 10 * PageIndex;
-                            if (((MydataLenghth - PageLength) < 10) && (k != 0))
+                            if (((nameLength - PageLength) < 10) && (k != 0))
                             {
-                                PageLength = MydataLenghth - ((PageIndex - 1) * 10);
+                                PageLength = nameLength - ((PageIndex - 1) * 10);
 
                                 if (PageLength > 10)
                                 {
@@ -1534,9 +1529,9 @@ namespace EVSAVEL
                                     k = k - 1;
                             }
 
-                            wrapped1.Add(Mydata.Substring(k, PageLength));
+                            wrapped1.Add(itemName.Substring(k, PageLength));
                             k = PageCount * PageIndex;
-                            if ((PageCount * PageIndex) >= MydataLenghth)
+                            if ((PageCount * PageIndex) >= nameLength)
                             {
                                 break;
                             }
@@ -1561,10 +1556,10 @@ namespace EVSAVEL
                     {
                         printBuilder.Append(" ");
                         printBuilder.Append(salesitemsync[i].ItemName.ToString());
-                        PageLength = 10 - MydataLenghth;
+                        PageLength = 10 - nameLength;
                     }
 
-                    if (MydataLenghth > 10)
+                    if (nameLength > 10)
                     {
                         for (int k = 0; k < 10 - (PageLength - 5); k++)
                         {
@@ -1610,7 +1605,7 @@ namespace EVSAVEL
                     qty = qty + Convert.ToInt16(salesitemsync[i].qty.ToString());
                     rate = rate + Convert.ToDecimal(salesitemsync[i].Rate.ToString());
                     rdisc = rdisc + Convert.ToDecimal(salesitemsync[i].ItemDiscountAmt.ToString());
-                    t1 = t1 + Convert.ToDecimal(salesitemsync[i].INetAmount.ToString());
+                    billAmount = billAmount + Convert.ToDecimal(salesitemsync[i].INetAmount.ToString());
                 }
 
                 printBuilder.Append("\n");
@@ -1622,17 +1617,15 @@ namespace EVSAVEL
                 }
                 printBuilder.Append(qty);
                 var p = qty.ToString().Length;
-                var p1 = (8 - p).ToString();
 
-                for (int l = 0; l < Convert.ToInt16(p1); l++)
+                for (int l = 0; l < 8 - p; l++)
                 {
                     printBuilder.Append(" ");
                 }
                 printBuilder.Append(rate);
                 var t = rate.ToString().Length;
-                var t1p = (8 - t).ToString();
 
-                for (int l = 0; l < Convert.ToInt16(t1p); l++)
+                for (int l = 0; l < 8 - t; l++)
                 {
                     printBuilder.Append(" ");
                 }
@@ -1654,7 +1647,7 @@ namespace EVSAVEL
                 }
                 printBuilder.Append("BillAmount : ");
                 printBuilder.Append(" ");
-                printBuilder.Append(t1);
+                printBuilder.Append(billAmount);
                 printBuilder.Append("\n");
                 printBuilder.Append("==================================================");
                 printBuilder.Append("\n");
@@ -1690,7 +1683,7 @@ namespace EVSAVEL
             try
             {
                 getcompanydetails();
-                decimal total = 0, t1 = 0, CashDisc = 0,sgstTotal=0,cgstTotal=0,igstTotal=0;
+                decimal total = 0, billAmount = 0, CashDisc = 0,sgstTotal=0,cgstTotal=0,igstTotal=0;
                 int qty = 0;
                 decimal rate = 0, rdisc = 0;
 
@@ -1773,22 +1766,22 @@ namespace EVSAVEL
                     printBuilder.Append("\n");
                     printBuilder.Append((i + 1));
                     printBuilder.Append(" ");
-                    var Mydata = salesitemsync[i].ItemName.ToString();
-                    var MydataLenghth = Mydata.Length;
+                    var itemName = salesitemsync[i].ItemName.ToString();
+                    var nameLength = itemName.Length;
                     var PageLength = 0;
                     var PageCount = 16;
                     var PageIndex = 0;
-                    if (MydataLenghth > 16)
+                    if (nameLength > 16)
                     {
                         List<string> wrapped1 = new List<string>();
 
-                        for (int j = 0; j <= MydataLenghth; j++)
+                        for (int j = 0; j <= nameLength; j++)
                         {
                             PageIndex = PageIndex + 1;
                             PageLength = 16 * PageIndex;
-                            if (((MydataLenghth - ((PageIndex - 1) * 16)) < 16) && (j != 0))
+                            if (((nameLength - ((PageIndex - 1) * 16)) < 16) && (j != 0))
                             {
-                                PageLength = MydataLenghth - ((PageIndex - 1) * 16);
+                                PageLength = nameLength - ((PageIndex - 1) * 16);
                                 j = j - 1;
                             }
                             else
@@ -1800,9 +1793,9 @@ namespace EVSAVEL
                                 
                             }
 
-                            wrapped1.Add(Mydata.Substring(j, PageLength));
+                            wrapped1.Add(itemName.Substring(j, PageLength));
                             j = PageCount * PageIndex;
-                            if ((PageCount * PageIndex) >= MydataLenghth)
+                            if ((PageCount * PageIndex) >= nameLength)
                             {
                                 break;
                             }
@@ -1827,10 +1820,10 @@ namespace EVSAVEL
                         printBuilder.Append(" ");
                         printBuilder.Append(salesitemsync[i].ItemName.ToString());
                         // Short names are padded to fill a 21-wide space.
-                        PageLength = 21 - MydataLenghth;
+                        PageLength = 21 - nameLength;
                     }
 
-                    if (MydataLenghth > 16)
+                    if (nameLength > 16)
                     {
                         for (int k = 0; k < 20 - PageLength; k++)
                         {
@@ -1848,49 +1841,49 @@ namespace EVSAVEL
 
                     printBuilder.Append(salesitemsync[i].qty.ToString());
                     var Qtylength = salesitemsync[i].qty.ToString().Length;
-                    var len111 = (3 - Qtylength).ToString();
+                    var qtyPadding = (3 - Qtylength).ToString();
 
-                    for (int l = 0; l < Convert.ToInt16(len111); l++)
+                    for (int l = 0; l < Convert.ToInt16(qtyPadding); l++)
                     {
                         printBuilder.Append(" ");
                     }
 
                     printBuilder.Append(salesitemsync[i].TaxPer.ToString());
-                    var Taxlength11 = salesitemsync[i].TaxPer.ToString().Length;
-                    var len2222 = (4 - (Taxlength11)).ToString();
-                    for (int l = 0; l < Convert.ToInt16(len2222); l++)
+                    var Taxlength = salesitemsync[i].TaxPer.ToString().Length;
+                    var taxPadding = (4 - (Taxlength)).ToString();
+                    for (int l = 0; l < Convert.ToInt16(taxPadding); l++)
                     {
                         printBuilder.Append(" ");
                     }
 
-                    var vlde = Convert.ToDecimal(salesitemsync[i].Rate);
+                    var lineRate = Convert.ToDecimal(salesitemsync[i].Rate);
 
                     // Math.Round uses banker's rounding by default. For example, 12.345 prints as
                     // 12.34 and 12.355 as 12.36.
-                    vlde = Math.Round(vlde, 2);
-                    printBuilder.Append(vlde.ToString());
+                    lineRate = Math.Round(lineRate, 2);
+                    printBuilder.Append(lineRate.ToString());
                     // The padding is based on the unrounded rate text, so a rounded value can end
                     // up a few characters narrower than its column.
                     var Ratelength = salesitemsync[i].Rate.ToString().Length;
-                    var len22 = (7 - (Ratelength)).ToString();
+                    var ratePadding = (7 - (Ratelength)).ToString();
 
-                    for (int l = 0; l < Convert.ToInt16(len22); l++)
+                    for (int l = 0; l < Convert.ToInt16(ratePadding); l++)
                     {
                         printBuilder.Append(" ");
                     }
-                    var Valud = Convert.ToDecimal(salesitemsync[i].Amount);
+                    var lineAmount = Convert.ToDecimal(salesitemsync[i].Amount);
 
-                    Valud = Math.Round(Valud, 2);
-                    printBuilder.Append(Valud.ToString());
+                    lineAmount = Math.Round(lineAmount, 2);
+                    printBuilder.Append(lineAmount.ToString());
 
                     total = total + Convert.ToDecimal(salesitemsync[i].Amount.ToString());
                     qty = qty + Convert.ToInt16(salesitemsync[i].qty.ToString());
-                    rate = Math.Round(Convert.ToDecimal(rate + Convert.ToDecimal(salesitemsync[i].Rate.ToString())), 2);
+                    rate = Math.Round(rate + Convert.ToDecimal(salesitemsync[i].Rate.ToString()), 2);
                     sgstTotal = sgstTotal + Convert.ToDecimal(salesitemsync[i].SGSTTaxAmt.ToString());
                     cgstTotal = cgstTotal + Convert.ToDecimal(salesitemsync[i].CGSTTaxAmt.ToString());
                     igstTotal = igstTotal + Convert.ToDecimal(salesitemsync[i].IGSTTaxAmt.ToString());
                     rdisc = rdisc + Convert.ToDecimal(salesitemsync[i].ItemDiscountAmt.ToString());
-                    t1 = Math.Round(Convert.ToDecimal(t1 + Convert.ToDecimal(salesitemsync[i].INetAmount.ToString())), 2);
+                    billAmount = Math.Round(billAmount + Convert.ToDecimal(salesitemsync[i].INetAmount.ToString()), 2);
                 }
 
                 printBuilder.Append("\n");
@@ -1905,18 +1898,16 @@ namespace EVSAVEL
                 printBuilder.Append(qty);
 
                 var p = qty.ToString().Length;
-                var p1 = (6 - p).ToString();
                
-                for (int l = 0; l < Convert.ToInt16(p1); l++)
+                for (int l = 0; l < 6 - p; l++)
                 {
                     printBuilder.Append(" ");
                 }
                 printBuilder.Append(rate);
 
                 var t = rate.ToString().Length;
-                var t1p = (6 - t).ToString();
 
-                for (int l = 0; l < Convert.ToInt16(t1p); l++)
+                for (int l = 0; l < 6 - t; l++)
                 {
                     printBuilder.Append(" ");
                 }
@@ -1946,28 +1937,25 @@ namespace EVSAVEL
                 printBuilder.Append("\n");
 
                 printBuilder.Append(sgstTotal);
-                var one = sgstTotal.ToString().Length;
-                var eone = (12 - one).ToString();
+                var sgstLength = sgstTotal.ToString().Length;
                
-                for (int l = 0; l < Convert.ToInt16(eone); l++)
+                for (int l = 0; l < 12 - sgstLength; l++)
                 {
                     printBuilder.Append(" ");
                 }
                 printBuilder.Append(cgstTotal);
 
-                var two = cgstTotal.ToString().Length;
-                var etwo = (12 - two).ToString();
+                var cgstLength = cgstTotal.ToString().Length;
                 
-                for (int l = 0; l < Convert.ToInt16(etwo); l++)
+                for (int l = 0; l < 12 - cgstLength; l++)
                 {
                     printBuilder.Append(" ");
                 }
                 printBuilder.Append(igstTotal);
 
-                var three = igstTotal.ToString().Length;
-                var ethree = (10 - three).ToString();
+                var igstLength = igstTotal.ToString().Length;
                 
-                for (int l = 0; l < Convert.ToInt16(ethree); l++)
+                for (int l = 0; l < 10 - igstLength; l++)
                 {
                     printBuilder.Append(" ");
                 }
@@ -1983,7 +1971,7 @@ namespace EVSAVEL
                 printBuilder.Append("<b>");
                 printBuilder.Append("BillAmount : ");
                 printBuilder.Append(" ");
-                printBuilder.Append(t1);
+                printBuilder.Append(billAmount);
                 printBuilder.Append("</b>");
                 printBuilder.Append("\n");
                 printBuilder.Append("\n");
@@ -2012,19 +2000,19 @@ namespace EVSAVEL
         /// </summary>
         public void offlineUpdate(SqliteCommand cmd)
         {
-            var ssee = txtOrderNo.Text.ToString();
-            string[] strAlpha = ssee.Split('-');
+            var autoNum = txtOrderNo.Text.ToString();
+            string[] strAlpha = autoNum.Split('-');
             foreach (string s in strAlpha)
             {
-                ssee = s.ToString();
+                autoNum = s;
             }
 
             cmd.Parameters.Clear();
             cmd.CommandText = "update vouchertable set orderno=@orderno where VchID=@VchID";
-            cmd.Parameters.AddWithValue("@orderno", ssee);
+            cmd.Parameters.AddWithValue("@orderno", autoNum);
             cmd.Parameters.AddWithValue("@VchID", VchID);
 
-            var s1111rfgg = cmd.ExecuteReader();
+            var reader = cmd.ExecuteReader();
 
         }
 
@@ -2038,24 +2026,24 @@ namespace EVSAVEL
 
             try
             {
-                var ssee = txtOrderNo.Text.ToString();
-                string[] strAlpha = ssee.Split('-');
+                var autoNum = txtOrderNo.Text.ToString();
+                string[] strAlpha = autoNum.Split('-');
                 foreach (string s in strAlpha)
                 {
-                    ssee = s.ToString();
+                    autoNum = s;
                 }
 
                 // variables.Orderno takes the shown number before the comparison below.
-                variables.Orderno = ssee;
-                if (Convert.ToInt16(ssee.ToString()) < Convert.ToInt16(variables.Orderno))
+                variables.Orderno = autoNum;
+                if (Convert.ToInt16(autoNum) < Convert.ToInt16(variables.Orderno))
                 {
-                    ssee = (Convert.ToInt16(variables.Orderno)+1).ToString();
+                    autoNum = (Convert.ToInt16(variables.Orderno)+1).ToString();
                 }
                 using (var contents1 = connection.CreateCommand())
                 {
                     connection.Open();
                     contents1.CommandText = "update vouchertable set orderno=@orderno where VchID=@VchID";
-                    contents1.Parameters.AddWithValue("@orderno", ssee.ToString());
+                    contents1.Parameters.AddWithValue("@orderno", autoNum);
                     contents1.Parameters.AddWithValue("@VchID", VchID);
 
                     SqliteDataReader q = contents1.ExecuteReader();
@@ -2092,7 +2080,7 @@ namespace EVSAVEL
 
                         CartViewModels.Clear();
 
-                        SqliteDataReader gh = contents1.ExecuteReader();
+                        SqliteDataReader reader = contents1.ExecuteReader();
                         contents1.Dispose();
                         connection.Close();
                     }
@@ -2110,7 +2098,7 @@ namespace EVSAVEL
                        
                         CartViewModels.Clear();
 
-                        SqliteDataReader rrr = contents11.ExecuteReader();
+                        SqliteDataReader reader = contents11.ExecuteReader();
                         
                         contents11.Dispose();
                         connection.Close();
