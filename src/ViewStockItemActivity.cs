@@ -45,7 +45,7 @@ namespace EVSAVEL
             ActionBar.SetDisplayHomeAsUpEnabled(true);
             Window.SetSoftInputMode(SoftInput.AdjustPan);
             ls = FindViewById<ListView>(Resource.Id.listView1);
-            ls.Adapter = new superawesomemodelAdapter(this, Resource.Layout.superawesomemodelRow, getAllNotes());
+            ls.Adapter = new superawesomemodelAdapter(this, Resource.Layout.superawesomemodelRow, getStockItems());
         }
         public override bool OnCreateOptionsMenu(IMenu menu)
         {
@@ -80,7 +80,7 @@ namespace EVSAVEL
         /// Reloads SuperAwesomeModels from TABLEVWSTOCKQTY for variables.PrimaryCCIDS, using an
         /// empty string when it is null. A failure shows its message and an empty list.
         /// </summary>
-        List<SuperAwesomeModel> getAllNotes()
+        List<SuperAwesomeModel> getStockItems()
         {
             try
             {

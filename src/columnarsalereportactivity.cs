@@ -44,7 +44,7 @@ namespace EVSAVEL
             changecategory = FindViewById<Button>(Resource.Id.changecategory);
 
             btnview = FindViewById<Button>(Resource.Id.btnviewcart);
-            ls.Adapter = new superawesomemodelAdapter(this, Resource.Layout.SuperAwesomeCardLayout, getAllNotes());
+            ls.Adapter = new superawesomemodelAdapter(this, Resource.Layout.SuperAwesomeCardLayout, getItems());
             btnview.Click += new EventHandler(btnview_Click);
             imgbtn.Click += new EventHandler(imgbtn_Click);
             ls.ItemClick += new EventHandler<AdapterView.ItemClickEventArgs>(ls_ItemClick);
@@ -59,7 +59,7 @@ namespace EVSAVEL
             // filter.
             search = true;
             SuperAwesomeModels.Clear();
-            ls.Adapter = new superawesomemodelAdapter(this, Resource.Layout.SuperAwesomeCardLayout, getAllNotes());
+            ls.Adapter = new superawesomemodelAdapter(this, Resource.Layout.SuperAwesomeCardLayout, getItems());
 
         }
 
@@ -131,7 +131,7 @@ namespace EVSAVEL
         {
             search = true;
             SuperAwesomeModels.Clear();
-            ls.Adapter = new superawesomemodelAdapter(this, Resource.Layout.SuperAwesomeCardLayout, getAllNotes());
+            ls.Adapter = new superawesomemodelAdapter(this, Resource.Layout.SuperAwesomeCardLayout, getItems());
 
         }
 
@@ -176,7 +176,7 @@ namespace EVSAVEL
             StartActivity(intent);
         }
 
-        private List<SuperAwesomeModel> getAllNotes()
+        private List<SuperAwesomeModel> getItems()
         {
             // Closing first lets the same connection be opened again on every load, even after an
             // earlier load has already closed it.

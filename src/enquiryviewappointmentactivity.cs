@@ -26,7 +26,7 @@ namespace EVSAVEL
 			SetContentView(Resource.Layout.enquiryviewappointment);
 			ls = FindViewById<ListView>(Resource.Id.list);
 			btnnew = FindViewById<Button>(Resource.Id.button1);
-			ls.Adapter = new superawesomemodelAdapter(this, Resource.Layout.appointmentrows, getAllNotes());
+			ls.Adapter = new superawesomemodelAdapter(this, Resource.Layout.appointmentrows, getAppointments());
 			btnnew.Click += btnnew_Click; ls.ItemClick += ls_ItemClick;
 		}
 
@@ -50,7 +50,7 @@ namespace EVSAVEL
 		/// <summary>
 		/// The three local lists must stay the same length, since the loop counts by the first.
 		/// </summary>
-		private List<SuperAwesomeModel> getAllNotes()
+		private List<SuperAwesomeModel> getAppointments()
 		{
 			List<string> appointmenttype = new List<string>();
 			appointmenttype.Add("APPOINTMENT1");

@@ -140,7 +140,7 @@ namespace EVSAVEL
             ls = FindViewById<ListView>(Resource.Id.listView1);
             
             CartViewModels.Clear();
-            ls.Adapter = new CartViewModelAdapter(this, Resource.Layout.cartnew, getAllNotes());
+            ls.Adapter = new CartViewModelAdapter(this, Resource.Layout.cartnew, getCartItems());
             ls.ItemClick += ls_ItemClick;
             //Handle button click events  
             btnAdd.Click += btnAdd_Click;
@@ -350,7 +350,7 @@ namespace EVSAVEL
         /// syncsale "1" reads the sale from the server, and "2" reads a saved local sale by its
         /// number.
         /// </summary>
-        List<CartViewModel> getAllNotes()
+        List<CartViewModel> getCartItems()
         {
             try
             {

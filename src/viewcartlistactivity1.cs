@@ -101,9 +101,9 @@ namespace EVSAVEL
 
             ls = FindViewById<ListView>(Resource.Id.lstview);
             CartViewModels.Clear();
-            // getAllNotes also accumulates rate, so it must run before txtAmount is set from rate
+            // getCartItems also accumulates rate, so it must run before txtAmount is set from rate
             // below.
-            ls.Adapter = new CartViewModelAdapter(this, Resource.Layout.cartcustomRow, getAllNotes());
+            ls.Adapter = new CartViewModelAdapter(this, Resource.Layout.cartcustomRow, getCartItems());
             
             ls.ItemClick += ls_ItemClick;
             btnAdd.Click += BtnAdd_Click;
@@ -179,7 +179,7 @@ namespace EVSAVEL
         /// Loads cart lines either from OrderTable (a saved order, joined to itemtable for names)
         /// or from temptable (the live cart for this customer).
         /// </summary>
-        private List<CartViewModel> getAllNotes()
+        private List<CartViewModel> getCartItems()
         {
             try
             {
