@@ -20,8 +20,8 @@ namespace EVSAVEL
 	{
 		List<CartViewModel> CartViewModels;
 
-		public LedgerAdapter(Context Context, int NoteListRowId, List<CartViewModel> CartViewModelS)
-			: base(Context, NoteListRowId, CartViewModelS)
+		public LedgerAdapter(Context Context, int RowLayoutId, List<CartViewModel> CartViewModelS)
+			: base(Context, RowLayoutId, CartViewModelS)
 		{
 			CartViewModels = CartViewModelS;
 		}

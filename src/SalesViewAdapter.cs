@@ -13,8 +13,8 @@ namespace EVSAVEL
     {
         private List<CartViewModel> CartViewModels;
 
-        public SalesviewAdapter(Context Context, int NoteListRowId, List<CartViewModel> CartViewModelS) :
-            base(Context, NoteListRowId, CartViewModelS)
+        public SalesviewAdapter(Context Context, int RowLayoutId, List<CartViewModel> CartViewModelS) :
+            base(Context, RowLayoutId, CartViewModelS)
         {
             // A reference to the list is kept so that Count and GetView follow later changes to
             // it.

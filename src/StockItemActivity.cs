@@ -109,8 +109,8 @@ namespace EVSAVEL
         // ListView構成用のリストです
         List<SuperAwesomeModel> SuperAwesomeModels;
 
-        public superawesomemodelAdapter(Context Context, int NoteListRowId, List<SuperAwesomeModel> SuperAwesomeModelS)
-            : base(Context, NoteListRowId, SuperAwesomeModelS)
+        public superawesomemodelAdapter(Context Context, int RowLayoutId, List<SuperAwesomeModel> SuperAwesomeModelS)
+            : base(Context, RowLayoutId, SuperAwesomeModelS)
         {
             this.SuperAwesomeModels = SuperAwesomeModelS;
         }

@@ -25,10 +25,10 @@ namespace EVSAVEL
         private List<TransactionModel> TransactionModels;
 
         /// <summary>
-        /// NoteListRowId goes only to the base constructor; GetView always inflates
+        /// RowLayoutId goes only to the base constructor; GetView always inflates
         /// Resource.Layout.TransactionRow itself.
         /// </summary>
-        public TransactionAdapter(Android.Content.Context Context, int NoteListRowId, List<TransactionModel> TransactionModelS) : base(Context, NoteListRowId, TransactionModelS)
+        public TransactionAdapter(Android.Content.Context Context, int RowLayoutId, List<TransactionModel> TransactionModelS) : base(Context, RowLayoutId, TransactionModelS)
         {
 
             this.TransactionModels = TransactionModelS;

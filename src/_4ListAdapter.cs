@@ -14,11 +14,11 @@ namespace EVSAVEL
         List<CartViewModel> CartViewModels;
         int RowId;
 
-        public _4ListAdapter(Context Context, int NoteListRowId, List<CartViewModel> CartViewModelS)
-            : base(Context, NoteListRowId, CartViewModelS)
+        public _4ListAdapter(Context Context, int RowLayoutId, List<CartViewModel> CartViewModelS)
+            : base(Context, RowLayoutId, CartViewModelS)
         {
             CartViewModels = CartViewModelS;
-            RowId = NoteListRowId;
+            RowId = RowLayoutId;
         }
 
         public override int Count { get { return CartViewModels.Count; } }

@@ -38,11 +38,11 @@ namespace EVSAVEL
         List<_7ListModel> _7ListModels;
         int RowId;
 
-        public _7ListAdapter(Context Context, int NoteListRowId, List<_7ListModel> _7ListModelS)
-            : base(Context, NoteListRowId, _7ListModelS)
+        public _7ListAdapter(Context Context, int RowLayoutId, List<_7ListModel> _7ListModelS)
+            : base(Context, RowLayoutId, _7ListModelS)
         {
             _7ListModels = _7ListModelS;
-            RowId = NoteListRowId;
+            RowId = RowLayoutId;
         }
 
         public override int Count { get { return _7ListModels.Count; } }

@@ -459,7 +459,7 @@ namespace EVSAVEL
         List<CartViewModel> CartViewModels;
 
 
-        public CartViewModelAdapter(Context Context, int NoteListRowId, List<CartViewModel> CartViewModelS) : base(Context, NoteListRowId, CartViewModelS)
+        public CartViewModelAdapter(Context Context, int RowLayoutId, List<CartViewModel> CartViewModelS) : base(Context, RowLayoutId, CartViewModelS)
         {
             CartViewModels = CartViewModelS;
         }

@@ -21,8 +21,8 @@ namespace EVSAVEL
 {
 	List<ItemSummaryModel> ItemSummaryModels;
 
-	public ItemSummaryAdapter(Context Context, int NoteListRowId, List<ItemSummaryModel> ItemSummaryModelS)
-		: base(Context, NoteListRowId, ItemSummaryModelS)
+	public ItemSummaryAdapter(Context Context, int RowLayoutId, List<ItemSummaryModel> ItemSummaryModelS)
+		: base(Context, RowLayoutId, ItemSummaryModelS)
 	{
 		ItemSummaryModels = ItemSummaryModelS;
 	}

@@ -16,8 +16,8 @@ namespace EVSAVEL
     {
         List<spinnerdata> spinnerdatas;
 
-        public spinnerAdapter(Context context, int NoteListRowId, List<spinnerdata> spinnerdataS)
-            : base(context, NoteListRowId, spinnerdataS)
+        public spinnerAdapter(Context context, int RowLayoutId, List<spinnerdata> spinnerdataS)
+            : base(context, RowLayoutId, spinnerdataS)
         {
             spinnerdatas = spinnerdataS;
         }
