@@ -357,7 +357,7 @@ namespace EVSAVEL
                 SQLiteConnection conn = new SQLiteConnection(dbPath, false);
 
                 var items = conn.Table<temptable>();
-                using (var contents1 = connection.CreateCommand())
+                using (var cmd = connection.CreateCommand())
                 {
                     connection.Close();
                     connection.Open();
@@ -366,40 +366,40 @@ namespace EVSAVEL
                     {
                         if (click == "0")
                         {
-                            contents1.CommandText = "SELECT o._Id,i.ItemName,o.Rate,o.qty,o.ItemID from  OrderTable o inner join itemtable i on o.ItemID=i.ItemID" +
+                            cmd.CommandText = "SELECT o._Id,i.ItemName,o.Rate,o.qty,o.ItemID from  OrderTable o inner join itemtable i on o.ItemID=i.ItemID" +
                                 " where o.LID=@LID and OrderNo=@OrderNo order by itemname";
-                            contents1.Parameters.AddWithValue("@LID", LID);
-                            contents1.Parameters.AddWithValue("@OrderNo", OrderNo);
+                            cmd.Parameters.AddWithValue("@LID", LID);
+                            cmd.Parameters.AddWithValue("@OrderNo", OrderNo);
                         }
                         else
                         {
-                            contents1.CommandText = "SELECT _Id,ItemName,Rate,qty,ItemId from temptable where LID=@LID";
-                            contents1.Parameters.AddWithValue("@LID", LID);
+                            cmd.CommandText = "SELECT _Id,ItemName,Rate,qty,ItemId from temptable where LID=@LID";
+                            cmd.Parameters.AddWithValue("@LID", LID);
                         }
                     }
                     else
                     {
                         if (click == "0")
                         {
-                            contents1.CommandText = "SELECT o._Id,i.ItemName,o.Rate,o.qty,o.ItemID from  TABLESALES o inner join TABLESALESITEM i on o.ItemID=i.ItemID" +
+                            cmd.CommandText = "SELECT o._Id,i.ItemName,o.Rate,o.qty,o.ItemID from  TABLESALES o inner join TABLESALESITEM i on o.ItemID=i.ItemID" +
                                 " where o.LID=@LID and OrderNo=@OrderNo order by itemname";
-                            contents1.Parameters.AddWithValue("@LID", LID);
-                            contents1.Parameters.AddWithValue("@OrderNo", OrderNo);
+                            cmd.Parameters.AddWithValue("@LID", LID);
+                            cmd.Parameters.AddWithValue("@OrderNo", OrderNo);
                         }
                         else if (syncsale == "2")
                         {
-                            contents1.CommandText = "select _Id,ItemName,ItemId,Qty,Rate,INetAmount,TaxPer,TaxAmount,Amount,BatchCode,OriginalRate,ItemDiscountPer,ItemDiscountAmt,RateInclusive,SRate,ITaxableAmount,TaxClassID,LID from TABLESALESITEMTOSYNC where InvNo=@InvNo order by itemname";
-                            contents1.Parameters.AddWithValue("@InvNo", OrderNo);
+                            cmd.CommandText = "select _Id,ItemName,ItemId,Qty,Rate,INetAmount,TaxPer,TaxAmount,Amount,BatchCode,OriginalRate,ItemDiscountPer,ItemDiscountAmt,RateInclusive,SRate,ITaxableAmount,TaxClassID,LID from TABLESALESITEMTOSYNC where InvNo=@InvNo order by itemname";
+                            cmd.Parameters.AddWithValue("@InvNo", OrderNo);
                         }
                         else
                         {
-                            contents1.CommandText = "SELECT * from TABLESALESITEM where LID=@LID order by itemname";
-                            contents1.Parameters.AddWithValue("@LID", variables.LID);
+                            cmd.CommandText = "SELECT * from TABLESALESITEM where LID=@LID order by itemname";
+                            cmd.Parameters.AddWithValue("@LID", variables.LID);
                         }
 
                     }
 
-                    SqliteDataReader q = contents1.ExecuteReader();
+                    SqliteDataReader q = cmd.ExecuteReader();
 
                     int i = 0;
 
@@ -449,7 +449,7 @@ namespace EVSAVEL
                         // here, the catch handles it, and the net text is left unset.
                         txtNetAmt.Text = (totalNetAmt - Convert.ToDecimal(txtcashdisc.Text)).ToString();
 
-                        contents1.Dispose();
+                        cmd.Dispose();
                         connection.Close();
                     }
                     if (syncsale == "1")
@@ -523,7 +523,7 @@ namespace EVSAVEL
                 conn.CreateTable<OrderTable>();
                 OrderTable dtuser = new OrderTable();
 
-                var contents3 = connection.CreateCommand();
+                var cmd = connection.CreateCommand();
                 try
                 {
                     string res = string.Empty;
@@ -531,11 +531,11 @@ namespace EVSAVEL
                     string pref = string.Empty;
                     connection.Close();
                     connection.Open();
-                    contents3.CommandText = "SELECT OrderNo+1,Prefix FROM vouchertable" +
+                    cmd.CommandText = "SELECT OrderNo+1,Prefix FROM vouchertable" +
                         " where VchID=@VchID";
-                    contents3.Parameters.AddWithValue("@VchID", variables.VchID);
+                    cmd.Parameters.AddWithValue("@VchID", variables.VchID);
 
-                    SqliteDataReader c = contents3.ExecuteReader();
+                    SqliteDataReader c = cmd.ExecuteReader();
                     // The first row is read without checking whether one exists. If no
                     // vouchertable row matches, c[0] throws, the outer catch handles it, and the
                     // displayed order number is left as it was.
@@ -548,16 +548,16 @@ namespace EVSAVEL
                     {
                         res = "1";
                     }
-                    contents3.Dispose();
+                    cmd.Dispose();
                     connection.Close();
 
                     connection.Open();
-                    contents3.Parameters.Clear();
-                    contents3.CommandText = "SELECT max(OrderNo)+1 as MaxOrderNo  FROM vouchertable" +
+                    cmd.Parameters.Clear();
+                    cmd.CommandText = "SELECT max(OrderNo)+1 as MaxOrderNo  FROM vouchertable" +
                         " where VchID=@VchID";
-                    contents3.Parameters.AddWithValue("@VchID", variables.VchID);
+                    cmd.Parameters.AddWithValue("@VchID", variables.VchID);
 
-                    SqliteDataReader d = contents3.ExecuteReader();
+                    SqliteDataReader d = cmd.ExecuteReader();
                     while (d.Read())
                     {
                         var str = d["MaxOrderNo"].ToString();
@@ -592,12 +592,12 @@ namespace EVSAVEL
 
                     txtCustomer.Text = variables.LName.ToString();
                     connection.Close();
-                    contents3.Dispose();
+                    cmd.Dispose();
                 }
                 finally
                 {
-                    if (contents3 != null)
-                        contents3.Dispose();
+                    if (cmd != null)
+                        cmd.Dispose();
                 }
             }
             catch (Exception ex)
@@ -614,7 +614,7 @@ namespace EVSAVEL
         /// </summary>
         public void addorder()
         {
-            SqliteCommand contents111 = new SqliteCommand(connection);
+            SqliteCommand cmd = new SqliteCommand(connection);
             try
             {
                 decimal recozero = 0;
@@ -676,7 +676,7 @@ namespace EVSAVEL
             connection.Close();
             connection.Open();
             string step = "";
-            SqliteCommand contents111 = new SqliteCommand(connection);
+            SqliteCommand cmd = new SqliteCommand(connection);
             SqliteTransaction transaction = connection.BeginTransaction();
             try
             {
@@ -697,31 +697,31 @@ namespace EVSAVEL
                             autoNum = part;
                         }
 
-                        contents111.Parameters.Clear();
-                        contents111.CommandText = "Insert into TABLESALES(InvNo,AutoNum,InvDate,VchType,LedgerID,TaxAmt,GrossAmt,BillAmt,TaxMode,PartyGSTIN,MOP,PrimaryCCIDS,TaxableAmt,CashDiscount) " +
+                        cmd.Parameters.Clear();
+                        cmd.CommandText = "Insert into TABLESALES(InvNo,AutoNum,InvDate,VchType,LedgerID,TaxAmt,GrossAmt,BillAmt,TaxMode,PartyGSTIN,MOP,PrimaryCCIDS,TaxableAmt,CashDiscount) " +
                             "Values (@InvNo,@AutoNum,datetime('now', 'localtime'),@VchType,@LedgerID,@TaxAmt,@GrossAmt,@BillAmt,@TaxMode,@PartyGSTIN,@MOP,@PrimaryCCIDS,@TaxableAmt,@CashDiscount)";
-                        contents111.Parameters.AddWithValue("@InvNo", txtOrderNo.Text);
-                        contents111.Parameters.AddWithValue("@AutoNum", autoNum);
-                        contents111.Parameters.AddWithValue("@VchType", Convert.ToInt16(VchID.ToString()));
-                        contents111.Parameters.AddWithValue("@LedgerID", Convert.ToInt32(LID.ToString()));
-                        contents111.Parameters.AddWithValue("@TaxAmt", totaltax);
-                        contents111.Parameters.AddWithValue("@GrossAmt", totalgross);
-                        contents111.Parameters.AddWithValue("@BillAmt", totalNetAmt);
-                        contents111.Parameters.AddWithValue("@TaxMode", variables.TaxMode.ToString());
-                        contents111.Parameters.AddWithValue("@PartyGSTIN", variables.GSTIN);
-                        contents111.Parameters.AddWithValue("@MOP", s.SelectedItem.ToString());
-                        contents111.Parameters.AddWithValue("@PrimaryCCIDS", variables.PrimaryCCIDS);
-                        contents111.Parameters.AddWithValue("@TaxableAmt", totaltaxable);
-                        contents111.Parameters.AddWithValue("@CashDiscount", txtcashdisc.Text == "" ? 0 : Convert.ToDecimal(txtcashdisc.Text));
+                        cmd.Parameters.AddWithValue("@InvNo", txtOrderNo.Text);
+                        cmd.Parameters.AddWithValue("@AutoNum", autoNum);
+                        cmd.Parameters.AddWithValue("@VchType", Convert.ToInt16(VchID.ToString()));
+                        cmd.Parameters.AddWithValue("@LedgerID", Convert.ToInt32(LID.ToString()));
+                        cmd.Parameters.AddWithValue("@TaxAmt", totaltax);
+                        cmd.Parameters.AddWithValue("@GrossAmt", totalgross);
+                        cmd.Parameters.AddWithValue("@BillAmt", totalNetAmt);
+                        cmd.Parameters.AddWithValue("@TaxMode", variables.TaxMode.ToString());
+                        cmd.Parameters.AddWithValue("@PartyGSTIN", variables.GSTIN);
+                        cmd.Parameters.AddWithValue("@MOP", s.SelectedItem.ToString());
+                        cmd.Parameters.AddWithValue("@PrimaryCCIDS", variables.PrimaryCCIDS);
+                        cmd.Parameters.AddWithValue("@TaxableAmt", totaltaxable);
+                        cmd.Parameters.AddWithValue("@CashDiscount", txtcashdisc.Text == "" ? 0 : Convert.ToDecimal(txtcashdisc.Text));
 
-                        contents111.ExecuteNonQuery();
-                        contents111.Parameters.Clear();
+                        cmd.ExecuteNonQuery();
+                        cmd.Parameters.Clear();
                         // Reads back the row just inserted by its InvNo. If several rows share
                         // that InvNo, the last one the reader returns sets invid.
-                        contents111.CommandText = "select _id from TABLESALES where InvNo=@InvNo";
-                        contents111.Parameters.AddWithValue("@InvNo", txtOrderNo.Text);
+                        cmd.CommandText = "select _id from TABLESALES where InvNo=@InvNo";
+                        cmd.Parameters.AddWithValue("@InvNo", txtOrderNo.Text);
 
-                        SqliteDataReader idReader = contents111.ExecuteReader();
+                        SqliteDataReader idReader = cmd.ExecuteReader();
                         while (idReader.Read())
                         {
                             if (idReader["_id"].ToString() != "")
@@ -744,12 +744,12 @@ namespace EVSAVEL
                         for (int i = 0; i < CartViewModels.Count; i++)
                         {
                             qoh = 0;
-                            contents111.Parameters.Clear();
-                            contents111.CommandText = "select qoh from TABLEVWSTOCKQTY where ItemID=@ItemID and ccid=@ccid";
-                            contents111.Parameters.AddWithValue("@ItemID", CartViewModels[i].itemid.ToString());
-                            contents111.Parameters.AddWithValue("@ccid", variables.PrimaryCCIDS);
+                            cmd.Parameters.Clear();
+                            cmd.CommandText = "select qoh from TABLEVWSTOCKQTY where ItemID=@ItemID and ccid=@ccid";
+                            cmd.Parameters.AddWithValue("@ItemID", CartViewModels[i].itemid.ToString());
+                            cmd.Parameters.AddWithValue("@ccid", variables.PrimaryCCIDS);
 
-                            SqliteDataReader stockReader = contents111.ExecuteReader();
+                            SqliteDataReader stockReader = cmd.ExecuteReader();
                             while (stockReader.Read())
                             {
                                 if (stockReader["qoh"].ToString() != "")
@@ -776,30 +776,30 @@ namespace EVSAVEL
                                 return;
                             }
 
-                            contents111.Parameters.Clear();
-                            contents111.CommandText = "Insert into TABLESALESITEMTOSYNC(InvID,InvNo,ItemId,ItemName,Qty,Rate,TaxPer,TaxAmount,Amount,BatchCode,OriginalRate,ItemDiscountPer,ItemDiscountAmt,RateInclusive,SRate,ITaxableAmount,INetAmount,TaxClassID,LID) " +
+                            cmd.Parameters.Clear();
+                            cmd.CommandText = "Insert into TABLESALESITEMTOSYNC(InvID,InvNo,ItemId,ItemName,Qty,Rate,TaxPer,TaxAmount,Amount,BatchCode,OriginalRate,ItemDiscountPer,ItemDiscountAmt,RateInclusive,SRate,ITaxableAmount,INetAmount,TaxClassID,LID) " +
                          "Values (@InvID,@InvNo,@ItemId,@ItemName,@Qty,@Rate,@TaxPer,@TaxAmount,@Amount,@BatchCode,@OriginalRate,@ItemDiscountPer,@ItemDiscountAmt,@RateInclusive,@SRate,@ITaxableAmount,@INetAmount,@TaxClassID,@LID)";
-                            contents111.Parameters.AddWithValue("@InvID", invid);
-                            contents111.Parameters.AddWithValue("@InvNo", txtOrderNo.Text);
-                            contents111.Parameters.AddWithValue("@ItemId", Convert.ToInt16(CartViewModels[i].itemid.ToString()));
-                            contents111.Parameters.AddWithValue("@ItemName", CartViewModels[i].Name.ToString());
-                            contents111.Parameters.AddWithValue("@Qty", Convert.ToInt16(CartViewModels[i].qty.ToString()));
-                            contents111.Parameters.AddWithValue("@Rate", Convert.ToDecimal(CartViewModels[i].SRate.ToString()));
-                            contents111.Parameters.AddWithValue("@TaxPer", Convert.ToInt16(CartViewModels[i].TaxPer.ToString()));
-                            contents111.Parameters.AddWithValue("@TaxAmount", Convert.ToDecimal(CartViewModels[i].TaxAmount.ToString()));
-                            contents111.Parameters.AddWithValue("@Amount", Convert.ToDecimal(CartViewModels[i].Amount.ToString()));
-                            contents111.Parameters.AddWithValue("@BatchCode", CartViewModels[i].Batchcode.ToString());
-                            contents111.Parameters.AddWithValue("@OriginalRate", Convert.ToDecimal(CartViewModels[i].OriginalRate.ToString()));
-                            contents111.Parameters.AddWithValue("@ItemDiscountPer", Convert.ToInt16(CartViewModels[i].ItemDiscountPer.ToString()));
-                            contents111.Parameters.AddWithValue("@ItemDiscountAmt", Convert.ToDecimal(CartViewModels[i].ItemDiscountAmt.ToString()));
-                            contents111.Parameters.AddWithValue("@RateInclusive", Convert.ToInt16(CartViewModels[i].RateInclusive.ToString()));
-                            contents111.Parameters.AddWithValue("@SRate", Convert.ToDecimal(CartViewModels[i].SRate.ToString()));
-                            contents111.Parameters.AddWithValue("@ITaxableAmount", Convert.ToDecimal(CartViewModels[i].ITaxableAmount.ToString()));
-                            contents111.Parameters.AddWithValue("@INetAmount", Convert.ToDecimal(CartViewModels[i].total.ToString()));
-                            contents111.Parameters.AddWithValue("@TaxClassID", Convert.ToInt16(CartViewModels[i].TaxClassID.ToString()));
-                            contents111.Parameters.AddWithValue("@LID", Convert.ToInt32(CartViewModels[i].LID.ToString()));
+                            cmd.Parameters.AddWithValue("@InvID", invid);
+                            cmd.Parameters.AddWithValue("@InvNo", txtOrderNo.Text);
+                            cmd.Parameters.AddWithValue("@ItemId", Convert.ToInt16(CartViewModels[i].itemid.ToString()));
+                            cmd.Parameters.AddWithValue("@ItemName", CartViewModels[i].Name.ToString());
+                            cmd.Parameters.AddWithValue("@Qty", Convert.ToInt16(CartViewModels[i].qty.ToString()));
+                            cmd.Parameters.AddWithValue("@Rate", Convert.ToDecimal(CartViewModels[i].SRate.ToString()));
+                            cmd.Parameters.AddWithValue("@TaxPer", Convert.ToInt16(CartViewModels[i].TaxPer.ToString()));
+                            cmd.Parameters.AddWithValue("@TaxAmount", Convert.ToDecimal(CartViewModels[i].TaxAmount.ToString()));
+                            cmd.Parameters.AddWithValue("@Amount", Convert.ToDecimal(CartViewModels[i].Amount.ToString()));
+                            cmd.Parameters.AddWithValue("@BatchCode", CartViewModels[i].Batchcode.ToString());
+                            cmd.Parameters.AddWithValue("@OriginalRate", Convert.ToDecimal(CartViewModels[i].OriginalRate.ToString()));
+                            cmd.Parameters.AddWithValue("@ItemDiscountPer", Convert.ToInt16(CartViewModels[i].ItemDiscountPer.ToString()));
+                            cmd.Parameters.AddWithValue("@ItemDiscountAmt", Convert.ToDecimal(CartViewModels[i].ItemDiscountAmt.ToString()));
+                            cmd.Parameters.AddWithValue("@RateInclusive", Convert.ToInt16(CartViewModels[i].RateInclusive.ToString()));
+                            cmd.Parameters.AddWithValue("@SRate", Convert.ToDecimal(CartViewModels[i].SRate.ToString()));
+                            cmd.Parameters.AddWithValue("@ITaxableAmount", Convert.ToDecimal(CartViewModels[i].ITaxableAmount.ToString()));
+                            cmd.Parameters.AddWithValue("@INetAmount", Convert.ToDecimal(CartViewModels[i].total.ToString()));
+                            cmd.Parameters.AddWithValue("@TaxClassID", Convert.ToInt16(CartViewModels[i].TaxClassID.ToString()));
+                            cmd.Parameters.AddWithValue("@LID", Convert.ToInt32(CartViewModels[i].LID.ToString()));
 
-                            contents111.ExecuteNonQuery();
+                            cmd.ExecuteNonQuery();
                             step = "Master; " ;
                         }
                      
@@ -817,19 +817,19 @@ namespace EVSAVEL
                             // PrimaryCCIDS.
                             string itemId = CartViewModels[i].itemid.ToString();
                             step = "delete salesitem " + i.ToString();
-                            contents111.Parameters.Clear();
-                            contents111.CommandText = "delete from TABLESALESITEM where ItemID=@ItemID and LID=@LID";
-                            contents111.Parameters.AddWithValue("@ItemID", itemId);
-                            contents111.Parameters.AddWithValue("@LID", variables.LID);
+                            cmd.Parameters.Clear();
+                            cmd.CommandText = "delete from TABLESALESITEM where ItemID=@ItemID and LID=@LID";
+                            cmd.Parameters.AddWithValue("@ItemID", itemId);
+                            cmd.Parameters.AddWithValue("@LID", variables.LID);
 
-                            contents111.ExecuteNonQuery();
+                            cmd.ExecuteNonQuery();
                             step = "successfully deleted salesitem " + i.ToString();
-                            contents111.Parameters.Clear();
-                            contents111.CommandText = "select qoh from TABLEVWSTOCKQTY where ItemID=@ItemID and ccid=@ccid";
-                            contents111.Parameters.AddWithValue("@ItemID", itemId);
-                            contents111.Parameters.AddWithValue("@ccid", variables.PrimaryCCIDS);
+                            cmd.Parameters.Clear();
+                            cmd.CommandText = "select qoh from TABLEVWSTOCKQTY where ItemID=@ItemID and ccid=@ccid";
+                            cmd.Parameters.AddWithValue("@ItemID", itemId);
+                            cmd.Parameters.AddWithValue("@ccid", variables.PrimaryCCIDS);
 
-                            SqliteDataReader stockReader = contents111.ExecuteReader();
+                            SqliteDataReader stockReader = cmd.ExecuteReader();
                             step = "stock " + i.ToString();
                             while (stockReader.Read())
                             {
@@ -846,13 +846,13 @@ namespace EVSAVEL
                             // example, 10 on hand and 3 sold leaves 7.
                             qoh = qoh - quantity;
 
-                            contents111.Parameters.Clear();
-                            contents111.CommandText = "update TABLEVWSTOCKQTY set qoh=@qoh where ItemID=@ItemID and ccid=@ccid";
-                            contents111.Parameters.AddWithValue("@qoh", qoh);
-                            contents111.Parameters.AddWithValue("@ItemID", itemId);
-                            contents111.Parameters.AddWithValue("@ccid", variables.PrimaryCCIDS);
+                            cmd.Parameters.Clear();
+                            cmd.CommandText = "update TABLEVWSTOCKQTY set qoh=@qoh where ItemID=@ItemID and ccid=@ccid";
+                            cmd.Parameters.AddWithValue("@qoh", qoh);
+                            cmd.Parameters.AddWithValue("@ItemID", itemId);
+                            cmd.Parameters.AddWithValue("@ccid", variables.PrimaryCCIDS);
 
-                            contents111.ExecuteNonQuery();
+                            cmd.ExecuteNonQuery();
                                 step = "updated " + i.ToString();
                             }
                             // The cart list is emptied before the counter update so that a second
@@ -860,7 +860,7 @@ namespace EVSAVEL
                             CartViewModels.Clear();
                             // The voucher counter is updated inside the same transaction, so it
                             // moves only if the sale commits.
-                            offlineUpdate(contents111);
+                            offlineUpdate(cmd);
                             // The commit happens before the network sync. A sale is therefore kept
                             // locally even if the sync below fails, and the empty catch below
                             // ignores sync errors.
@@ -2039,15 +2039,15 @@ namespace EVSAVEL
                 {
                     autoNum = (Convert.ToInt16(variables.Orderno)+1).ToString();
                 }
-                using (var contents1 = connection.CreateCommand())
+                using (var cmd = connection.CreateCommand())
                 {
                     connection.Open();
-                    contents1.CommandText = "update vouchertable set orderno=@orderno where VchID=@VchID";
-                    contents1.Parameters.AddWithValue("@orderno", autoNum);
-                    contents1.Parameters.AddWithValue("@VchID", VchID);
+                    cmd.CommandText = "update vouchertable set orderno=@orderno where VchID=@VchID";
+                    cmd.Parameters.AddWithValue("@orderno", autoNum);
+                    cmd.Parameters.AddWithValue("@VchID", VchID);
 
-                    SqliteDataReader q = contents1.ExecuteReader();
-                    contents1.Dispose();
+                    SqliteDataReader q = cmd.ExecuteReader();
+                    cmd.Dispose();
                     connection.Close();
                 }
             }
@@ -2070,37 +2070,37 @@ namespace EVSAVEL
                 if ((VchID == "14"))
                 {
 
-                    using (var contents1 = connection.CreateCommand())
+                    using (var cmd = connection.CreateCommand())
                     {
                         connection.Open();
 
-                        contents1.CommandText = "delete from temptable where LID=@LID";
-                        contents1.Parameters.AddWithValue("@LID", LID);
+                        cmd.CommandText = "delete from temptable where LID=@LID";
+                        cmd.Parameters.AddWithValue("@LID", LID);
 
 
                         CartViewModels.Clear();
 
-                        SqliteDataReader reader = contents1.ExecuteReader();
-                        contents1.Dispose();
+                        SqliteDataReader reader = cmd.ExecuteReader();
+                        cmd.Dispose();
                         connection.Close();
                     }
                 }
                 else
                 {
-                    using (var contents11 = connection.CreateCommand())
+                    using (var cmd = connection.CreateCommand())
                     {
                         connection.Close();
                         connection.Open();
 
-                        contents11.CommandText = "delete from TABLESALESITEM where LID=@LID";
-                        contents11.Parameters.AddWithValue("@LID", LID);
+                        cmd.CommandText = "delete from TABLESALESITEM where LID=@LID";
+                        cmd.Parameters.AddWithValue("@LID", LID);
 
                        
                         CartViewModels.Clear();
 
-                        SqliteDataReader reader = contents11.ExecuteReader();
+                        SqliteDataReader reader = cmd.ExecuteReader();
                         
-                        contents11.Dispose();
+                        cmd.Dispose();
                         connection.Close();
                     }
                 }
